@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALRETRA.Guardian.Common.PubSub
+{
+	public class TrackErrorEvent : PubSubEventBase<TrackErrorEvent>, ITelemetryEvent
+	{
+		public Dictionary<string, string> Properties { get; } = new System.Collections.Generic.Dictionary<string, string>();
+		public TrackErrorEvent(string performingAction, Exception ex, string callingClass, string plainErrorReason = null)
+		{
+			ExceptionDetails = ex;
+			// The exception may be null; the message and stack trace lines are then empty.
+			EventName =
+			$"\n Name: TrackErrorEvent" +
+			$"\nCalling Class:{callingClass}" +
+			$"\nPeforming Action:{performingAction}" +
+			$"\nException Message:{ex?.Message}" +
+			$"\nException Stack Trace:{ex?.StackTrace}";
+
+			if (!string.IsNullOrEmpty(plainErrorReason))
+			{
+				Properties["PlainErrorReason"] = plainErrorReason;
+			}
+			// Local time, not UTC, so times taken on devices in different zones cannot be compared
+			// directly.
+			EventTime = DateTime.Now;
+		}
+
+
+		public bool IsUnhandled { get; set; }
+
+		public DateTime EventTime { get; set; }
+
+		public string EventName { get; }
+
+		public Exception ExceptionDetails { get; set; }
+
+		public bool ShouldTrackTelemetry => true;
+	}
+}

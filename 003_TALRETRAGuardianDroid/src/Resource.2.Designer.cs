@@ -1,0 +1,16 @@
+namespace TALRETRA.Guardian.Droid {
+    
+    
+    public partial class Resource {
+        
+        public partial class Style {
+            
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Style() {
+            }
+        }
+    }
+}
