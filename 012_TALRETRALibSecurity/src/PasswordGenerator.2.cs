@@ -3,7 +3,7 @@ using System.Security.Cryptography;
 
 namespace TALRETRA.Lib.Security
 {
-    public class PasswordGenerator : IPasswordGenerator
+    public partial class PasswordGenerator : IPasswordGenerator
     {
         /// <summary>
         /// Gives the alphanumeric set by default. Passing true gives PasswordCharacterSets instead.
@@ -19,32 +19,9 @@ namespace TALRETRA.Lib.Security
         }
 
         public PasswordGenerator(IPasswordCharacterSet characters)
+            : this(new[] { characters })
         {
             Characters = characters;
-        }
-
-        /// <summary>
-        /// Returns between 1 and 31 characters, one GetCharacter call for each.
-        /// </summary>
-        public string Generate(int charLength)
-        {
-            StringBuilder builder = new StringBuilder();
-            RNGCryptoServiceProvider randon = new RNGCryptoServiceProvider();
-
-            const int MaxPasswordLength = 31;
-            const int MinPasswordLength = 1;
-
-            // Lengths of zero or less come out as one character, and anything over 31 comes out as
-            // 31.
-            if (charLength <= MinPasswordLength)
-                charLength = MinPasswordLength;
-            if (charLength > MaxPasswordLength)
-                charLength = MaxPasswordLength;
-
-            for (int i = 0; i < charLength; i++)
-                builder.Append(Characters.GetCharacter(randon));
-
-            return builder.ToString();
         }
 
         private IPasswordCharacterSet Characters { get; set; }

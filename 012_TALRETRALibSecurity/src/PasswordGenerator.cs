@@ -22,7 +22,7 @@ namespace TALRETRA.Lib.Security {
 		public string Characters { get; }
 	}
 
-	public class PasswordGenerator : IPasswordGenerator {
+	public partial class PasswordGenerator : IPasswordGenerator {
 
 		public static IPasswordCharacterSet Lowercase = new PasswordCharacterSet("abcdefghijklmnopqrstuvwxyz");
 		public static IPasswordCharacterSet Uppercase = new PasswordCharacterSet("ABCDEFGHIJKLMNOPQRSTUVWXYZ");
