@@ -9,7 +9,7 @@ using TALRETRA.Lib.FlightService.PublicTypes.Aircraft;
 using TALRETRA.Lib.FlightService.PublicTypes.Approvers.FlightPlan;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightApproval;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
-using GeoAPI.Geometries;
+using NetTopologySuite.Geometries;
 using NodaTime;
 using System.Collections.Generic;
 
@@ -143,10 +143,10 @@ namespace TALRETRA.Lib.FlightService.Client
         /// The geometry is passed as IGeometry. The Type array names the interface type, not the
         /// concrete geometry class, so the method lookup matches the declared parameter.
         /// </summary>
-        Task<List<FlightPlanApproval>> IFlightPlanClient.GetZoneApprovals(IGeometry geometry, CancellationToken cancellationToken)
+        Task<List<FlightPlanApproval>> IFlightPlanClient.GetZoneApprovals(Geometry geometry, CancellationToken cancellationToken)
         {
             var arguments = new object[] { geometry, cancellationToken };
-            return (Task<List<FlightPlanApproval>>) requestBuilder.BuildRestResultFuncForMethod("GetZoneApprovals", new Type[] { typeof(IGeometry), typeof(CancellationToken) })(Client, arguments);
+            return (Task<List<FlightPlanApproval>>) requestBuilder.BuildRestResultFuncForMethod("GetZoneApprovals", new Type[] { typeof(Geometry), typeof(CancellationToken) })(Client, arguments);
         }
 
         Task<ApprovalsPreview> IFlightPlanClient.GetApprovalsPreview(ProtoFlightPlanRequest request, CancellationToken cancellationToken)

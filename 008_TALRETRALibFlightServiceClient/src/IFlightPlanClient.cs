@@ -4,7 +4,7 @@ using TALRETRA.Lib.FlightService.PublicTypes.Approvers.FlightPlan;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightApproval;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightFlightPlan;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
-using GeoAPI.Geometries;
+using NetTopologySuite.Geometries;
 using NodaTime;
 using Refit;
 using System.Collections.Generic;
@@ -142,7 +142,7 @@ namespace TALRETRA.Lib.FlightService.Client
         /// approvals and does not create anything.
         /// </summary>
         [Post("/flightapprovals/zone-approvals")]
-        Task<List<FlightPlanApproval>> GetZoneApprovals([Body] IGeometry geometry, CancellationToken cancellationToken = default);
+        Task<List<FlightPlanApproval>> GetZoneApprovals([Body] Geometry geometry, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// (Obsolete - Use /approvals/summary endpoint to preview approvers) Gets approval preview to preview approvers required for the flight plan proto.

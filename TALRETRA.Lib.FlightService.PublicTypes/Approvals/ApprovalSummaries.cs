@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Approvals
+{
+    public class FlightApprovalSummary
+    {
+    }
+
+    public class FlightPlanApprovalSummary
+    {
+    }
+}

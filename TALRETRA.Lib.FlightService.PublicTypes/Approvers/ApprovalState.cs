@@ -1,0 +1,6 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Approvers
+{
+    public enum ApprovalState
+    {
+    }
+}

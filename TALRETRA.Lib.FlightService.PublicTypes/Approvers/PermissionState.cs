@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Approvers
+{
+    public enum PermissionState
+    {
+        Pending,
+        Granted,
+        Rejected,
+        Withdrawn
+    }
+}

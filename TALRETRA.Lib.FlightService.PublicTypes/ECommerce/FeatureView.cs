@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.ECommerce
+{
+    public class FeatureViewDataSection
+    {
+    }
+
+    public class FeatureViewAction
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.ECommerce
+{
+    public class RateCard
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Flight
+{
+    public enum AirborneState
+    {
+        Airborne,
+        Landed
+    }
+}

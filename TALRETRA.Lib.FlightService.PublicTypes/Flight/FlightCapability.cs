@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Flight
+{
+    public class FlightCapability
+    {
+    }
+
+    public class FlightReason
+    {
+    }
+}

@@ -1,0 +1,18 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Flight
+{
+    public class FlightDto
+    {
+    }
+
+    public class FlightGeographyDto
+    {
+    }
+
+    public class FlightIdentifier
+    {
+    }
+
+    public class DetailedFlightInformationModel
+    {
+    }
+}

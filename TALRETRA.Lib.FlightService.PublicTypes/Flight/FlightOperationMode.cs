@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Flight
+{
+    public enum FlightOperationMode
+    {
+        Unspecified,
+        VLOS,
+        EVLOS,
+        BVLOS
+    }
+}

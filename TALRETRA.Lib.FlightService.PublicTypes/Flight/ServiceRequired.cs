@@ -1,0 +1,7 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Flight
+{
+    public enum ServiceRequired
+    {
+        StrategicDeconflictionRequired
+    }
+}

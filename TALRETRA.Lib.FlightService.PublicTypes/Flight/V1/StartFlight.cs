@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Flight.V1
+{
+    public class StartFlightRequest
+    {
+    }
+
+    public class StartFlightResponse
+    {
+    }
+}

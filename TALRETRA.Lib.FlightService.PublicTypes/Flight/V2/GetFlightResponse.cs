@@ -1,0 +1,6 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.Flight.V2
+{
+    public class GetFlightResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.FlightFlightPlan
+{
+    public class GetFlightPlanFlightResponse
+    {
+    }
+}

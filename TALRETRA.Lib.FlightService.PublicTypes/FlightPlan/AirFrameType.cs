@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.FlightPlan
+{
+    public enum AirFrameType
+    {
+        FixedWing,
+        Rotary,
+        VTOL,
+        Tethered
+    }
+}

@@ -1,0 +1,10 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.FlightPlan
+{
+    public class FlightAlertDefinition
+    {
+    }
+
+    public class FlightAlertSubscription
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes.FlightPlan
+{
+    public enum FlightPartPurpose
+    {
+    }
+}

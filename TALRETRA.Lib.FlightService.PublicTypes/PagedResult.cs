@@ -1,0 +1,6 @@
+namespace TALRETRA.Lib.FlightService.PublicTypes
+{
+    public class PagedResult<T>
+    {
+    }
+}
