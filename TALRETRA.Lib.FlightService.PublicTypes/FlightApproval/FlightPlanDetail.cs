@@ -1,6 +1,11 @@
+using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
+
 namespace TALRETRA.Lib.FlightService.PublicTypes.FlightApproval
 {
-    public class FlightPlanDetail
+    /// <summary>
+    /// A single plan as the service answers for it.
+    /// </summary>
+    public class FlightPlanDetail : FlightPlanSummary
     {
     }
 

@@ -47,7 +47,7 @@ namespace TALRETRA.Guardian.Common.Extensions
         {
             // Gather up already paid for Line Item Ids
             var paidLineItemIds = order.Transactions
-                .Where(t => t.PaymentStatus == PaymentStatus.Succeeded || t.PaymentStatus == PaymentStatus.Pending)
+                .Where(t => t.PaymentStatus == PaymentStatus.Succeeded || t.PaymentStatus == PaymentStatus.Processing)
                 .SelectMany(t => t.LineItemIds);
 
             // Get those line items for un-paid items

@@ -1,7 +1,6 @@
 using TALRETRA.Guardian.Common.Models.Alert;
 using TALRETRA.Guardian.Common.Services;
 using Humanizer;
-using Humanizer.Localisation;
 using Newtonsoft.Json;
 using System;
 using System.Text.RegularExpressions;

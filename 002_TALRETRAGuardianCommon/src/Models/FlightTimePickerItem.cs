@@ -45,21 +45,21 @@ namespace TALRETRA.Guardian.Common.Models
             {
                 yield return new FlightTimePickerItem()
                 {
-                    Title = TimeSpan.FromMinutes(x).Humanize(maxUnit: Humanizer.Localisation.TimeUnit.Hour),
+                    Title = TimeSpan.FromMinutes(x).Humanize(maxUnit: Humanizer.TimeUnit.Hour),
                     Value = x
                 };
             }
             // With maxUnit Minute, 90 is titled in minutes instead of as hours and minutes.
             yield return new FlightTimePickerItem()
             {
-                Title = TimeSpan.FromMinutes(90).Humanize(1, maxUnit: Humanizer.Localisation.TimeUnit.Minute),
+                Title = TimeSpan.FromMinutes(90).Humanize(1, maxUnit: Humanizer.TimeUnit.Minute),
                 Value = 90
             };
             for (var i = 2; i <= 24; i++)
             {
                 yield return new FlightTimePickerItem()
                 {
-                    Title = TimeSpan.FromHours(i).Humanize(maxUnit: Humanizer.Localisation.TimeUnit.Hour),
+                    Title = TimeSpan.FromHours(i).Humanize(maxUnit: Humanizer.TimeUnit.Hour),
                     Value = i * 60
                 };
             }

@@ -68,6 +68,14 @@ namespace TALRETRA.Guardian.Common.PubSub
 		    });
 		}
 
+		/// <summary>
+		/// Broadcasts the event from the UI thread; the task ends once every synchronous handler has run.
+		/// </summary>
+		public static Task PublishOnUIThreadAsync(T evt)
+		{
+			return Device.InvokeOnMainThreadAsync(() => PubSubBus.Instance.BroadcastEvent(evt));
+		}
+
 		public static IDisposable SubscribeOnUIThreadAsync(Func<T, Task> func)
 		{
 			return PubSubBus.Instance.EventStream<T>().Subscribe(item =>

@@ -27,6 +27,21 @@ namespace TALRETRA.Guardian.Common.PubSub
 		}
 
 
+		public TrackErrorEvent(string performingAction, Exception ex, string module = null)
+			: this(performingAction, ex, module, null)
+		{
+		}
+
+		public TrackErrorEvent(string flightreportid, Exception exception, string pageclassname, object source)
+			: this("FlightReport", exception, pageclassname, null)
+		{
+			Properties["FlightReportId"] = flightreportid;
+			if (source != null)
+			{
+				Properties["Source"] = source.ToString();
+			}
+		}
+
 		public bool IsUnhandled { get; set; }
 
 		public DateTime EventTime { get; set; }

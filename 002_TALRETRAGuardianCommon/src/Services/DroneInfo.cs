@@ -1,6 +1,6 @@
 using TALRETRA.Guardian.Common.Models;
 using TALRETRA.Lib.FlightService.PublicTypes;
-using static TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
+using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
 
 namespace TALRETRA.Guardian.Common.Services
 {

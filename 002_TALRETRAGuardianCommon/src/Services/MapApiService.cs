@@ -117,7 +117,7 @@ namespace TALRETRA.Guardian.Common.Services
         private string ExtendedDataRequests()
         {
             var dataRequests = string.Empty;
-            if (_settings.AppVariant == AppVariant.CoverDrone && LocalStorageService.Instance.HasKey("PolicyType"))
+            if (_settings.AppVariant == AppVariant.ZalsaVia && LocalStorageService.Instance.HasKey("PolicyType"))
             {
                 var extendedDataType = LocalStorageService.Instance.Get<FlightTypeEnum?>("PolicyType");
                 if (extendedDataType != null)

@@ -39,7 +39,7 @@ namespace TALRETRA.Guardian.Common.Services
 
             var towerRequest = new TowerRequest
             {
-                flight = new Flight { bounds = bounds },
+                flight = new Models.Flight { bounds = bounds },
                 types = GetAvisoryTypes(loadWeather)
             };
 

@@ -14,7 +14,6 @@ using TALRETRA.IdentityManager.Client;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
 using Newtonsoft.Json;
 using Refit;
-using Settings = TALRETRA.Guardian.Common.Settings.Settings;
 using Xamarin.Auth;
 using TALRETRA.Guardian.Common.Services.Instructions;
 using Xamarin.Essentials;
@@ -22,6 +21,8 @@ using TALRETRA.Guardian.Common.Services.Notifications;
 
 namespace TALRETRA.Guardian.Common.Services
 {
+    using Settings = TALRETRA.Guardian.Common.Settings.Settings;
+
     /// <summary>
     /// Keeps the signed-in account in the platform account store and the pilot, organization and
     /// drone details in local storage. Only the first account found in the store counts as the

@@ -27,7 +27,7 @@ namespace TALRETRA.Guardian.Common.Settings
             {
                 // If the resources cannot be created, AppResources stays null, because this
                 // getter-only property is only assigned here.
-                AppResources = new Resources();
+                AppResources = new Views.Xaml.Resources();
             }
             catch
             {

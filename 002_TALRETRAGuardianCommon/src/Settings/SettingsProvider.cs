@@ -1,4 +1,3 @@
-using TALRETRA.Guardian.Common.Contracts.Api;
 using TALRETRA.Guardian.Common.Models;
 using TALRETRA.Guardian.Common.Settings;
 

@@ -13,9 +13,8 @@ using TALRETRA.Guardian.Common.PubSub;
 using TALRETRA.Guardian.Common.Services;
 using TALRETRA.Guardian.Common.Services.ExternalApis;
 using TALRETRA.Guardian.Common.Settings;
-using GeoAPI.CoordinateSystems.Transformations;
-using GeoAPI.Geometries;
 using NetTopologySuite.Geometries;
+using Point = NetTopologySuite.Geometries.Point;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -292,7 +291,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 // The UTM zone is chosen from the phone's position and reused for the report
                 // centre, so both points are in the same metric grid and their distance is in
                 // metres.
-                ICoordinateTransformation wgs84ToUtmTransformation = centerWgs84.GetWgs84ToUtmTransformation();
+                ICoordinateTransformation wgs84ToUtmTransformation = GeographyExtensions.GetWgs84ToUtmTransformation(centerWgs84);
                 IPoint centerUtm = centerWgs84.Transform(wgs84ToUtmTransformation);
 
                 Point flightReportCenterWgs84 = new Point(Summary.Plan.Location.Lng, Summary.Plan.Location.Lat);
@@ -568,7 +567,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
 
             // The pre-flight check and navigation actions are offered only in this app variant;
             // the other two actions are always present.
-            if (Settings.Settings.AppVariant == AppVariant.CoverDrone)
+            if (Settings.Settings.AppVariant == AppVariant.ZalsaVia)
             {
                 menuItems.Add(
                     new SecondaryToolbarItem()

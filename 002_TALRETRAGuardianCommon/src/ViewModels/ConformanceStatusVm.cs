@@ -265,7 +265,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 "geospatial" when flightReport.Conformance.ConformanceLevel == ConformanceLevels.Contingent  => NonconformanceType.GeospatialContingent,
                 "temporal" when DateTime.UtcNow > flightReport.EndUtc => NonconformanceType.TemporalLate,
                 "temporal" when DateTime.UtcNow < flightReport.StartUtc => NonconformanceType.TemporalEarly,
-                _ => NonconformanceType.None
+                _ => default
             };
         }
 

@@ -236,7 +236,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                                                                             new NameValuePair("Version", versionNumber),
                                                                             new NameValuePair("DeviceRegistrationId", _pushService?.DeviceRegistrationId)
                                                                         });
-            if (Settings.Settings.AppVariant == AppVariant.CoverDrone)
+            if (Settings.Settings.AppVariant == AppVariant.ZalsaVia)
             {
                 // Reads the stored policy type; a missing value turns into an empty string.
                 DiagnosticDetails.Add(new NameValuePair("CoverdronePolicyType", LocalStorageService.Instance.Get<FlightTypeEnum?>("PolicyType").ToString()));

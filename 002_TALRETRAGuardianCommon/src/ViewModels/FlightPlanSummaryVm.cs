@@ -1,22 +1,16 @@
 using TALRETRA.ECommerce.Types.Models;
 using TALRETRA.ECommerce.Types.Models.Transactions;
-using TALRETRA.Guardian.Common.Deserialization;
 using TALRETRA.Guardian.Common.Features;
 using TALRETRA.Guardian.Common.Interfaces;
 using TALRETRA.Guardian.Common.Models;
-using TALRETRA.Guardian.Common.Models.FlightPlans;
 using TALRETRA.Guardian.Common.Models.FlightReport;
 using TALRETRA.Guardian.Common.Pages.Xaml;
-using TALRETRA.Guardian.Common.Pages.Xaml.Settings;
 using TALRETRA.Guardian.Common.PubSub;
 using TALRETRA.Guardian.Common.Services;
 using TALRETRA.Guardian.Common.Services.ExternalApis;
 using TALRETRA.Guardian.Common.Services.Flight;
 using TALRETRA.Guardian.Common.Services.Flight.Model.Flight;
 using TALRETRA.Guardian.Common.Settings;
-using TALRETRA.Guardian.Common.Stores.FlightReportStore;
-using TALRETRA.Guardian.Common.Utils;
-using TALRETRA.Guardian.Common.ViewModels.FlightReport;
 using TALRETRA.Lib.AccessControlList;
 using TALRETRA.Lib.FlightService.PublicTypes.Flight;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
@@ -31,12 +25,6 @@ using System.Globalization;
 using System.Linq;
 using Xamarin.Forms.Internals;
 
-using TALRETRA.Guardian.Common.Utils.AssetParsers;
-using TALRETRA.Guardian.Common.Utils.Converters;
-using TALRETRA.Guardian.Common.Utils.StringFormatting;
-using TALRETRA.ECommerce.Types.Enums;
-using TALRETRA.Guardian.Common.Utils.StringFormatting.Markdown;
-using TALRETRA.Guardian.Common.Utils.MapCalculations;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -176,9 +164,9 @@ namespace TALRETRA.Guardian.Common.ViewModels
             // are. If none of these statuses is found, the text keeps its earlier value.
             if (string.IsNullOrEmpty(order.PaymentMethodId))
                 ECommerceStatusText = TextResources.FlightReport_PaymentMethodRequired;
-            else if (order.Transactions.Any(t => t.PaymentStatus == PaymentStatus.Refused))
+            else if (order.Transactions.Any(t => t.PaymentStatus == PaymentStatus.Failed))
                 ECommerceStatusText = TextResources.FlightReport_PaymentDeclined;
-            else if (order.Transactions.Any(t => t.PaymentStatus == PaymentStatus.Error))
+            else if (order.Transactions.Any(t => t.PaymentStatus == PaymentStatus.RequiresAction))
                 ECommerceStatusText = TextResources.FlightReport_PaymentFailed;
             else if (order.Transactions.Any(t => t.PaymentStatus == PaymentStatus.Cancelled))
             {
@@ -190,7 +178,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 ECommerceStatusText = TextResources.FlightReport_PaymentProcessing;
                 ECommerceStatusTextColor = (Color)Application.Current.Resources["InfoColor"];
             }
-            else if (order.Transactions.Any(t => t.PaymentStatus == PaymentStatus.Success))
+            else if (order.Transactions.Any(t => t.PaymentStatus == PaymentStatus.Succeeded))
             {
                 ECommerceStatusText = TextResources.FlightReport_PaymentSuccess;
                 ECommerceStatusTextColor = (Color)Application.Current.Resources["SuccessColor"];
@@ -319,23 +307,23 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 if (!IsCompleted && Plan.StartUtc > now)
                 {
                     if (IsCancelled)
-                        return string.Format(TextResources.FlightStatusDuration_Future_Cancelled, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.Localisation.TimeUnit.Week, Humanizer.Localisation.TimeUnit.Millisecond, ", ", false));
+                        return string.Format(TextResources.FlightStatusDuration_Future_Cancelled, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.TimeUnit.Week, Humanizer.TimeUnit.Millisecond, ", ", false));
                     else
-                        return string.Format(TextResources.FlightStatusDuration_Future, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.Localisation.TimeUnit.Week, Humanizer.Localisation.TimeUnit.Millisecond, ", ", false));
+                        return string.Format(TextResources.FlightStatusDuration_Future, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.TimeUnit.Week, Humanizer.TimeUnit.Millisecond, ", ", false));
                 }
                 else if (IsCompleted || Plan.EndUtc <= now)
                 {
                     if (IsCancelled)
-                        return string.Format(TextResources.FlightStatusDuration_Past_Cancelled, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.Localisation.TimeUnit.Week, Humanizer.Localisation.TimeUnit.Millisecond, ", ", false));
+                        return string.Format(TextResources.FlightStatusDuration_Past_Cancelled, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.TimeUnit.Week, Humanizer.TimeUnit.Millisecond, ", ", false));
                     else
-                        return string.Format(TextResources.FlightStatusDuration_Past, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.Localisation.TimeUnit.Week, Humanizer.Localisation.TimeUnit.Millisecond, ", ", false));
+                        return string.Format(TextResources.FlightStatusDuration_Past, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.TimeUnit.Week, Humanizer.TimeUnit.Millisecond, ", ", false));
                 }
                 else
                 {
                     if (IsCancelled)
-                        return string.Format(TextResources.FlightStatusDuration_Current_Cancelled, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.Localisation.TimeUnit.Week, Humanizer.Localisation.TimeUnit.Millisecond, ", ", false));
+                        return string.Format(TextResources.FlightStatusDuration_Current_Cancelled, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.TimeUnit.Week, Humanizer.TimeUnit.Millisecond, ", ", false));
                     else
-                        return string.Format(TextResources.FlightStatusDuration_Current, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.Localisation.TimeUnit.Week, Humanizer.Localisation.TimeUnit.Millisecond, ", ", false));
+                        return string.Format(TextResources.FlightStatusDuration_Current, Plan.StartUtc.Humanize(null, now, CultureInfo.CurrentUICulture), duration.Humanize(1, CultureInfo.CurrentUICulture, Humanizer.TimeUnit.Week, Humanizer.TimeUnit.Millisecond, ", ", false));
                 }
             }
         }

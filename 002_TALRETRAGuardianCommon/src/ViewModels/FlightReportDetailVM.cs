@@ -23,11 +23,7 @@ using TALRETRA.Guardian.Common.Services.ExternalApis;
 using TALRETRA.Guardian.Common.Services.Flight.Model;
 using TALRETRA.Guardian.Common.Services.Instructions;
 using TALRETRA.Guardian.Common.Utilities;
-using TALRETRA.Guardian.Common.ViewModels.App;
-using TALRETRA.Guardian.Common.ViewModels.ViewModelTypes;
 using TALRETRA.Lib.AccessControlList.Serialization.Newtonsoft;
-using TALRETRA.Lib.Acl.PermissionSwitch;
-using TALRETRA.Lib.Acl.PermissionSwitch.Extension;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
 using Humanizer;
 using Newtonsoft.Json.Linq;
@@ -38,12 +34,13 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using ApiException = Refit.ApiException;
 using FlightService = TALRETRA.Guardian.Common.Services.Flight.FlightService;
-using Settings = TALRETRA.Guardian.Common.Settings.Settings;
 using TaskExtensions = TALRETRA.Guardian.Common.Extensions.TaskExtensions;
 using XForms = Xamarin.Forms;
 
 namespace TALRETRA.Guardian.Common.ViewModels
 {
+    using Settings = TALRETRA.Guardian.Common.Settings.Settings;
+
     public class FlightReportDetailVM : NotifyPropertyChangedBase, IFlightReportSummaryProvider
     {
         private readonly AlertsApiService _alertApiService;

@@ -1,10 +1,8 @@
 using TALRETRA.Guardian.Common.Extensions;
 using TALRETRA.Guardian.Common.Interfaces;
-using TALRETRA.Guardian.Common.Logic.AA.WebServices.Types;
 using TALRETRA.Guardian.Common.PubSub;
 using TALRETRA.Guardian.Common.Pages.Xaml;
 using TALRETRA.Guardian.Common.Settings;
-using TALRETRA.Guardian.Common.UserContext;
 using TALRETRA.Guardian.Common.Utilities;
 using System;
 using System.Collections.Generic;

@@ -21,7 +21,7 @@ namespace TALRETRA.Guardian.Common.Pages.Code
             
             var grid = new Grid
             {
-                CreateLoadingIndicator(vm),
+                Children = { CreateLoadingIndicator(vm) },
                 VerticalOptions = LayoutOptions.Fill,
                 HorizontalOptions = LayoutOptions.Fill
             };
@@ -40,8 +40,7 @@ namespace TALRETRA.Guardian.Common.Pages.Code
 
             var loadingIndicators = new StackLayout
             {
-                new ActivityIndicator {IsRunning = true},
-                loadingLabel,
+                Children = { new ActivityIndicator {IsRunning = true}, loadingLabel },
                 Margin = AAStyles.ElementSpacingDouble_Padding_Top,
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.Center

@@ -9,7 +9,6 @@ using TALRETRA.Guardian.Common.Services.Instructions;
 using TALRETRA.Guardian.Common.Services.Flight;
 using TALRETRA.Guardian.Common.Settings;
 using TALRETRA.Guardian.Common.ViewModels;
-using TALRETRA.Guardian.Common.ViewModels.Events;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
@@ -22,7 +21,6 @@ using GeoJSON.Net.Feature;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlightReportDetailPageV2 : ContentPage
     {
         public FlightReportDetailVM ViewModel

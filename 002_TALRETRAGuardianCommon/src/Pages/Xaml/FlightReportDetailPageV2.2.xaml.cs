@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlightReportDetailPageV2 : ContentPage
     {
         private sealed partial class FacilitySummaryTemplate

@@ -1,4 +1,3 @@
-using TALRETRA.ApplicationLayer;
 using TALRETRA.ECommerce.Types;
 using TALRETRA.Guardian.Common;
 using Xamarin.Essentials;

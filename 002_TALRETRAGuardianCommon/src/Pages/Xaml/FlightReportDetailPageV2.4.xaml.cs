@@ -10,9 +10,9 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
     /// <summary>
     /// Flight Report Detail
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlightReportDetailPageV2 : ContentPage
     {
+#if false // ctor() is built once: the same code is in FlightReportDetailPageV2.xaml.cs
         /// <summary>
         /// Constructor
         /// </summary>
@@ -20,6 +20,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
         {
             InitializeComponent();
         }
+#endif
 
         /// <summary>
         /// Layout children method

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class FlightReportDetailPageV2 : ContentPage {
 		private static DataTemplate CreateCostLineTemplate() {
 			// The factory runs for each list item, so every row gets its own grid and labels.

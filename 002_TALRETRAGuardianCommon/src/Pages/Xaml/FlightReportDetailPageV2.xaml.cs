@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
-using TALRETRA.Guardian.Common.Images;
 using TALRETRA.Guardian.Common.Services;
-using TALRETRA.Guardian.Common.Services.Communication;
-using TALRETRA.Guardian.Common.Services.Events;
-using TALRETRA.Guardian.Common.Services.Polling;
-using TALRETRA.Guardian.Common.Services.ReverseGeocoding;
-using TALRETRA.Guardian.Common.Services.UserInterface;
 using TALRETRA.Guardian.Common.ViewModels;
 using TALRETRA.Guardian.Common.Views;
-using TALRETRA.Guardian.Types.GoogleMaps;
 using TALRETRA.Lib.Geo;
 using NetTopologySuite.Geometries;
 using Newtonsoft.Json.Linq;
@@ -88,9 +81,11 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 
         #endregion
 
+#if false // InstructionTapped is built once: FlightReportDetailPage.2.xaml.cs holds the copy that forwards to the view model
         private void InstructionTapped(object? sender, EventArgs e)
         {
             Console.WriteLine(e);
         }
+#endif
     }
 }

@@ -11,6 +11,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 
 	public partial class FlyNowPageV1 : ContentPage
 	{
+#if false // built once: XamlG generates these fields from FlyNowPageV1.xaml
 		/// <summary>
 		/// These fields are assigned in InitializeComponent and stay null until it runs.
 		/// </summary>
@@ -18,12 +19,14 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 		private Switch RealTimeMonitor;
 		private BorderedEntry TitleEntry;
 		private BorderedEntry DescriptionEntry;
+#endif
 
 		public FlyNowPageV1()
 		{
 			InitializeComponent();
 		}
 
+#if false // built once: XamlG generates InitializeComponent from FlyNowPageV1.xaml
 		/// <summary>
 		/// Resolves the converter's colors once, at construction, so a later change to the
 		/// application resources does not reach them.
@@ -340,6 +343,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 
 			Content = new ScrollView { Content = rootGrid };
 		}
+#endif
 
 		/// <summary>
 		/// Looks in the page's own dictionary first, then in the application's. A key found in

@@ -1,5 +1,4 @@
 using TALRETRA.Guardian.Common.Services;
-using TALRETRA.Guardian.Common.Services.Dependency;
 using TALRETRA.Guardian.Common.ViewModels;
 using System;
 using System.Reactive.Linq;
@@ -10,6 +9,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
     public partial class FlyNowPageV3 : ContentPage
     {
+#if false // built once: FlyNowPageV3.7.xaml.cs holds the same CreateCostLineTemplate and CreateCostLineGrid
         private DataTemplate CreateCostLineTemplate()
         {
             return new DataTemplate(() => CreateCostLineGrid());
@@ -47,6 +47,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 
             return grid;
         }
+#endif
 
         private DataTemplate CreateFramedCostLineTemplate()
         {
@@ -61,6 +62,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             });
         }
 
+#if false // built once: FlyNowPageV3.7.xaml.cs holds CreatePaymentSummaryTemplate
         private DataTemplate CreatePaymentSummaryTemplate()
         {
             return new DataTemplate(() =>
@@ -98,6 +100,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
                 return container;
             });
         }
+#endif
 
         /// <summary>
         /// Looks in the page's own resources first, then falls back to the application resources.

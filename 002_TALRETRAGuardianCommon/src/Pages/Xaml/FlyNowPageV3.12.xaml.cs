@@ -12,13 +12,14 @@ using Newtonsoft.Json;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlyNowPageV3 : ContentPage
     {
+#if false // ctor() is built once: FlyNowPageV3.11.xaml.cs holds the same code
         public FlyNowPageV3()
         {
             InitializeComponent();
         }
+#endif
 
         /// <summary>
         /// Builds the bordered summary card for one authority's approval request. Each element

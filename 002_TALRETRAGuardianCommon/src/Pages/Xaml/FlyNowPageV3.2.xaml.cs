@@ -9,13 +9,14 @@ using Xamarin.Forms.Xaml;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlyNowPageV3 : ContentPage
     {
+#if false // ctor() is built once: FlyNowPageV3.11.xaml.cs holds the same code
         public FlyNowPageV3()
         {
             InitializeComponent();
         }
+#endif
 
         /// <summary>
         /// Builds the facility rate card. The view's binding context supplies FacilityName,

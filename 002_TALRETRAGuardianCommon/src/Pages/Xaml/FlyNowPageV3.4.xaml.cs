@@ -12,7 +12,6 @@ using XLabs.Forms.Controls;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlyNowPageV3 : ContentPage
     {
         /// <summary>
@@ -20,6 +19,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
         /// </summary>
         private FlyNowVM? FlyNowVM;
 
+#if false // ctor() is built once: FlyNowPageV3.11.xaml.cs holds the same code
         /// <summary>
         /// Initializes a new instance of the <see cref="FlyNowPageV3"/> class.
         /// </summary>
@@ -27,6 +27,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
         {
             InitializeComponent();
         }
+#endif
 
         /// <summary>Keeps a reference to the bound view model.</summary>
         protected override void OnBindingContextChanged()

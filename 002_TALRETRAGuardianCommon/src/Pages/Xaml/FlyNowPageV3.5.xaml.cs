@@ -1,13 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
-using TALRETRA.ECommerce.Types.DataModel;
-using TALRETRA.Guardian.Common.Interface;
 using TALRETRA.Guardian.Common.Models;
 using TALRETRA.Guardian.Common.ViewModels;
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-	[XamlFilePath("Pages\\Xaml\\FlyNowPageV3.xaml")]
 	public partial class FlyNowPageV3 : ContentPage
 	{
 		/// <summary>

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlyNowPageV3 : ContentPage
     {
         private static DataTemplate CreateRateCardTemplate()

@@ -23,7 +23,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlyNowPageV3 : ContentPage
     {
         /// <summary>

@@ -51,10 +51,10 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
         public FlyNowPageV3(Dictionary<string,object> state)
         {
             if (!state.ContainsKey("FlightFeature"))
-                new TrackErrorEvent(flightreportid: "FlightFeature Not Present",
-                        exception: new ArgumentNullException(paramName: nameof(state), "Key FlightFeature not present"),
-                        pageclassname: nameof(FlyNowPageV2),
-                        source: null)
+                new TrackErrorEvent(performingAction: "FlightFeature Not Present",
+                        ex: new ArgumentNullException(paramName: nameof(state), "Key FlightFeature not present"),
+                        callingClass: nameof(FlyNowPageV2),
+                        plainErrorReason: null)
                     .Broadcast();
             
             // The missing-key check above only broadcasts an error and does not return, so without
@@ -111,7 +111,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             {
                 // Index 0 puts the regulations view above any children already declared in XAML;
                 // ForceLayout makes the scroll view measure the new content.
-                RegulationsStackLayout.Children.Insert(index: 0, view: _regulationsPage);
+                RegulationsStackLayout.Children.Insert(index: 0, item: _regulationsPage);
                 MainScrollView.ForceLayout();
             }
         }

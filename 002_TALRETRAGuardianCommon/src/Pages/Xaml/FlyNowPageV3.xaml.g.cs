@@ -9,7 +9,6 @@ using XLabs.Forms.Controls;
 namespace TALRETRA.Guardian.Common.Pages.Xaml {
     
     
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Pages\\Xaml\\FlyNowPageV3.xaml")]
     public partial class FlyNowPageV3 : global::Xamarin.Forms.ContentPage {
 
         private static DataTemplate CreateServiceLevelTemplate() {

@@ -1,7 +1,5 @@
 using System;
 using System.Reactive;
-using TALRETRA.Guardian.Common.Exceptions;
-using TALRETRA.Guardian.Common.Helpers;
 using TALRETRA.Guardian.Common.Settings;
 using TALRETRA.Guardian.Common.ViewModels;
 using AutoMapper;
@@ -14,7 +12,6 @@ using static XLabs.Forms.Controls.ExtendedGrid;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlFilePath("Pages\\Xaml\\SafetyMapPage.xaml")]
     public partial class SafetyMapPage : ContentPage
     {
         /// <summary>

@@ -12,6 +12,9 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 	{
 		private sealed partial class rs
 		{
+			internal object[] parentValues;
+			internal SafetyMapPage root;
+
 			internal object LoadDataTemplate()
 			{
 				var itemLayout = new StackLayout

@@ -6,11 +6,9 @@ using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using TALRETRA.Guardian.Common.Bundles;
 using TALRETRA.Guardian.Common.Commands;
 using TALRETRA.Guardian.Common.Content.ContentProviders;
 using TALRETRA.Guardian.Common.Controls;
-using TALRETRA.Guardian.Common.Data;
 using TALRETRA.Guardian.Common.Extensions;
 using TALRETRA.Guardian.Common.ExtendedGeoJson;
 using TALRETRA.Guardian.Common.Interfaces;
@@ -28,7 +26,6 @@ using static TALRETRA.Guardian.Common.Settings.Settings;
 
 namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
-    [XamlFilePath("Pages\\Xaml\\SafetyMapPage.xaml")]
     public partial class SafetyMapPage : ContentPage
     {
         private readonly SerialDisposable _contextDisposer = new SerialDisposable();

@@ -12,21 +12,18 @@ using TALRETRA.Guardian.Common.Extensions;
 using TALRETRA.Guardian.Common.Interfaces;
 using TALRETRA.Guardian.Common.Models;
 using TALRETRA.Guardian.Common.Models.Alert;
-using TALRETRA.Guardian.Common.Models.FlightPlanning;
 using TALRETRA.Guardian.Common.Models.FlightReport;
-using TALRETRA.Guardian.Common.Modules.ObjectResolverDependencyService;
 using TALRETRA.Guardian.Common.PubSub;
-using TALRETRA.Guardian.Common.Resources;
 using TALRETRA.Guardian.Common.Services.Flight;
 using TALRETRA.Guardian.Common.Services.Flight.Model.Flight;
 using TALRETRA.Guardian.Common.Settings;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
-using GeoAPI.Geometries;
 using GeoJSON.Net.Feature;
 using GeoJSON.Net.Geometry;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using Altitude = TALRETRA.Guardian.Common.Models.Alert.Altitude;
 
 namespace TALRETRA.Guardian.Common.Services.ExternalApis
 {

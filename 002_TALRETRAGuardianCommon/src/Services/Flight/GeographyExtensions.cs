@@ -17,7 +17,7 @@ namespace TALRETRA.Guardian.Common.Services.Flight
         /// projected in that coordinate's zone. The factory is returned so new geometries share the
         /// projected SRID.
         /// </summary>
-        public static IGeometry ToUtm(this IGeometry geometry, out IGeometryFactory factory)
+        public static IGeometry ToUtm(IGeometry geometry, out IGeometryFactory factory)
         {
             var coordinateTransformation = GetWgs84ToUtmTransformation(geometry.Coordinate.ToPoint());
             factory = GetDefaultFactory(Srids.FromTransformation(coordinateTransformation));
@@ -73,7 +73,7 @@ namespace TALRETRA.Guardian.Common.Services.Flight
         /// zoneWgs84Coord must be in WGS84 degrees and in the same zone used for the forward
         /// projection, or the result is shifted.
         /// </summary>
-        public static IGeometry ToWgs84(this IGeometry geometry, Coordinate zoneWgs84Coord)
+        public static IGeometry ToWgs84(IGeometry geometry, Coordinate zoneWgs84Coord)
         {
             return GetUtmTransformationToWgs84(zoneWgs84Coord.ToPoint()).Transform(geometry);
         }
@@ -89,7 +89,7 @@ namespace TALRETRA.Guardian.Common.Services.Flight
             return ctFactory.CreateFromCoordinateSystems(projCS, geoCS);
         }
 
-        public static IGeometryObject ToGeometryObject(this IGeometry geometry)
+        public static IGeometryObject ToGeometryObject(IGeometry geometry)
         {
             var geoJsonObject = geometry.ToGeoJson();
             // The GeoJSON text is kept raw and tagged with its type, so it can be placed as a

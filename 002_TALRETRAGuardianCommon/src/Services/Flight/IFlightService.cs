@@ -11,6 +11,7 @@ using TALRETRA.Lib.FlightService.PublicTypes.Approvers.FlightPlan;
 using TALRETRA.Lib.FlightService.PublicTypes.Aircraft;
 using TALRETRA.Lib.FlightService.PublicTypes.Flight;
 using TALRETRA.Lib.FlightService.PublicTypes.Flight.V2;
+using GetFlightResponse = TALRETRA.Lib.FlightService.PublicTypes.Flight.V2.GetFlightResponse;
 
 namespace TALRETRA.Guardian.Common.Services.Flight;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using TALRETRA.Lib.AccessControlList.PublicTypes.Interfaces;
+using TALRETRA.Guardian.Common.ViewModels.Base;
+using TALRETRA.Lib.AccessControlList;
 
 namespace TALRETRA.Guardian.Common.ViewModels.Common
 {

@@ -5,6 +5,7 @@ namespace TALRETRA.Guardian.Common.Services.Flight.Conformance;
 /// </summary>
 public enum NonconformanceType
 {
+    None = 0,
     FlightPlanApproval = 1,
     FlightApproval,
     GeospatialContingent,

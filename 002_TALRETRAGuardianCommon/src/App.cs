@@ -1,0 +1,83 @@
+using System;
+using System.Reflection;
+using TALRETRA.Guardian.Common.Pages.Code;
+using TALRETRA.Guardian.Common.Pages.Starting;
+using TALRETRA.Guardian.Common.Pages.Xaml;
+using TALRETRA.Guardian.Common.PubSub;
+using TALRETRA.Guardian.Common.Services;
+using TALRETRA.Guardian.Common.ViewModels;
+using Xamarin.Forms;
+
+namespace TALRETRA.Guardian.Common
+{
+    /// <summary>
+    /// The Forms application. The platform sets ScreenWidth/ScreenHeight and Settings.Current
+    /// before creating it; it starts the app-wide services, builds the side menu and navigation
+    /// root, and on start hands over to sign-in and the welcome experience.
+    /// </summary>
+    public class App : Application
+    {
+        public static double ScreenWidth { get; set; }
+
+        public static double ScreenHeight { get; set; }
+
+        /// <summary>
+        /// The UI thread, captured when the app is created on it.
+        /// </summary>
+        public static int MainThreadId { get; private set; }
+
+        /// <summary>
+        /// The commit the assembly was built from (the part after '+' of its informational version).
+        /// </summary>
+        public static string GitVersion { get; } =
+            typeof(App).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion?.Split('+') is { Length: > 1 } parts
+                ? parts[1]
+                : string.Empty;
+
+        public App()
+        {
+            MainThreadId = Environment.CurrentManagedThreadId;
+
+            // Logging first, so it sees every event that follows.
+            LoggingService.Instance.Initialize();
+            AppDomain.CurrentDomain.UnhandledException += (s, e) =>
+                new TrackErrorEvent("Unhandled", e.ExceptionObject as Exception, nameof(App)) { IsUnhandled = true }.Broadcast();
+            UserMessageService.Instance.Initialize();
+            HttpClientFactory.Instance.Initialize();
+            WelcomeExperienceService.Instance.Initialize();
+
+            if (Settings.Settings.AppResources != null)
+            {
+                Resources.MergedDictionaries.Add(Settings.Settings.AppResources);
+            }
+
+            // The first sign-in event replaces this starting page's stack (safety map, product check
+            // or sign-in).
+            var navPage = new CustomNavigationPage(new StartingPage());
+            var root = new RootNavigationPage
+            {
+                Master = new MenuPage(),
+                Detail = navPage,
+                BindingContext = new RootMasterVM()
+            };
+            root.SetBinding(MasterDetailPage.IsGestureEnabledProperty, nameof(RootMasterVM.IsGestureEnabled));
+
+            // Before any event is broadcast, so navigation and alert events find their pages.
+            NavigationService.Instance.Initialize(navPage, root);
+            MainPage = root;
+        }
+
+        protected override async void OnStart()
+        {
+            try
+            {
+                await NavigationService.Instance.HandleAuthenticationOrBroadcastIfLoggedIn();
+                WelcomeExperienceService.Instance.StartLaunchExperience();
+            }
+            catch (Exception ex)
+            {
+                new TrackErrorEvent("OnStart", ex, nameof(App)).Broadcast();
+            }
+        }
+    }
+}

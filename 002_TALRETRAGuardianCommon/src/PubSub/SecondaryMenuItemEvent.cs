@@ -1,0 +1,9 @@
+namespace TALRETRA.Guardian.Common.PubSub
+{
+	/// <summary>
+	/// Toggles the secondary (overflow) menu.
+	/// </summary>
+	public class SecondaryMenuItemEvent : PubSubEventBase<SecondaryMenuItemEvent>
+	{
+	}
+}
