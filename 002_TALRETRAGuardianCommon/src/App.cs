@@ -37,6 +37,7 @@ namespace TALRETRA.Guardian.Common
         public App()
         {
             MainThreadId = Environment.CurrentManagedThreadId;
+            OverrideServer(Environment.GetEnvironmentVariable(ServerSetting));
 
             // Logging first, so it sees every event that follows.
             LoggingService.Instance.Initialize();
@@ -65,6 +66,35 @@ namespace TALRETRA.Guardian.Common
             // Before any event is broadcast, so navigation and alert events find their pages.
             NavigationService.Instance.Initialize(navPage, root);
             MainPage = root;
+        }
+
+        /// <summary>
+        /// The optional setting that points every environment at one server ("host:port"), such as a
+        /// stand-in backend on this machine; without it the environments keep their own domains.
+        /// </summary>
+        public const string ServerSetting = "GUARDIAN_SERVER";
+
+        private static void OverrideServer(string server)
+        {
+            if (string.IsNullOrEmpty(server))
+                return;
+            foreach (var environment in Settings.EnvironmentSettings.AvailableEnvironments.Values)
+            {
+                environment.Override(new Settings.EnvironmentSettings
+                {
+                    AuthDomain = server,
+                    ApiDomain = server,
+                    StoreDomain = server,
+                    DroneRegistrationSchemeDomain = server,
+                    FlightServiceDomain = server,
+                    EcommerceUIDomain = server,
+                    EcommerceAPIDomain = server,
+                    ZoneAPIDomain = server,
+                    IdentityManagerDomain = "https://" + server,
+                    EcommercePaymentReturnUrl = $"https://{server}/payment-complete",
+                    TsAndCsBaseUrl = "https://" + server,
+                });
+            }
         }
 
         protected override async void OnStart()

@@ -20,7 +20,6 @@ using Xamarin.Forms.Platform.Android;
 using TALRETRA.Guardian.Common;
 using TALRETRA.Guardian.Common.Interfaces;
 using TALRETRA.Guardian.Common.Services;
-using TALRETRA.Guardian.Common.Services.Data;
 using TALRETRA.Guardian.Common.Services.Notifications;
 using TALRETRA.Guardian.Droid.Shared.NativeServices;
 using TALRETRA.Guardian.Common.Models;
@@ -186,7 +185,7 @@ namespace TALRETRA.Guardian.Droid.Shared
             var isAuthenticated = intent.GetBooleanExtra("isAuthenticated", false);
             new AuthenticationEvent()
             {
-                EventType = isAuthenticated ? AuthenticationEventType.LoginSuccess : AuthenticationEventType.LoginFailed
+                EventType = isAuthenticated ? AuthenticationEventType.LoggedIn : AuthenticationEventType.Unspecified
             }.Broadcast();
         }
 

@@ -14,6 +14,7 @@ namespace TALRETRA.Guardian.Droid.Shared
     using Android.Gms.Maps.Model;
     using GeoJSON.Net;
     using Point = GeoJSON.Net.Geometry.Point;
+    using Position = GeoJSON.Net.Geometry.Position;
     using LineString = GeoJSON.Net.Geometry.LineString;
     using Polygon = GeoJSON.Net.Geometry.Polygon;
     using MultiPolygon = GeoJSON.Net.Geometry.MultiPolygon;
@@ -24,7 +25,7 @@ namespace TALRETRA.Guardian.Droid.Shared
         {
             // Features that share an Id collapse to the first hit, so each shape is returned once
             // even when several dictionary keys point to it.
-            return HitTestInternal(features, wgs84Coord, radiusMeters).DistinctBy(i => i.Id);
+            return LinqExtensions.DistinctBy(HitTestInternal(features, wgs84Coord, radiusMeters), i => i.Id);
         }
         private static IEnumerable<IGeometry> CreateNtsUtmGeometries(this Feature feature,
             ICoordinateTransformation transform)
@@ -111,7 +112,7 @@ LatLngBounds bounds)
             var wgs84Pt = wgs84Coord.ToPoint();
             // The projection is picked from the tap point, and every shape is projected with it,
             // so the tap and the shapes share one metric zone.
-            var transform = wgs84Pt.GetWgs84ToUtmTransformation();
+            var transform = GeographyExtensions.GetWgs84ToUtmTransformation(wgs84Pt);
 
             var utmCoord = transform.Transform((IGeometry)wgs84Pt).Coordinate;
 

@@ -14,9 +14,9 @@ using System.Collections.Generic;
 using System.Linq;
 using TALRETRA.Guardian.Droid.Shared.Renderers;
 using TALRETRA.Guardian.Common.Extensions;
-using static TALRETRA.Guardian.Common.Helpers.GeoJsonHelpers;
 using Polygon = Android.Gms.Maps.Model.Polygon;
 using Point = GeoJSON.Net.Geometry.Point;
+using Position = GeoJSON.Net.Geometry.Position;
 
 namespace TALRETRA.Guardian.Droid.Shared.NativeServices
 {

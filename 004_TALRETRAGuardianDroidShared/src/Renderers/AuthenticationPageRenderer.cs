@@ -55,7 +55,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
                 {
                     new AuthenticationEvent
                     {
-                        EventType = AuthenticationEventType.Existing,
+                        EventType = AuthenticationEventType.LoggedIn,
                         Account = _userService.GetUserAccount(),
                     }.Broadcast();
                     new NavigationEvent
@@ -66,7 +66,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
                 else
                 {
                     _isShown = true;
-                    _authenticator = new OAuth2StandardAuthenticator(
+                    _authenticator = new AndroidOAuth2Authenticator(
                     Settings.Env.ClientId,
                     Settings.Env.ClientSecret,
                     Settings.UserScopes,
@@ -114,7 +114,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
                 Task getUserProfile = new Task(async () =>
                 {
                     UserProfileInfo profile = await _userService.GetUserProfile();
-                    _ = _userService.UpdateUserAccountWithProfile(account, profile);
+                    _userService.UpdateUserAccountWithProfile(account, profile);
                 });
                 // RunSynchronously runs only up to the first await of the async lambda, so the
                 // profile update finishes later in the background.
@@ -145,7 +145,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
             {
                 new AuthenticationEvent
                 {
-                    EventType = e.IsAuthenticated ? AuthenticationEventType.Existing : AuthenticationEventType.Cancelled,
+                    EventType = e.IsAuthenticated ? AuthenticationEventType.LoggedIn : AuthenticationEventType.Unspecified,
                     Account = e.Account,
                 }.Broadcast();
             }

@@ -1,7 +1,7 @@
 using System;
 using Android.Content;
 using Android.Webkit;
-using TALRETRA.Guardian.Common.CustomContentPageNoBackRenderers;
+using TALRETRA.Guardian.Common.Pages.Code;
 using TALRETRA.Guardian.Droid.Shared.Renderers;
 using Java.Lang;
 using Xamarin.Forms;

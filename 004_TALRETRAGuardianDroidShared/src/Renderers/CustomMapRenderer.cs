@@ -25,7 +25,7 @@ using TALRETRA.Guardian.Common.Utilities;
 using Polygon = Android.Gms.Maps.Model.Polygon;
 using Position = GeoJSON.Net.Geometry.Position;
 using GeometryCollection = GeoJSON.Net.Geometry.GeometryCollection;
-using Coordinate = GeoAPI.Geometries.Coordinate;
+using Coordinate = NetTopologySuite.Geometries.Coordinate;
 
 namespace TALRETRA.Guardian.Droid.Shared.Renderers
 {
@@ -217,7 +217,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 						case CustomMapTileSet.Default:
 							
 							break;
-						case CustomMapTileSet.Group:
+						case CustomMapTileSet.GroundLevel:
 							// Google Maps tile transparency, where 0.15 keeps the overlay 85%
 							// opaque.
 							opacity = 0.15f;
@@ -650,7 +650,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 							break;
 						case GeoJSONObjectType.Point:
 							// A point becomes a circle only when it carries a radius.
-							if (feature.GetRadius() != null)
+							if (GMapsHelpers.GetRadius(feature) != null)
 							{
 								var circle = _mapHelpers.CreateCircle(nativeMap, feature.Geometry, feature);
 								_featureCache.AddMapShapeToFeature(circle.Id, feature);

@@ -24,7 +24,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
             // The subscription lives in Subscriptions and is released in Dispose.
             PubSubEventBase<WebViewEvent>.SubscribeOnUIThreadAsync(ev =>
             {
-                if (ev.Status == WebViewStatus.Refreshing)
+                if (ev.Status == WebViewStatus.Refresh)
                 {
                     Control?.Reload();
                 }

@@ -187,7 +187,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Services.Notifications
                 Message = message,
                 AdditionalData = additionalData,
             };
-            _ = _pushService.ReceivedNotification(model);
+            _pushService.ReceivedNotification(model);
         }
 
         /// <summary>

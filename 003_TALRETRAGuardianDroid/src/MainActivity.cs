@@ -1,0 +1,48 @@
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using TALRETRA.Guardian.Common.Controls;
+using TALRETRA.Guardian.Common.Pages.Code;
+using TALRETRA.Guardian.Common.Services;
+using TALRETRA.Guardian.Common.Settings;
+using TALRETRA.Guardian.Droid.Shared;
+using TALRETRA.Guardian.Droid.Shared.Renderers;
+using TALRETRA.Guardian.Droid.Shared.Services;
+using Xamarin.Forms;
+
+[assembly: ExportRenderer(typeof(CustomMap), typeof(CustomMapRenderer))]
+[assembly: ExportRenderer(typeof(AuthenticationPage), typeof(AuthenticationPageRenderer))]
+[assembly: ExportRenderer(typeof(CenterTextDatePicker), typeof(CenterTextDatePickerRenderer))]
+[assembly: ExportRenderer(typeof(CenterTextPicker), typeof(CenterTextPickerRenderer))]
+[assembly: ExportRenderer(typeof(CenterTextTimePicker), typeof(CenterTextTimePickerRenderer))]
+[assembly: ExportRenderer(typeof(CustomContentPageNoBackBtn), typeof(CustomContentPageNoBackBtnRenderer))]
+[assembly: ExportRenderer(typeof(BorderedEntry), typeof(CustomEntryRenderer))]
+[assembly: ExportRenderer(typeof(BorderedPicker), typeof(CustomPickerRenderer))]
+[assembly: ExportRenderer(typeof(TintedSwitchCell), typeof(CustomSwitchRenderer))]
+[assembly: ExportRenderer(typeof(CustomWebView), typeof(CustomWebViewRenderer))]
+[assembly: ExportRenderer(typeof(FullWidthWebView), typeof(FullWidthWebViewRender))]
+
+namespace TALRETRA.Guardian.Droid
+{
+    /// <summary>
+    /// Hosts the Forms app. SingleTop, so the sign-in deep link and notification taps reach
+    /// OnNewIntent of the running instance.
+    /// </summary>
+    [Activity(Label = "Guardian", LaunchMode = LaunchMode.SingleTop, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
+    [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable }, DataScheme = GuardianSettings.GuardianBundleId, DataHost = "local", DataPath = "/auth-complete")]
+    public class MainActivity : MainActivityBase
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+
+            Forms.Init(this, bundle);
+            // OnInit reads the settings and the push service, so both are set first.
+            Settings.Current = new GuardianSettings();
+            DependencyService.Register<IPushNotificationService, AndroidPushNotificationService>();
+
+            OnInit(bundle);
+        }
+    }
+}

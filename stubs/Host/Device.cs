@@ -1,0 +1,403 @@
+// The host runner's commands: what a person does with the phone (look, tap, type, pick, switch, pinch,
+// back, open the menu, answer an alert) and what they can see of the device (links and e-mails
+// opened, notifications, the map's shapes), driven on the stand-in device's main thread.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.StandIn;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace Host
+{
+    public class Device
+    {
+        private readonly TextWriter _errors;
+        private readonly List<object> _shown = new List<object>();
+
+        public Device(TextWriter errors)
+        {
+            _errors = errors;
+            StandInMainThread.UnhandledException += e => _errors.WriteLine("! " + e.GetType().Name + ": " + e.Message);
+        }
+
+        public void Start(Assembly app)
+        {
+            StandInMainThread.Start();
+            StandInDevice.Launch(app);
+            Settle(TimeSpan.FromSeconds(30));
+        }
+
+        /// <summary>Runs one command and gives what it prints.</summary>
+        public string Run(string line)
+        {
+            var words = line.Trim().Split(' ', 2);
+            var rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+            try
+            {
+                string result;
+                switch (words[0])
+                {
+                    case "screen": result = StandInMainThread.Invoke(Screen); break;
+                    case "wait":
+                        Settle(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)), true);
+                        return StandInMainThread.Invoke(Screen);
+                    case "opened": lock (StandInDevice.Opened) result = string.Join(Environment.NewLine, StandInDevice.Opened); break;
+                    case "notifications": result = StandInMainThread.Invoke(Notifications); break;
+                    case "map": result = StandInMainThread.Invoke(MapShapes); break;
+                    case "alert": result = StandInMainThread.Invoke(Alert); break;
+                    default:
+                        result = StandInMainThread.Invoke(() => Act(words[0], rest));
+                        Settle(TimeSpan.FromSeconds(10));
+                        if (result == null)
+                            result = StandInMainThread.Invoke(Screen);
+                        break;
+                }
+                return result;
+            }
+            catch (Exception e)
+            {
+                return "error: " + (e.InnerException ?? e).Message;
+            }
+        }
+
+        /// <summary>Lets the app work until its main thread has been idle for a moment (or the time is up).</summary>
+        private static void Settle(TimeSpan timeout, bool full = false)
+        {
+            var until = DateTime.UtcNow + timeout;
+            var quiet = 0;
+            while (DateTime.UtcNow < until && (full || quiet < 5))
+            {
+                StandInMainThread.Drain(TimeSpan.FromSeconds(1));
+                Thread.Sleep(100);
+                quiet = HeadlessPlatform.Alerts.Count + HeadlessPlatform.ActionSheets.Count > 0 ? 5 : quiet + 1;
+            }
+        }
+
+        private string Act(string command, string rest)
+        {
+            switch (command)
+            {
+                case "tap": Tap(Find(rest)); return null;
+                case "pinch":
+                    var view = (View)Find(rest);
+                    foreach (var pinch in view.GestureRecognizers.OfType<PinchGestureRecognizer>())
+                    {
+                        pinch.SendPinchStarted(view, new Point(0.5, 0.5));
+                        pinch.SendPinch(view, 2, new Point(0.5, 0.5));
+                        pinch.SendPinchEnded(view);
+                    }
+                    return null;
+                case "type":
+                    var (target, text) = Split(rest);
+                    switch (Find(target))
+                    {
+                        case SearchBar search: search.Text = text; search.OnSearchButtonPressed(); break;
+                        case InputView input: input.Text = text; (input as Entry)?.SendCompleted(); break;
+                        case EntryCell cell: cell.Text = text; break;
+                        default: throw new InvalidOperationException("not a text field: " + target);
+                    }
+                    return null;
+                case "pick":
+                    var (pickerName, item) = Split(rest);
+                    var picker = (Picker)Find(pickerName);
+                    var items = picker.ItemsSource?.Cast<object>().Select(i => picker.ItemDisplayBinding == null ? i?.ToString() : Display(picker, i)).ToList() ?? picker.Items.ToList();
+                    var index = items.FindIndex(i => string.Equals(i, item, StringComparison.OrdinalIgnoreCase));
+                    picker.SelectedIndex = index >= 0 ? index : throw new InvalidOperationException("no item " + item);
+                    return null;
+                case "switch":
+                    var (switchName, state) = Split(rest);
+                    var on = state == "on";
+                    switch (Find(switchName))
+                    {
+                        case Switch s: s.IsToggled = on; break;
+                        case SwitchCell cell: cell.On = on; break;
+                        default: throw new InvalidOperationException("not a switch: " + switchName);
+                    }
+                    return null;
+                case "back": StandInDevice.CurrentActivity.OnBackPressed(); return null;
+                case "menu":
+                    var flyout = HeadlessPlatform.VisibleChain().OfType<FlyoutPage>().FirstOrDefault()
+                        ?? throw new InvalidOperationException("this screen has no menu");
+                    flyout.IsPresented = true;
+                    return null;
+                case "answer": return HeadlessPlatform.Answer(rest) ? null : "no alert is waiting";
+                case "tapmap":
+                    var (lat, lng) = Split(rest);
+                    StandInDevice.Maps.Last().PerformClick(new Android.Gms.Maps.Model.LatLng(double.Parse(lat, CultureInfo.InvariantCulture), double.Parse(lng, CultureInfo.InvariantCulture)));
+                    return null;
+                default: return "unknown command: " + command + Environment.NewLine + Help;
+            }
+        }
+
+        public const string Help = "commands: screen, tap <index|text>, pinch <index>, type <index|placeholder> <text>, pick <index> <item>, "
+            + "switch <index> on|off, back, menu, alert, answer <button>, opened, notifications, map, tapmap <lat> <lng>, wait <seconds>, quit";
+
+        private static (string, string) Split(string rest)
+        {
+            var parts = rest.Split(' ', 2);
+            return (parts[0], parts.Length > 1 ? parts[1] : string.Empty);
+        }
+
+        private object Find(string what)
+        {
+            if (_shown.Count == 0)
+                Screen();
+            if (int.TryParse(what, out var index) && index >= 0 && index < _shown.Count)
+                return _shown[index];
+            return _shown.FirstOrDefault(o => string.Equals(Text(o), what, StringComparison.OrdinalIgnoreCase))
+                ?? _shown.FirstOrDefault(o => Text(o)?.IndexOf(what, StringComparison.OrdinalIgnoreCase) >= 0)
+                ?? throw new InvalidOperationException("nothing on the screen is " + what);
+        }
+
+        private static void Tap(object target)
+        {
+            switch (target)
+            {
+                case Button button: button.SendClicked(); return;
+                case ToolbarItem item: ((IMenuItemController)item).Activate(); return;
+                case ListItem listItem:
+                    listItem.List.NotifyRowTapped(listItem.Index, listItem.Cell);
+                    return;
+                case CollectionItem collectionItem:
+                    if (!TapGestures(collectionItem.View))
+                        collectionItem.List.SelectedItem = collectionItem.Item;
+                    return;
+                case Cell cell:
+                    if (cell is SwitchCell switchCell)
+                        switchCell.On = !switchCell.On;
+                    typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(cell, null);
+                    return;
+                case View view when TapGestures(view): return;
+                case View view when view.Parent is View parent && TapGestures(parent): return;
+                default: throw new InvalidOperationException("that can't be tapped");
+            }
+        }
+
+        private static bool TapGestures(View view)
+        {
+            var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+            taps.ForEach(t => t.SendTapped(view));
+            return taps.Count > 0;
+        }
+
+        private string Screen()
+        {
+            _shown.Clear();
+            var page = HeadlessPlatform.ShownPage;
+            if (page == null)
+                return "(no page: " + StandInDevice.CurrentActivity?.GetType().Name + ")";
+            var output = new StringBuilder();
+            output.AppendLine("== " + page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? string.Empty : ": " + page.Title));
+            foreach (var item in HeadlessPlatform.VisibleChain().SelectMany(p => p.ToolbarItems))
+                Line(output, item, "toolbar", item.Text);
+            Walk(output, page, 0);
+            if (HeadlessPlatform.Alerts.Count + HeadlessPlatform.ActionSheets.Count > 0)
+                output.AppendLine(Alert());
+            return output.ToString().TrimEnd();
+        }
+
+        private void Walk(StringBuilder output, Element element, int depth)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+                return;
+            switch (element)
+            {
+                case Label label: Line(output, label, "label", Text(label), Taps(label)); return;
+                case Button button: Line(output, button, "button", button.Text ?? button.ImageSource?.ToString()); return;
+                case Entry entry: Line(output, entry, "entry", $"{entry.Placeholder} = \"{(entry.IsPassword ? "***" : entry.Text)}\""); return;
+                case Editor editor: Line(output, editor, "editor", $"{editor.Placeholder} = \"{editor.Text}\""); return;
+                case SearchBar search: Line(output, search, "search", $"{search.Placeholder} = \"{search.Text}\""); return;
+                case Switch toggle: Line(output, toggle, "switch", toggle.IsToggled ? "on" : "off"); return;
+                case CheckBox check: Line(output, check, "checkbox", check.IsChecked ? "on" : "off"); return;
+                case Picker picker: Line(output, picker, "picker", $"{picker.Title} = \"{(picker.SelectedItem == null ? null : Display(picker, picker.SelectedItem))}\""); return;
+                case DatePicker date: Line(output, date, "date", date.Date.ToString("yyyy-MM-dd")); return;
+                case TimePicker time: Line(output, time, "time", time.Time.ToString()); return;
+                case WebView web: Line(output, web, "web", (web.Source as UrlWebViewSource)?.Url ?? (web.Source as HtmlWebViewSource)?.Html?.Length + " characters of html"); return;
+                case Xamarin.Forms.Maps.Map map: Line(output, map, "map", "(see: map)"); return;
+                case Image image: if (Taps(image) != null) Line(output, image, "image", image.Source?.ToString(), Taps(image)); return;
+                case ListView list: Items(output, list); return;
+                case CollectionView collection: Items(output, collection); return;
+                case TableView table:
+                    foreach (var section in table.Root)
+                    {
+                        if (!string.IsNullOrEmpty(section.Title))
+                            output.AppendLine("  -- " + section.Title);
+                        foreach (var cell in section)
+                            CellLine(output, cell, cell, depth);
+                    }
+                    return;
+            }
+            if (element is View view && Taps(view) != null && !(element is Layout))
+                Line(output, view, "view", Text(view), Taps(view));
+            else if (element is Layout layout && Taps(layout) != null)
+                Line(output, layout, "area", string.Join(" ", layout.Descendants().OfType<Label>().Where(l => l.IsVisible).Select(Text)), Taps(layout));
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                Walk(output, child, depth + 1);
+        }
+
+        private void Items(StringBuilder output, ListView list)
+        {
+            var templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            if (list.IsGroupingEnabled)
+            {
+                for (var g = 0; g < templated.Count; g++)
+                {
+                    var group = templated.GetGroup(g);
+                    output.AppendLine("  -- " + (group.HeaderContent as TextCell)?.Text ?? group.Name);
+                    for (var i = 0; i < group.Count; i++)
+                        CellLine(output, new ListItem(list, i, group[i]), group[i], 0);
+                }
+                return;
+            }
+            for (var i = 0; i < templated.Count; i++)
+                CellLine(output, new ListItem(list, i, templated[i]), templated[i], 0);
+        }
+
+        private void Items(StringBuilder output, CollectionView collection)
+        {
+            var index = 0;
+            foreach (var item in collection.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
+            {
+                var template = collection.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, collection) : collection.ItemTemplate;
+                var view = template?.CreateContent() as View;
+                if (view != null)
+                {
+                    view.BindingContext = item;
+                    view.Parent = collection;
+                }
+                var text = view == null ? item?.ToString() : string.Join(" | ", view.Descendants().OfType<Label>().Where(l => l.IsVisible).Select(Text).Where(t => !string.IsNullOrEmpty(t)));
+                Line(output, new CollectionItem(collection, item, view), "item", text);
+                index++;
+            }
+        }
+
+        private void CellLine(StringBuilder output, object tappable, Cell cell, int depth)
+        {
+            switch (cell)
+            {
+                case SwitchCell s: Line(output, s, "switch", $"{s.Text}: {(s.On ? "on" : "off")}"); break;
+                case EntryCell e: Line(output, e, "entry", $"{e.Label} {e.Placeholder} = \"{e.Text}\""); break;
+                case TextCell t: Line(output, tappable, "item", string.Join(" | ", new[] { t.Text, t.Detail }.Where(x => !string.IsNullOrEmpty(x)))); break;
+                case ViewCell v when v.View != null:
+                    var texts = v.View.Descendants().Prepend(v.View).OfType<VisualElement>().Where(e => e.IsVisible);
+                    Line(output, tappable, "item", string.Join(" | ", texts.Select(e => e is Switch sw ? (sw.IsToggled ? "[on]" : "[off]") : Text(e)).Where(x => !string.IsNullOrEmpty(x))));
+                    foreach (var control in v.View.Descendants().Where(e => e is Switch || e is Button || e is Entry || e is Picker).Cast<VisualElement>().Where(e => e.IsVisible))
+                        Walk(output, control, depth + 1);
+                    break;
+                default: Line(output, tappable, "item", (cell as ImageCell)?.Text ?? cell.GetType().Name); break;
+            }
+        }
+
+        private void Line(StringBuilder output, object target, string kind, string text, string suffix = null)
+        {
+            output.AppendLine($"[{_shown.Count}] {kind} {text}{(suffix == null ? string.Empty : " " + suffix)}".TrimEnd());
+            _shown.Add(target);
+        }
+
+        private static string Taps(View view) =>
+            view.GestureRecognizers.Any(g => g is TapGestureRecognizer || g is PinchGestureRecognizer)
+                ? "(" + string.Join(",", view.GestureRecognizers.Select(g => g is PinchGestureRecognizer ? "pinch" : "tap").Distinct()) + ")"
+                : null;
+
+        private static string Text(object o)
+        {
+            switch (o)
+            {
+                case Label label: return label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                case Button button: return button.Text;
+                case ToolbarItem item: return item.Text;
+                case Entry entry: return entry.Placeholder;
+                case Picker picker: return picker.Title;
+                case TextCell cell: return cell.Text;
+                case SwitchCell cell: return cell.Text;
+                case ListItem item: return (item.Cell as TextCell)?.Text ?? string.Join(" ", (item.Cell as ViewCell)?.View?.Descendants().OfType<Label>().Select(Text) ?? new string[0]);
+                case CollectionItem item: return string.Join(" ", item.View?.Descendants().OfType<Label>().Select(Text) ?? new string[0]);
+                case Layout layout: return string.Join(" ", layout.Descendants().OfType<Label>().Select(Text));
+                default: return null;
+            }
+        }
+
+        private static string Display(Picker picker, object item)
+        {
+            if (picker.ItemDisplayBinding is Binding binding && !string.IsNullOrEmpty(binding.Path))
+                return item.GetType().GetProperty(binding.Path)?.GetValue(item)?.ToString();
+            return item?.ToString();
+        }
+
+        private static string Alert()
+        {
+            if (HeadlessPlatform.Alerts.Count > 0)
+            {
+                var a = HeadlessPlatform.Alerts[0];
+                return $"alert: {a.Title} | {a.Message} | buttons: {string.Join(", ", new[] { a.Accept, a.Cancel }.Where(b => b != null))}";
+            }
+            if (HeadlessPlatform.ActionSheets.Count > 0)
+            {
+                var s = HeadlessPlatform.ActionSheets[0];
+                return $"action sheet: {s.Title} | buttons: {string.Join(", ", s.Buttons.Concat(new[] { s.Destruction, s.Cancel }).Where(b => b != null))}";
+            }
+            return "no alert";
+        }
+
+        private static string Notifications() =>
+            string.Join(Environment.NewLine, StandInDevice.Notifications.Active.Select(n =>
+                $"[{n.Id}] {n.Notification.Extras?.GetString(Notification.ExtraTitle)} | {n.Notification.Extras?.GetString(Notification.ExtraText)}"));
+
+        private static string MapShapes()
+        {
+            var output = new StringBuilder();
+            foreach (var map in StandInDevice.Maps)
+            {
+                var camera = map.CameraPosition;
+                output.AppendLine($"map at {camera.Target.Latitude:0.####},{camera.Target.Longitude:0.####} zoom {camera.Zoom:0.#}");
+                foreach (var p in map.Polygons)
+                    output.AppendLine($"polygon {p.Id} {p.Points.Count} points fill #{p.FillColor:X8} stroke #{p.StrokeColor:X8} width {p.StrokeWidth}");
+                foreach (var c in map.Circles)
+                    output.AppendLine($"circle {c.Id} at {c.Center.Latitude:0.####},{c.Center.Longitude:0.####} radius {c.Radius:0}m fill #{c.FillColor:X8} stroke #{c.StrokeColor:X8}");
+                foreach (var l in map.Polylines)
+                    output.AppendLine($"polyline {l.Id} {l.Points.Count} points #{l.Color:X8}");
+                foreach (var m in map.Markers)
+                    output.AppendLine($"marker {m.Id} {m.Title} at {m.Position.Latitude:0.####},{m.Position.Longitude:0.####}");
+                foreach (var t in map.TileOverlays)
+                    output.AppendLine($"tiles {t.Id} {t.TileProvider?.GetType().Name}");
+            }
+            return output.Length == 0 ? "no map" : output.ToString().TrimEnd();
+        }
+
+        private class ListItem
+        {
+            public ListItem(ListView list, int index, Cell cell)
+            {
+                List = list;
+                Index = index;
+                Cell = cell;
+            }
+
+            public ListView List { get; }
+            public int Index { get; }
+            public Cell Cell { get; }
+        }
+
+        private class CollectionItem
+        {
+            public CollectionItem(CollectionView list, object item, View view)
+            {
+                List = list;
+                Item = item;
+                View = view;
+            }
+
+            public CollectionView List { get; }
+            public object Item { get; }
+            public View View { get; }
+        }
+    }
+}
