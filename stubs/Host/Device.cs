@@ -129,6 +129,7 @@ namespace Host
                     flyout.IsPresented = true;
                     return null;
                 case "answer": return HeadlessPlatform.Answer(rest) ? null : "no alert is waiting";
+                case "help": return Help;
                 case "tapmap":
                     var (lat, lng) = Split(rest);
                     StandInDevice.Maps.Last().PerformClick(new Android.Gms.Maps.Model.LatLng(double.Parse(lat, CultureInfo.InvariantCulture), double.Parse(lng, CultureInfo.InvariantCulture)));
