@@ -11,7 +11,10 @@ namespace Host
     {
         public const string Usage = "usage: Host [--app nats|guardian] [--state DIR] [--location LAT,LNG]";
 
-        public static int Main(string[] args)
+        public static int Main(string[] args) => Run(args, null);
+
+        /// <summary>Runs the app whose launcher activity the assembly holds (or the one --app names) and takes commands.</summary>
+        public static int Run(string[] args, System.Reflection.Assembly launcher)
         {
             var app = "nats";
             for (var i = 0; i + 1 < args.Length; i += 2)
@@ -29,7 +32,7 @@ namespace Host
                 }
             }
             var device = new Device(Console.Out);
-            device.Start(app == "guardian" ? typeof(TALRETRA.Guardian.Droid.SplashActivity).Assembly : typeof(Nats.Droid.SplashActivity).Assembly);
+            device.Start(launcher ?? (app == "guardian" ? typeof(TALRETRA.Guardian.Droid.SplashActivity).Assembly : typeof(Nats.Droid.SplashActivity).Assembly));
             Console.WriteLine(device.Run("screen"));
             string line;
             while ((line = Console.ReadLine()) != null)

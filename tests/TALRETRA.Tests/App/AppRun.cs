@@ -49,13 +49,16 @@ namespace TALRETRA.Tests.App
         public string Log { get { lock (_log) return _log.ToString(); } }
 
         /// <summary>Runs Drone Assist on the host runner with these commands and gives all it printed.</summary>
-        public string RunApp(string state, params string[] commands) => Run("nats", state, commands);
+        public string RunApp(string state, params string[] commands) => Run("Host.dll", "nats", state, commands);
 
-        public string RunGuardian(string state, params string[] commands) => Run("guardian", state, commands);
+        public string RunGuardian(string state, params string[] commands) => Run("Host.dll", "guardian", state, commands);
 
-        private string Run(string app, string state, string[] commands)
+        /// <summary>Runs Drone Assist with the tests' own settings object (tests/TALRETRA.TestApp): product check and drone registration on.</summary>
+        public string RunWithTestSettings(string state, params string[] commands) => Run("TALRETRA.TestApp.dll", "nats", state, commands);
+
+        private string Run(string dll, string app, string state, string[] commands)
         {
-            var process = Start("Host.dll", new[] { "--app", app, "--state", Path.Combine(Folder, state) }, this);
+            var process = Start(dll, new[] { "--app", app, "--state", Path.Combine(Folder, state) }, this);
             var output = process.StandardOutput.ReadToEndAsync();
             var errors = process.StandardError.ReadToEndAsync();
             foreach (var command in commands.Append("quit"))
