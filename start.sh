@@ -7,7 +7,10 @@ run=$(mktemp -d)
 for project in stubs/Host/Host.csproj stubs/Server/Server.csproj; do
   dotnet build "$project" -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log"; exit 1; }
 done
-dotnet stubs/Server/bin/Debug/net10.0/Server.dll --port 0 --cert-out "$run/server.pem" >"$run/server.log" 2>&1 &
+state=device-state; previous=
+for arg in "$@"; do [ "$previous" = --state ] && state=$arg; previous=$arg; done
+mkdir -p "$state"
+dotnet stubs/Server/bin/Debug/net10.0/Server.dll --port 0 --cert-out "$run/server.pem" --auth-state "$state/server-auth.json" >"$run/server.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null; rm -rf "$run"' EXIT
 until grep -q listening "$run/server.log"; do kill -0 $server || { cat "$run/server.log"; exit 1; }; sleep 0.2; done

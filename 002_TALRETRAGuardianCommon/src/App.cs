@@ -38,6 +38,11 @@ namespace TALRETRA.Guardian.Common
         {
             MainThreadId = Environment.CurrentManagedThreadId;
             OverrideServer(Environment.GetEnvironmentVariable(ServerSetting));
+            // The settings were built before this application (and its storage) existed, so the
+            // environment chosen on the Diagnostics page is applied now.
+            var savedEnvironment = LocalStorageService.Instance.Get<string>("environmentSettings");
+            if (savedEnvironment != null && Settings.EnvironmentSettings.AvailableEnvironments.TryGetValue(savedEnvironment, out var environment))
+                Settings.Settings.Env = environment;
 
             // Logging first, so it sees every event that follows.
             LoggingService.Instance.Initialize();
@@ -102,7 +107,9 @@ namespace TALRETRA.Guardian.Common
             try
             {
                 await NavigationService.Instance.HandleAuthenticationOrBroadcastIfLoggedIn();
-                WelcomeExperienceService.Instance.StartLaunchExperience();
+                // Queued behind the sign-in event's handling, so the first stack (which clears the
+                // modals) is in place before the welcome pages open over it.
+                Device.BeginInvokeOnMainThread(WelcomeExperienceService.Instance.StartLaunchExperience);
             }
             catch (Exception ex)
             {

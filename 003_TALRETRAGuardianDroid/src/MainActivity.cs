@@ -26,10 +26,10 @@ using Xamarin.Forms;
 namespace TALRETRA.Guardian.Droid
 {
     /// <summary>
-    /// Hosts the Forms app. SingleTop, so the sign-in deep link and notification taps reach
-    /// OnNewIntent of the running instance.
+    /// Hosts the Forms app. SingleTask, so the sign-in deep link (sent while the sign-in activity
+    /// is still on top) and notification taps reach OnNewIntent of the running instance.
     /// </summary>
-    [Activity(Label = "Guardian", LaunchMode = LaunchMode.SingleTop, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
+    [Activity(Label = "Guardian", LaunchMode = LaunchMode.SingleTask, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
     [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable }, DataScheme = GuardianSettings.GuardianBundleId, DataHost = "local", DataPath = "/auth-complete")]
     public class MainActivity : MainActivityBase
     {
@@ -41,6 +41,8 @@ namespace TALRETRA.Guardian.Droid
             // OnInit reads the settings and the push service, so both are set first.
             Settings.Current = new GuardianSettings();
             DependencyService.Register<IPushNotificationService, AndroidPushNotificationService>();
+            // The welcome pages are this app's drawables (blank where the image is missing).
+            WelcomeExperienceService.Instance.WelcomeExperienceImages = new System.Collections.Generic.List<string> { "welcome_1.png", "welcome_2.png", "welcome_3.png" };
 
             OnInit(bundle);
         }

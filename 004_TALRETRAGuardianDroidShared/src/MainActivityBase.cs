@@ -122,6 +122,7 @@ namespace TALRETRA.Guardian.Droid.Shared
             DependencyService.Register<INativeHttpClientFactory, NativeHttpClientFactory>();
             DependencyService.Register<IExternalAppHandler, ExternalAppHandler>();
             DependencyService.Register<INativeAssetsFileSystem, NativeAssetsFileSystem>();
+            DependencyService.Register<IShareImageDialog, Services.ShareImageDialog>();
 
             RegisterNotifications();
 

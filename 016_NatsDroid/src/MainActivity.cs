@@ -27,10 +27,10 @@ using Xamarin.Forms;
 namespace Nats.Droid
 {
     /// <summary>
-    /// Hosts the Forms app. SingleTop, so the sign-in deep link and notification taps reach
-    /// OnNewIntent of the running instance.
+    /// Hosts the Forms app. SingleTask, so the sign-in deep link (sent while the sign-in activity
+    /// is still on top) and notification taps reach OnNewIntent of the running instance.
     /// </summary>
-    [Activity(Label = "Drone Assist", LaunchMode = LaunchMode.SingleTop, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
+    [Activity(Label = "Drone Assist", LaunchMode = LaunchMode.SingleTask, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
     [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable }, DataScheme = NatsSettings.NatsBundleId, DataHost = "local", DataPath = "/auth-complete")]
     public class MainActivity : MainActivityBase
     {
@@ -42,6 +42,8 @@ namespace Nats.Droid
             // OnInit reads the settings and the push service, so both are set first.
             Settings.Current = new NatsSettings();
             DependencyService.Register<IPushNotificationService, AndroidPushNotificationService>();
+            // The welcome pages are this app's drawables (blank where the image is missing).
+            WelcomeExperienceService.Instance.WelcomeExperienceImages = new System.Collections.Generic.List<string> { "welcome_1.png", "welcome_2.png", "welcome_3.png" };
 
             OnInit(bundle);
         }

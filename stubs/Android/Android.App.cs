@@ -247,6 +247,7 @@ namespace Android.App
                 .SelectMany(a => a.GetTypes())
                 .Where(t => typeof(Activity).IsAssignableFrom(t) && !t.IsAbstract
                     && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Takes(intent)))
+                .OrderBy(t => t.Assembly != StandInDevice.AppAssembly) // the launched app's own activity first
                 .ToList();
         }
 

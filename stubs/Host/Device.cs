@@ -50,6 +50,7 @@ namespace Host
                         Settle(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)), true);
                         return StandInMainThread.Invoke(Screen);
                     case "opened": lock (StandInDevice.Opened) result = string.Join(Environment.NewLine, StandInDevice.Opened); break;
+                    case "clipboard": result = ((Android.Content.ClipboardManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.ClipboardService)).Text ?? "(empty)"; break;
                     case "notifications": result = StandInMainThread.Invoke(Notifications); break;
                     case "map": result = StandInMainThread.Invoke(MapShapes); break;
                     case "alert": result = StandInMainThread.Invoke(Alert); break;
@@ -134,12 +135,17 @@ namespace Host
                     var (lat, lng) = Split(rest);
                     StandInDevice.Maps.Last().PerformClick(new Android.Gms.Maps.Model.LatLng(double.Parse(lat, CultureInfo.InvariantCulture), double.Parse(lng, CultureInfo.InvariantCulture)));
                     return null;
+                case "movemap":
+                    var to = rest.Split(' ').Select(n => double.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+                    var moved = StandInDevice.Maps.Last();
+                    moved.MoveCamera(Android.Gms.Maps.CameraUpdateFactory.NewLatLngZoom(new Android.Gms.Maps.Model.LatLng(to[0], to[1]), to.Length > 2 ? (float)to[2] : moved.CameraPosition.Zoom));
+                    return null;
                 default: return "unknown command: " + command + Environment.NewLine + Help;
             }
         }
 
         public const string Help = "commands: screen, tap <index|text>, pinch <index>, type <index|placeholder> <text>, pick <index> <item>, "
-            + "switch <index> on|off, back, menu, alert, answer <button>, opened, notifications, map, tapmap <lat> <lng>, wait <seconds>, quit";
+            + "switch <index> on|off, back, menu, alert, answer <button>, opened, clipboard, notifications, map, tapmap <lat> <lng>, movemap <lat> <lng> [zoom], wait <seconds>, quit";
 
         private static (string, string) Split(string rest)
         {
@@ -223,9 +229,14 @@ namespace Host
                 case TimePicker time: Line(output, time, "time", time.Time.ToString()); return;
                 case WebView web: Line(output, web, "web", (web.Source as UrlWebViewSource)?.Url ?? (web.Source as HtmlWebViewSource)?.Html?.Length + " characters of html"); return;
                 case Xamarin.Forms.Maps.Map map: Line(output, map, "map", "(see: map)"); return;
-                case Image image: if (Taps(image) != null) Line(output, image, "image", image.Source?.ToString(), Taps(image)); return;
+                // A picture the app loaded itself (from a stream) is shown; its own drawables only when tappable.
+                case Image image: if (Taps(image) != null || image.Source is StreamImageSource) Line(output, image, "image", image.Source is StreamImageSource ? "(picture)" : image.Source?.ToString(), Taps(image)); return;
                 case ListView list: Items(output, list); return;
                 case CollectionView collection: Items(output, collection); return;
+                case CarouselView carousel:
+                    var pages = carousel.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+                    Line(output, carousel, "carousel", $"page {carousel.Position + 1} of {pages.Count}: {pages.ElementAtOrDefault(carousel.Position)}");
+                    return;
                 case TableView table:
                     foreach (var section in table.Root)
                     {
@@ -360,17 +371,33 @@ namespace Host
                 var camera = map.CameraPosition;
                 output.AppendLine($"map at {camera.Target.Latitude:0.####},{camera.Target.Longitude:0.####} zoom {camera.Zoom:0.#}");
                 foreach (var p in map.Polygons)
-                    output.AppendLine($"polygon {p.Id} {p.Points.Count} points fill #{p.FillColor:X8} stroke #{p.StrokeColor:X8} width {p.StrokeWidth}");
+                    output.AppendLine($"polygon {p.Id} {p.Points.Count} points fill #{p.FillColor:X8} stroke #{p.StrokeColor:X8} width {p.StrokeWidth}{Zone(map, p.Id)}");
                 foreach (var c in map.Circles)
-                    output.AppendLine($"circle {c.Id} at {c.Center.Latitude:0.####},{c.Center.Longitude:0.####} radius {c.Radius:0}m fill #{c.FillColor:X8} stroke #{c.StrokeColor:X8}");
+                    output.AppendLine($"circle {c.Id} at {c.Center.Latitude:0.####},{c.Center.Longitude:0.####} radius {c.Radius:0}m fill #{c.FillColor:X8} stroke #{c.StrokeColor:X8}{Zone(map, c.Id)}");
                 foreach (var l in map.Polylines)
-                    output.AppendLine($"polyline {l.Id} {l.Points.Count} points #{l.Color:X8}");
+                    output.AppendLine($"polyline {l.Id} {l.Points.Count} points #{l.Color:X8}{Zone(map, l.Id)}");
                 foreach (var m in map.Markers)
-                    output.AppendLine($"marker {m.Id} {m.Title} at {m.Position.Latitude:0.####},{m.Position.Longitude:0.####}");
+                    output.AppendLine($"marker {m.Id} {m.Title} at {m.Position.Latitude:0.####},{m.Position.Longitude:0.####}{Zone(map, m.Id)}");
                 foreach (var t in map.TileOverlays)
                     output.AppendLine($"tiles {t.Id} {t.TileProvider?.GetType().Name}");
             }
             return output.Length == 0 ? "no map" : output.ToString().TrimEnd();
+        }
+
+        /// <summary>" | name (category)" of the feature a shape was drawn for, from its map renderer's shape lookup.</summary>
+        private static string Zone(Android.Gms.Maps.GoogleMap map, string shapeId)
+        {
+            const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+            foreach (var element in HeadlessPlatform.VisibleChain(false).SelectMany(p => p.Descendants()).OfType<TALRETRA.Guardian.Common.Controls.CustomMap>())
+            {
+                if (HeadlessPlatform.GetRenderer(element) is TALRETRA.Guardian.Droid.Shared.Renderers.CustomMapRenderer renderer
+                    && typeof(TALRETRA.Guardian.Droid.Shared.Renderers.CustomMapRenderer).GetField("_currentMap", Private).GetValue(renderer) == map
+                    && typeof(TALRETRA.Guardian.Droid.Shared.Renderers.CustomMapRenderer).GetField("_featureCache", Private).GetValue(renderer)
+                        is TALRETRA.Guardian.Droid.Shared.Renderers.CustomMapRendererCache cache
+                    && cache.GetByShapeId(shapeId) is { } feature)
+                    return $" | {TALRETRA.Guardian.Common.Extensions.GeoJsonExtensions.AsAAFeature(feature).Name} ({TALRETRA.Guardian.Common.Extensions.GeoJsonExtensions.AsAAFeature(feature).Category})";
+            }
+            return string.Empty;
         }
 
         private class ListItem

@@ -1,5 +1,6 @@
 // Stand-in for the backend's sign-in service: OAuth2 authorize and token (JWTs), the user profile, the identity manager's "me", server time, transfer tokens and account deletion.
 using System.IdentityModel.Tokens.Jwt;
+using System.Text.Json;
 using System.Security.Claims;
 using System.Security.Cryptography;
 using Microsoft.AspNetCore.WebUtilities;
@@ -10,11 +11,12 @@ namespace StandIn.Server
     sealed record CodeGrant(string ClientId, string RedirectUri, string Scope, DateTime Expires);
     sealed record RefreshGrant(string UserId, string ClientId, string Scope);
     sealed record TransferGrant(string UserId, string ClientId, string RedirectUri, DateTime Expires);
+    sealed record AuthState(string Key, Dictionary<string, RefreshGrant> RefreshTokens);
 
     partial class State
     {
         const string Issuer = "stand-in-backend";
-        readonly SymmetricSecurityKey _key = new(RandomNumberGenerator.GetBytes(32));
+        SymmetricSecurityKey _key = new(RandomNumberGenerator.GetBytes(32));
         readonly JwtSecurityTokenHandler _jwt = new() { MapInboundClaims = false };
         readonly Dictionary<string, CodeGrant> _codes = new();
         readonly Dictionary<string, RefreshGrant> _refreshTokens = new();
@@ -65,6 +67,29 @@ namespace StandIn.Server
             }
         }
 
+        /// <summary>With --auth-state, the signing key and refresh tokens are kept in that file, so a sign-in outlives a restart.</summary>
+        void LoadAuthState()
+        {
+            if (O.AuthState != null && File.Exists(O.AuthState))
+            {
+                var saved = JsonSerializer.Deserialize<AuthState>(File.ReadAllText(O.AuthState))!;
+                _key = new SymmetricSecurityKey(Convert.FromBase64String(saved.Key));
+                foreach (var (token, grant) in saved.RefreshTokens)
+                {
+                    _refreshTokens[token] = grant;
+                }
+            }
+            SaveAuthState();
+        }
+
+        void SaveAuthState()
+        {
+            if (O.AuthState != null)
+            {
+                File.WriteAllText(O.AuthState, JsonSerializer.Serialize(new AuthState(Convert.ToBase64String(_key.Key), _refreshTokens)));
+            }
+        }
+
         static IResult Unauthorized(HttpContext context, string why)
         {
             context.Response.Headers.WWWAuthenticate = "Bearer error=\"invalid_token\"";
@@ -97,6 +122,7 @@ namespace StandIn.Server
                 var refresh = NewId(24);
                 _refreshTokens[refresh] = new RefreshGrant(subject, clientId, scope);
                 answer["refresh_token"] = refresh;
+                SaveAuthState();
             }
             return answer;
         }
@@ -173,6 +199,7 @@ namespace StandIn.Server
                 }
                 var form = await request.ReadFormAsync();
                 string? Field(string name) => form[name].FirstOrDefault() is { Length: > 0 } v ? v : null;
+                Console.Error.WriteLine($"token request: grant_type={Field("grant_type")}");
                 var clientId = Field("client_id");
                 if (clientId == null)
                 {
@@ -289,6 +316,7 @@ namespace StandIn.Server
             }
             _enrolments.Remove(userId);
             _purchases.Remove(userId);
+            SaveAuthState();
         }
     }
 }

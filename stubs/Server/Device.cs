@@ -69,6 +69,7 @@ namespace StandIn.Server
 
             user.MapDelete("/v1/mobile/push/google/{registrationId}", (HttpContext c, string registrationId) =>
             {
+                registrationId = Uri.UnescapeDataString(registrationId); // a "/" in it arrives as %2F, which routing leaves encoded
                 lock (Gate)
                 {
                     if (!_registrations.TryGetValue(registrationId, out var r) || r.UserId != Sub(c))

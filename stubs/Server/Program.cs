@@ -56,7 +56,7 @@ namespace StandIn.Server
     {
         public const string Usage = "options: --port N (5443; 0 picks a free port) --cert-out FILE --data FILE (mapdata.geojson) " +
             "--user-id ID --user-email EMAIL --user-name \"FIRST LAST\" --user-mobile NUMBER --unverified " +
-            "--token-lifetime SECONDS (3600) --allow-test-purchases";
+            "--token-lifetime SECONDS (3600) --allow-test-purchases --auth-state FILE";
 
         public int Port = 5443;
         public string? CertOut;
@@ -68,6 +68,7 @@ namespace StandIn.Server
         public bool Verified = true;
         public int TokenLifetime = 3600;
         public bool AllowTestPurchases;
+        public string? AuthState;
 
         public static Options Parse(string[] args)
         {
@@ -88,6 +89,7 @@ namespace StandIn.Server
                     case "--unverified": o.Verified = false; break;
                     case "--token-lifetime": o.TokenLifetime = int.Parse(Value(), CultureInfo.InvariantCulture); break;
                     case "--allow-test-purchases": o.AllowTestPurchases = true; break;
+                    case "--auth-state": o.AuthState = Value(); break;
                     default: throw new ArgumentException($"unknown option {name}");
                 }
             }
@@ -166,6 +168,7 @@ namespace StandIn.Server
         {
             O = options;
             LoadZones();
+            LoadAuthState();
         }
 
         public static string NewId(int bytes = 8) => Convert.ToHexString(RandomNumberGenerator.GetBytes(bytes)).ToLowerInvariant();

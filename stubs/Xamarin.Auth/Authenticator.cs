@@ -1,4 +1,4 @@
-// Stand-in for the Xamarin.Auth sign-in SDK (not served here): the authenticator bases, their events and the browser step (an HTTP GET of the sign-in page that follows its redirects).
+// Stand-in for the Xamarin.Auth sign-in SDK (not served here): the authenticator bases, their events and the browser step (an HTTP GET of the sign-in page that follows its redirects, with the SDK's error alert).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,13 +81,15 @@ namespace Xamarin.Auth
         /// <summary>
         /// The browser step: loads the sign-in page and follows its redirects (a fresh client, so no cookies are
         /// kept), telling the authenticator of each page, until the authenticator takes over; then waits for it to
-        /// complete. A page that does not send the browser on, or an error, ends it as a user closing the browser would.
+        /// complete. A page that does not send the browser on ends it as a user closing the browser would (a page
+        /// in error is an error); an error is shown in an alert first, as the SDK's sign-in screen does.
         /// </summary>
         internal async Task BrowseAsync()
         {
             var ended = new TaskCompletionSource<bool>();
+            string error = null;
             EventHandler<AuthenticatorCompletedEventArgs> completed = (s, e) => ended.TrySetResult(true);
-            EventHandler<AuthenticatorErrorEventArgs> failed = (s, e) => ended.TrySetResult(false);
+            EventHandler<AuthenticatorErrorEventArgs> failed = (s, e) => { error = e.Message; ended.TrySetResult(false); };
             Completed += completed;
             Error += failed;
             try
@@ -97,16 +99,20 @@ namespace Xamarin.Auth
                 {
                     OnPageLoading(url);
                     if (HasCompleted || Handles(url))
+                    {
+                        await ended.Task;
                         break;
+                    }
                     var response = await http.GetAsync(url);
                     if (response.Headers.Location == null)
                     {
                         OnPageLoaded(url);
-                        throw new AuthException($"The sign-in page {url} answered {(int)response.StatusCode} without sending the browser on.");
+                        if (!response.IsSuccessStatusCode)
+                            throw new AuthException($"The sign-in page {url} answered {(int)response.StatusCode}.");
+                        break;
                     }
                     url = new Uri(url, response.Headers.Location);
                 }
-                await ended.Task;
             }
             catch (Exception e)
             {
@@ -117,6 +123,8 @@ namespace Xamarin.Auth
                 Completed -= completed;
                 Error -= failed;
             }
+            if (error != null && Xamarin.Forms.Application.Current?.MainPage is { } page)
+                await page.DisplayAlert("Authentication Error", error, "OK");
             OnCancelled();
         }
 

@@ -159,9 +159,18 @@ namespace Xamarin.Forms
 
         public Task SerializePropertiesAsync(IDictionary<string, object> properties)
         {
+            // As the platform does, a value it cannot write (such as a stored Context) leaves the file as it was.
+            var buffer = new MemoryStream();
+            try
+            {
+                Serializer.WriteObject(buffer, new Dictionary<string, object>(properties));
+            }
+            catch (SerializationException)
+            {
+                return Task.CompletedTask;
+            }
             Directory.CreateDirectory(StandInDevice.DataDir);
-            using (var stream = File.Create(FilePath))
-                Serializer.WriteObject(stream, new Dictionary<string, object>(properties));
+            File.WriteAllBytes(FilePath, buffer.ToArray());
             return Task.CompletedTask;
         }
     }

@@ -68,6 +68,7 @@ namespace Xamarin.Forms.Platform.Android
         private static readonly ConditionalWeakTable<object, object> Renderers = new ConditionalWeakTable<object, object>();
         private static Application _application;
         private static Page _shown;
+        private static List<Page> _appeared = new List<Page>();
 
         public static List<AlertArguments> Alerts { get; } = new List<AlertArguments>();
 
@@ -84,8 +85,8 @@ namespace Xamarin.Forms.Platform.Android
             Refresh();
         }
 
-        /// <summary>The page on top: the last modal page or the main page, through its containers to the page shown.</summary>
-        public static IEnumerable<Page> VisibleChain()
+        /// <summary>The page on top: the last modal page or the main page, through its containers to the page shown (the menu while it is open, unless <paramref name="menu"/> is false).</summary>
+        public static IEnumerable<Page> VisibleChain(bool menu = true)
         {
             var modal = _application?.NavigationProxy.ModalStack;
             var page = modal != null && modal.Count > 0 ? modal[modal.Count - 1] : _application?.MainPage;
@@ -94,7 +95,7 @@ namespace Xamarin.Forms.Platform.Android
                 yield return page;
                 switch (page)
                 {
-                    case FlyoutPage flyout: page = flyout.IsPresented ? flyout.Flyout : flyout.Detail; break;
+                    case FlyoutPage flyout: page = flyout.IsPresented && menu ? flyout.Flyout : flyout.Detail; break;
                     case NavigationPage navigation: page = navigation.CurrentPage; break;
                     case TabbedPage tabbed: page = tabbed.CurrentPage; break;
                     default: page = null; break;
@@ -108,13 +109,15 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             var chain = VisibleChain().ToList();
             var leaf = chain.LastOrDefault();
-            if (leaf != _shown)
-            {
-                var old = _shown;
-                _shown = leaf;
-                old?.SendDisappearing();
-                leaf?.SendAppearing();
-            }
+            _shown = leaf;
+            // The pages shown are on the platform, as on Android; their alerts (waiting until then) go out.
+            chain.ForEach(p => p.IsPlatformEnabled = true);
+            // An open menu is a drawer over the page under it, which stays appeared as on Android.
+            var appeared = new[] { VisibleChain(false).LastOrDefault(), leaf }.Where(p => p != null).Distinct().ToList();
+            var old = _appeared;
+            _appeared = appeared;
+            old.Except(appeared).ToList().ForEach(p => p.SendDisappearing());
+            appeared.Except(old).ToList().ForEach(p => p.SendAppearing());
             foreach (var element in chain.Cast<Element>().Concat(leaf?.Descendants() ?? Enumerable.Empty<Element>()))
                 GetRenderer(element);
         }
@@ -140,6 +143,12 @@ namespace Xamarin.Forms.Platform.Android
 
         public static bool SendBackButtonPressed()
         {
+            // An open menu (the drawer) closes first, as on Android.
+            if (VisibleChain().OfType<FlyoutPage>().FirstOrDefault(f => f.IsPresented) is FlyoutPage menu)
+            {
+                menu.IsPresented = false;
+                return true;
+            }
             var modal = _application.NavigationProxy.ModalStack;
             if (modal.Count > 0)
             {

@@ -24,7 +24,8 @@ namespace TALRETRA.TestApp
     {
     }
 
-    [Activity(Label = "Drone Assist (tests)", LaunchMode = Android.Content.PM.LaunchMode.SingleTop)]
+    [Activity(Label = "Drone Assist (tests)", LaunchMode = Android.Content.PM.LaunchMode.SingleTask)]
+    [IntentFilter(new[] { Android.Content.Intent.ActionView }, Categories = new[] { Android.Content.Intent.CategoryDefault, Android.Content.Intent.CategoryBrowsable }, DataScheme = NatsSettings.NatsBundleId, DataHost = "local", DataPath = "/auth-complete")]
     public class TestMainActivity : MainActivityBase
     {
         protected override void OnCreate(Bundle bundle)

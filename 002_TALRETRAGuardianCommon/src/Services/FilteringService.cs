@@ -91,6 +91,12 @@ namespace TALRETRA.Guardian.Common.Services
         {
             lock (_gate)
             {
+                // A switch set to the state it already has (as when its cell is bound) changes nothing.
+                if ((Choices.TryGetValue(filter.Title, out var current) ? current : filter.InitialValue) == value)
+                {
+                    return;
+                }
+
                 SetValue(filter, value);
                 Choices[filter.Title] = value;
             }

@@ -52,7 +52,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
             ShowFlightReportsCmd = Navigate(typeof(FlightReportsPage));
             ShowFeedbackCmd = Navigate(typeof(FeedbackPage));
             ShowSettingsCmd = Navigate(typeof(SettingsPage));
-            ShowResourcesCmd = new Command(ShowResources);
+            ShowResourcesCmd = Navigate(typeof(ExternalResourcesPage));
             NavigateToEnrollCommand = new Command(() => _navigationService.NavigateToEnrollPage(false));
             ManageCoverdroneCmd = new Command(async () =>
             {
@@ -154,23 +154,5 @@ namespace TALRETRA.Guardian.Common.ViewModels
 
         private static ICommand Navigate(Type page) =>
             new Command(() => new NavigationEvent { NavigateToPage = page }.Broadcast());
-
-        /// <summary>
-        /// The outside resources (and the tutorial replay) are offered as an action sheet.
-        /// </summary>
-        private void ShowResources()
-        {
-            new ActionSheetEvent
-            {
-                Description = TextResources.Menu_Resources,
-                ActionItems = new ExternalResourcesVm().Commands
-                    .Select(c => new DisplaySheetItem
-                    {
-                        Description = c.Name,
-                        Action = new Command(() => c.Command.Execute(c.CommandParameter))
-                    })
-                    .ToList()
-            }.Broadcast();
-        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -277,6 +278,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
 
         private async Task InitialiseLocation()
         {
+            // The renderer only follows map moves once its map is ready, which it shows by reporting its first region.
+            var mapReady = PubSubBus.Instance.EventStream<MapVisibleRegionEvent>().Where(e => e.Target == MapId).FirstAsync().ToTask();
             var hasPermission = await new GeoLocationService().HasPermissionToUseLocation();
             new ShowUserLocationChangeEvent { HasPermission = hasPermission }.Broadcast();
 
@@ -304,6 +307,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 }
             }
 
+            await mapReady;
             new MapLocationEvent { Lat = lat, Lon = lon, RadiusMeters = Settings.Settings.FlightReportRadiusMeters * 4, Target = MapId }.Broadcast();
         }
 

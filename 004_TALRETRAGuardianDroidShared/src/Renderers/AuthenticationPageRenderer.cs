@@ -98,7 +98,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 
         void AuthError(object sender, AuthenticatorErrorEventArgs e)
         {
-            _ = new TrackErrorEvent("Authentication error: :" + e.Message, e.Exception, nameof(AuthenticationPageRenderer));
+            new TrackErrorEvent("Authentication error: :" + e.Message, e.Exception, nameof(AuthenticationPageRenderer)).Broadcast();
         }
 
         void OnAuthenticationCompleted(object sender, AuthenticatorCompletedEventArgs e)

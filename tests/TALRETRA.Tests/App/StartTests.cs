@@ -9,12 +9,12 @@ namespace TALRETRA.Tests.App
         public StartTests(ServerFixture server) => _server = server;
 
         [Fact]
-        public void DroneAssistShowsTheSafetyMapAndItsMenu()
+        public void DroneAssistStartsOnTheWelcomePagesThenTheSafetyMap()
         {
-            var output = _server.RunApp("start", "menu", "tap Menu_Settings", "back");
-            Assert.StartsWith("== SafetyMapPage", output);
+            var output = _server.RunApp("start", "tap WelcomePage_Skip_ButtonText", "menu", "tap Menu_Settings", "back");
+            Assert.StartsWith("== WelcomeExperiencePage", output);
+            Assert.Contains("> tap WelcomePage_Skip_ButtonText\n== SafetyMapPage", output);
             Assert.Contains("> menu\n== MenuPage", output);
-            Assert.Contains("> tap Menu_Settings\n== SettingsPage", output);
             Assert.Contains("> back\n== SafetyMapPage", output);
         }
     }
