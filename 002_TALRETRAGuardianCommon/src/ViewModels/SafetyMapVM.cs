@@ -43,6 +43,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
         private readonly bool _isStartPage;
         private readonly bool _allowFlightReportStartInPast;
         private readonly bool _isInCreationProcess;
+        private readonly Task _mapReady;
 
         private CancellationTokenSource _mapDataCancellation;
         private List<AAFeature> _mapData = new List<AAFeature>();
@@ -72,6 +73,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
             _isStartPage = isStartPage;
             _allowFlightReportStartInPast = allowFlightReportStartInPast;
             _isInCreationProcess = isInCreationProcess;
+            // The renderer only follows map moves once its map is ready, which it shows by reporting its first region.
+            _mapReady = PubSubBus.Instance.EventStream<MapVisibleRegionEvent>().Where(e => e.Target == MapId).FirstAsync().ToTask();
 
             AdvisoriesVm = new AdvisoriesVM(towerApiService);
             ViewAdvisoryCmd = AdvisoriesVm.ShowDetailsCmd;
@@ -278,8 +281,6 @@ namespace TALRETRA.Guardian.Common.ViewModels
 
         private async Task InitialiseLocation()
         {
-            // The renderer only follows map moves once its map is ready, which it shows by reporting its first region.
-            var mapReady = PubSubBus.Instance.EventStream<MapVisibleRegionEvent>().Where(e => e.Target == MapId).FirstAsync().ToTask();
             var hasPermission = await new GeoLocationService().HasPermissionToUseLocation();
             new ShowUserLocationChangeEvent { HasPermission = hasPermission }.Broadcast();
 
@@ -307,7 +308,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 }
             }
 
-            await mapReady;
+            await _mapReady;
             new MapLocationEvent { Lat = lat, Lon = lon, RadiusMeters = Settings.Settings.FlightReportRadiusMeters * 4, Target = MapId }.Broadcast();
         }
 
@@ -430,13 +431,14 @@ namespace TALRETRA.Guardian.Common.ViewModels
             if (_flightArea != null)
             {
                 var centroid = _flightArea.GeoJsonFeature.FeatureToGeometry().Centroid;
-                new MapLocationEvent
+                var move = new MapLocationEvent
                 {
                     Lat = centroid.Y,
                     Lon = centroid.X,
                     RadiusMeters = _flightArea.Radius ?? Settings.Settings.FlightReportRadiusMeters,
                     Target = MapId
-                }.Broadcast();
+                };
+                _mapReady.ContinueWith(_ => move.Broadcast(), TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
