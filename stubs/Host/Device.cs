@@ -169,6 +169,7 @@ namespace Host
             switch (target)
             {
                 case Button button: button.SendClicked(); return;
+                case ImageButton imageButton: imageButton.SendClicked(); return;
                 case ToolbarItem item: ((IMenuItemController)item).Activate(); return;
                 case ListItem listItem:
                     listItem.List.NotifyRowTapped(listItem.Index, listItem.Cell);
@@ -219,6 +220,7 @@ namespace Host
             {
                 case Label label: Line(output, label, "label", Text(label), Taps(label)); return;
                 case Button button: Line(output, button, "button", button.Text ?? button.ImageSource?.ToString()); return;
+                case ImageButton imageButton: Line(output, imageButton, "button", imageButton.Source?.ToString()); return;
                 case Entry entry: Line(output, entry, "entry", $"{entry.Placeholder} = \"{(entry.IsPassword ? "***" : entry.Text)}\""); return;
                 case Editor editor: Line(output, editor, "editor", $"{editor.Placeholder} = \"{editor.Text}\""); return;
                 case SearchBar search: Line(output, search, "search", $"{search.Placeholder} = \"{search.Text}\""); return;
@@ -325,6 +327,7 @@ namespace Host
             {
                 case Label label: return label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                 case Button button: return button.Text;
+                case ImageButton imageButton: return imageButton.Source?.ToString();
                 case ToolbarItem item: return item.Text;
                 case Entry entry: return entry.Placeholder;
                 case Picker picker: return picker.Title;
