@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using TALRETRA.Lib.FlightService.PublicTypes.Approvers.FlightPlan;
 using TALRETRA.Lib.FlightService.PublicTypes.FlightPlan;
 
 namespace TALRETRA.Lib.FlightService.PublicTypes.FlightApproval
@@ -7,6 +9,7 @@ namespace TALRETRA.Lib.FlightService.PublicTypes.FlightApproval
     /// </summary>
     public class FlightPlanDetail : FlightPlanSummary
     {
+        public List<FlightPlanApproval> Approvals { get; set; }
     }
 
     public class FlightPlanDetailPublic

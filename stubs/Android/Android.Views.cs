@@ -209,6 +209,8 @@ namespace Android.Webkit
 
         public void SetWebViewClient(WebViewClient client) => _client = client;
 
+        public WebViewClient WebViewClient => _client;
+
         public void LoadUrl(string url) => LoadUrl(url, null);
 
         public void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders) => Load(url);

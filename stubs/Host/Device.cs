@@ -54,6 +54,11 @@ namespace Host
                     case "notifications": result = StandInMainThread.Invoke(Notifications); break;
                     case "map": result = StandInMainThread.Invoke(MapShapes); break;
                     case "alert": result = StandInMainThread.Invoke(Alert); break;
+                    case "web":
+                        result = Web(rest);
+                        Settle(TimeSpan.FromSeconds(10));
+                        result += Environment.NewLine + StandInMainThread.Invoke(Screen);
+                        break;
                     default:
                         result = StandInMainThread.Invoke(() => Act(words[0], rest));
                         Settle(TimeSpan.FromSeconds(10));
@@ -103,6 +108,8 @@ namespace Host
                         case SearchBar search: search.Text = text; search.OnSearchButtonPressed(); break;
                         case InputView input: input.Text = text; (input as Entry)?.SendCompleted(); break;
                         case EntryCell cell: cell.Text = text; break;
+                        case DatePicker date: date.Date = DateTime.Parse(text, CultureInfo.InvariantCulture); break;
+                        case TimePicker time: time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture); break;
                         default: throw new InvalidOperationException("not a text field: " + target);
                     }
                     return null;
@@ -145,7 +152,7 @@ namespace Host
         }
 
         public const string Help = "commands: screen, tap <index|text>, pinch <index>, type <index|placeholder> <text>, pick <index> <item>, "
-            + "switch <index> on|off, back, menu, alert, answer <button>, opened, clipboard, notifications, map, tapmap <lat> <lng>, movemap <lat> <lng> [zoom], wait <seconds>, quit";
+            + "switch <index> on|off, back, menu, alert, answer <button>, opened, clipboard, notifications, map, tapmap <lat> <lng>, movemap <lat> <lng> [zoom], web [link text|url], wait <seconds>, quit";
 
         private static (string, string) Split(string rest)
         {
@@ -265,7 +272,7 @@ namespace Host
                 for (var g = 0; g < templated.Count; g++)
                 {
                     var group = templated.GetGroup(g);
-                    output.AppendLine("  -- " + (group.HeaderContent as TextCell)?.Text ?? group.Name);
+                    output.AppendLine("  -- " + (group.HeaderContent is ViewCell header ? Text(header.View) : (group.HeaderContent as TextCell)?.Text ?? group.Name));
                     for (var i = 0; i < group.Count; i++)
                         CellLine(output, new ListItem(list, i, group[i]), group[i], 0);
                 }
@@ -301,13 +308,83 @@ namespace Host
                 case EntryCell e: Line(output, e, "entry", $"{e.Label} {e.Placeholder} = \"{e.Text}\""); break;
                 case TextCell t: Line(output, tappable, "item", string.Join(" | ", new[] { t.Text, t.Detail }.Where(x => !string.IsNullOrEmpty(x)))); break;
                 case ViewCell v when v.View != null:
-                    var texts = v.View.Descendants().Prepend(v.View).OfType<VisualElement>().Where(e => e.IsVisible);
+                    var texts = v.View.Descendants().Prepend(v.View).OfType<VisualElement>().Where(e => Shown(e, v.View) && !(e is ImageButton));
                     Line(output, tappable, "item", string.Join(" | ", texts.Select(e => e is Switch sw ? (sw.IsToggled ? "[on]" : "[off]") : Text(e)).Where(x => !string.IsNullOrEmpty(x))));
-                    foreach (var control in v.View.Descendants().Where(e => e is Switch || e is Button || e is Entry || e is Picker).Cast<VisualElement>().Where(e => e.IsVisible))
+                    foreach (var control in v.View.Descendants().Where(e => e is Switch || e is Button || e is Entry || e is Picker).Cast<VisualElement>().Where(e => Shown(e, v.View)))
                         Walk(output, control, depth + 1);
                     break;
                 default: Line(output, tappable, "item", (cell as ImageCell)?.Text ?? cell.GetType().Name); break;
             }
+        }
+
+        /// <summary>
+        /// What the shown web view's engine would do: the page it is at is fetched (from the stand-in server only), each
+        /// redirect being a navigation its client may take over; with a link's text or an address, that link is followed
+        /// the same way first. Gives the page's text and links.
+        /// </summary>
+        private string Web(string target)
+        {
+            var view = StandInMainThread.Invoke(() => (HeadlessPlatform.GetRenderer(HeadlessPlatform.VisibleChain().SelectMany(p => p.Descendants()).OfType<WebView>().LastOrDefault()
+                ?? throw new InvalidOperationException("no web view is shown")) as WebViewRenderer)?.Control);
+            if (target.Length > 0)
+            {
+                if (_webPage.Url != StandInMainThread.Invoke(() => view.Url))
+                    FetchPage(view);
+                var link = WebLinks().FirstOrDefault(l => string.Equals(l.Text, target, StringComparison.OrdinalIgnoreCase)).Url ?? target;
+                var url = new Uri(new Uri(_webPage.Url), link).ToString();
+                StandInMainThread.Invoke(() => Navigate(view, url));
+            }
+            if (FetchPage(view) is { } refused)
+                return refused;
+            var text = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(_webPage.Html, "<title>.*?</title>|<[^>]+>", " "), @"\s+", " ");
+            return $"web at {_webPage.Url}:{System.Net.WebUtility.HtmlDecode(text).TrimEnd()}"
+                + string.Concat(WebLinks().Select(l => $"{Environment.NewLine}  link {l.Text} -> {l.Url}"));
+        }
+
+        private static readonly System.Net.Http.HttpClient WebClient = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { AllowAutoRedirect = false });
+        private (string Url, string Html) _webPage;
+
+        private string FetchPage(Android.Webkit.WebView view)
+        {
+            for (var hops = 0; hops < 10; hops++)
+            {
+                var url = StandInMainThread.Invoke(() => view.Url);
+                if (!url.StartsWith($"https://{Environment.GetEnvironmentVariable("GUARDIAN_SERVER")}/", StringComparison.Ordinal))
+                    return $"web at {url}: not the stand-in server's, not loaded";
+                using var response = WebClient.GetAsync(url).Result;
+                _webPage = (url, response.Content.ReadAsStringAsync().Result);
+                if (response.Headers.Location == null)
+                    return null;
+                var next = new Uri(new Uri(url), response.Headers.Location).ToString();
+                StandInMainThread.Invoke(() => Navigate(view, next));
+            }
+            return "web: too many redirects";
+        }
+
+        private static void Navigate(Android.Webkit.WebView view, string url)
+        {
+            if (!view.WebViewClient.ShouldOverrideUrlLoading(view, new WebRequest(url)))
+                view.LoadUrl(url);
+        }
+
+        private IEnumerable<(string Text, string Url)> WebLinks() =>
+            System.Text.RegularExpressions.Regex.Matches(_webPage.Html ?? string.Empty, "<a [^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>")
+                .Select(m => (System.Net.WebUtility.HtmlDecode(m.Groups[2].Value), System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)));
+
+        private class WebRequest : Java.Lang.Object, Android.Webkit.IWebResourceRequest
+        {
+            public WebRequest(string url) => Url = Android.Net.Uri.Parse(url);
+
+            public Android.Net.Uri Url { get; }
+        }
+
+        /// <summary>Whether the element and each of its parents up to top are visible.</summary>
+        private static bool Shown(Element element, Element top)
+        {
+            for (var e = element; e != null && e != top.Parent; e = e.Parent)
+                if (e is VisualElement visual && !visual.IsVisible)
+                    return false;
+            return true;
         }
 
         private void Line(StringBuilder output, object target, string kind, string text, string suffix = null)
@@ -335,7 +412,7 @@ namespace Host
                 case SwitchCell cell: return cell.Text;
                 case ListItem item: return (item.Cell as TextCell)?.Text ?? string.Join(" ", (item.Cell as ViewCell)?.View?.Descendants().OfType<Label>().Select(Text) ?? new string[0]);
                 case CollectionItem item: return string.Join(" ", item.View?.Descendants().OfType<Label>().Select(Text) ?? new string[0]);
-                case Layout layout: return string.Join(" ", layout.Descendants().OfType<Label>().Select(Text));
+                case Layout layout: return string.Join(" ", layout.Descendants().OfType<Label>().Where(l => Shown(l, layout)).Select(Text));
                 default: return null;
             }
         }

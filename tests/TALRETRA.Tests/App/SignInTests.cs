@@ -111,8 +111,8 @@ namespace TALRETRA.Tests.App
         public static void Post(ServerFixture server, string pathAndQuery) =>
             Client(server).PostAsync(pathAndQuery, null).Result.EnsureSuccessStatusCode();
 
-        /// <summary>A plan of the configured user's (signed in with another client), from now on for an hour.</summary>
-        public static void PlanFlight(ServerFixture server, string name)
+        /// <summary>A plan of the configured user's (signed in with another client), from now (or minutes later) on for an hour.</summary>
+        public static void PlanFlight(ServerFixture server, string name, string area = "[[[151.2,-33.86],[151.21,-33.86],[151.21,-33.87],[151.2,-33.86]]]", int startInMinutes = 0)
         {
             var client = Client(server);
             var authorize = client.GetAsync("/oauth/v2/authorize?client_id=tests&redirect_uri=https%3A%2F%2Ftests%2F&response_type=code").Result;
@@ -126,8 +126,8 @@ namespace TALRETRA.Tests.App
                 ["name"] = name,
                 ["flightParts"] = new JsonArray(new JsonObject
                 {
-                    ["geography"] = JsonNode.Parse("{\"type\":\"Feature\",\"properties\":{},\"geometry\":{\"type\":\"Polygon\",\"coordinates\":[[[151.2,-33.86],[151.21,-33.86],[151.21,-33.87],[151.2,-33.86]]]}}"),
-                    ["start"] = DateTime.UtcNow.ToString("o"), ["end"] = DateTime.UtcNow.AddHours(1).ToString("o"), ["maxAltitude"] = 100
+                    ["geography"] = JsonNode.Parse("{\"type\":\"Feature\",\"properties\":{},\"geometry\":{\"type\":\"Polygon\",\"coordinates\":" + area + "}}"),
+                    ["start"] = DateTime.UtcNow.AddMinutes(startInMinutes).ToString("o"), ["end"] = DateTime.UtcNow.AddMinutes(startInMinutes + 60).ToString("o"), ["maxAltitude"] = 100
                 })
             };
             client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);

@@ -9,6 +9,7 @@ using TALRETRA.Guardian.Common.ExtendedGeoJson;
 using TALRETRA.Guardian.Common.Extensions;
 using TALRETRA.Guardian.Common.Interfaces;
 using TALRETRA.Guardian.Common.Models;
+using TALRETRA.Guardian.Common.Models.ECommerce;
 using TALRETRA.Guardian.Common.Models.Emergency;
 using TALRETRA.Guardian.Common.Models.FlightReport;
 using TALRETRA.Guardian.Common.PubSub;
@@ -126,9 +127,40 @@ namespace TALRETRA.Guardian.Common.Services.Flight
                 .ToList();
         }
 
+        /// <summary>
+        /// The plan with its full details: the approvers' comments and, from the plan's order, each
+        /// charged approval's line items and payment status, the totals and the payment method.
+        /// </summary>
         public async Task<FlightReportSummary> GetFlightPlan(string id)
         {
-            return ToFlightReportSummary(await Send(() => Client<IFlightPlanClient>().GetPlan(id)));
+            var detail = await Send(() => Client<IFlightPlanClient>().GetPlan(id));
+            var plan = ToFlightReportSummary(detail);
+            var approvals = detail.Approvals ?? new List<FlightPlanApproval>();
+            plan.IsFullDetails = true;
+            plan.ApprovalComments = approvals.Where(a => !string.IsNullOrEmpty(a.Comment)).Select(a => $"{a.ZoneName}: {a.Comment}").ToList();
+            plan.Order = string.IsNullOrEmpty(plan.OrderId) ? null : await OrderService.Instance.GetOrder(plan.OrderId);
+            var lineItems = plan.Order?.LineItems.Where(li => !li.IsRemoved).ToList() ?? new List<TALRETRA.ECommerce.Types.Models.LineItemModel>();
+            plan.FacilityOptions = approvals.Where(a => a.RateCardId != null && lineItems.Any(li => li.RelatedId == a.ZoneId)).Select(a => new FacilityOptionViewModel
+            {
+                FacilityId = a.ZoneId,
+                FacilityName = a.ZoneName,
+                RateCardId = a.RateCardId,
+                AssociatedApprovalState = a.State,
+                ApprovalPaymentStatusDisplay = a.PaymentStatus.ToDisplay(),
+                Items = lineItems.Where(li => li.RelatedId == a.ZoneId)
+                    .Select(li => new Item { Name = li.Item, Rate = li.NetTotal, Tax = li.Tax, TaxRate = li.TaxRate, Currency = li.Currency }).ToList()
+            }).ToList();
+            plan.PaymentNotRequired = lineItems.Count == 0;
+            plan.PaymentMethodIsSetup = !string.IsNullOrEmpty(plan.Order?.PaymentMethodId);
+            plan.AllApprovalsArePaid = plan.FacilityOptions.All(f => f.ApprovalPaymentStatusDisplay == ApprovalPaymentStatusDisplay.PaymentSucceeded);
+            if (plan.Order != null)
+            {
+                plan.OrderTotal = plan.Order.LineItems.GetOrderTotalIncludingTax();
+                // "-" when nothing is left to pay.
+                plan.OutstandingOrderTotal = plan.AllApprovalsArePaid ? "-" : plan.Order.GetOutstandingOrderTotalIncludingTax();
+            }
+
+            return plan;
         }
 
         public async Task<FlightReportSummary> CancelFlightPlan(string id)
@@ -415,6 +447,8 @@ namespace TALRETRA.Guardian.Common.Services.Flight
 
             var parts = plan.FlightParts ?? new List<FlightPart>();
             var feature = parts.FirstOrDefault()?.Geography;
+            // The map keeps features by id; an area sent without one is known by the plan's id.
+            feature = feature == null || feature.Id != null ? feature : new Feature(feature.Geometry, feature.Properties, plan.Id);
             var centre = feature?.FeatureToGeometry().Centroid;
             string serialNumber = null;
             plan.DroneDetails?.RegistrationIds?.TryGetValue(FlightConsts.DroneSerialNumber, out serialNumber);
