@@ -572,6 +572,7 @@ namespace StandIn.Server
                         return Json.Error(409, f.Completed != null ? "the flight is completed" : "an emergency is already declared");
                     }
                     f.Emergency = new JsonObject { ["reasonId"] = body.Str("reasonId"), ["reason"] = body.Str("reason"), ["declaredAt"] = Json.Iso(DateTime.UtcNow) };
+                    Console.Error.WriteLine($"emergency declared for flight {f.Id}: {body.Str("reasonId")} ({body.Str("reason")})");
                     return Results.Json(FlightJson(f));
                 }
             });

@@ -111,6 +111,11 @@ namespace TALRETRA.Tests.App
         public static void Post(ServerFixture server, string pathAndQuery) =>
             Client(server).PostAsync(pathAndQuery, null).Result.EnsureSuccessStatusCode();
 
+        /// <summary>Issues a flight instruction to a flight, as its operator does.</summary>
+        public static void Instruct(ServerFixture server, string flightId, string instruction) =>
+            Client(server).PostAsync("/operator/instructions", new StringContent(new JsonObject { ["flightId"] = flightId, ["instruction"] = instruction }.ToJsonString(), Encoding.UTF8, "application/json"))
+                .Result.EnsureSuccessStatusCode();
+
         /// <summary>A plan of the configured user's (signed in with another client), from now (or minutes later) on for an hour.</summary>
         public static void PlanFlight(ServerFixture server, string name, string area = "[[[151.2,-33.86],[151.21,-33.86],[151.21,-33.87],[151.2,-33.86]]]", int startInMinutes = 0)
         {
@@ -128,7 +133,9 @@ namespace TALRETRA.Tests.App
                 {
                     ["geography"] = JsonNode.Parse("{\"type\":\"Feature\",\"properties\":{},\"geometry\":{\"type\":\"Polygon\",\"coordinates\":" + area + "}}"),
                     ["start"] = DateTime.UtcNow.AddMinutes(startInMinutes).ToString("o"), ["end"] = DateTime.UtcNow.AddMinutes(startInMinutes + 60).ToString("o"), ["maxAltitude"] = 100
-                })
+                }),
+                // As the app's own plans carry them (starting a flight reads the phone number).
+                ["contactDetails"] = new JsonObject { ["phoneNumber"] = "+61400000000" }
             };
             client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
             client.PostAsync("/flightapprovals", new StringContent(plan.ToJsonString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
