@@ -1,8 +1,14 @@
-// Stand-in for Firebase (Firebase.Iid, Firebase.Messaging; not on this machine, and no push service to reach): only the members this app calls.
+// Stand-in for Firebase (Firebase.Iid, Firebase.Messaging; not on this machine): only the members this app calls; messages come from the push server the device is set to.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Text.Json;
+using System.Threading;
+using Android.App;
 using Android.OS;
 using Android.StandIn;
 
@@ -29,6 +35,7 @@ namespace Firebase.Iid
                 File.WriteAllText(file, id + ":" + Convert.ToBase64String(Guid.NewGuid().ToByteArray().Concat(Guid.NewGuid().ToByteArray()).ToArray()));
             }
             var parts = File.ReadAllText(file).Split(':', 2);
+            Firebase.Messaging.FirebaseMessagingService.Connect(parts[0] + ":" + parts[1]);
             return new Android.Gms.Tasks.Task(new Result(parts[0], parts[0] + ":" + parts[1]));
         }
 
@@ -50,6 +57,45 @@ namespace Firebase.Messaging
 {
     public class FirebaseMessagingService : Android.App.Service
     {
+        const string MessagingEvent = "com.google.firebase.MESSAGING_EVENT";
+        static bool _connected;
+
+        /// <summary>
+        /// Stand-in for the connection to FCM, made once the app has its token: a worker thread fetches the messages
+        /// queued for the token at StandInDevice.PushServer (waiting up to 20 s for one) and hands each to a new
+        /// instance of the app's [Service] for MESSAGING_EVENT, as Android does. Without a push server, nothing arrives.
+        /// </summary>
+        internal static void Connect(string token)
+        {
+            if (_connected || StandInDevice.PushServer == null)
+                return;
+            _connected = true;
+            var app = StandInDevice.AppAssembly;
+            var service = app.GetReferencedAssemblies().Select(Assembly.Load).Prepend(app).SelectMany(a => a.GetTypes())
+                .First(t => typeof(FirebaseMessagingService).IsAssignableFrom(t) && t.GetCustomAttribute<ServiceAttribute>() != null
+                    && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(MessagingEvent)));
+            var url = $"https://{StandInDevice.PushServer}/operator/push/pending?wait=20&token={Uri.EscapeDataString(token)}";
+            var connection = new Thread(() =>
+            {
+                using var http = new HttpClient();
+                while (true)
+                {
+                    List<Dictionary<string, string>> messages;
+                    try { messages = JsonSerializer.Deserialize<List<Dictionary<string, string>>>(http.GetStringAsync(url).Result); }
+                    catch (Exception) { Thread.Sleep(1000); continue; }
+                    foreach (var message in messages)
+                    {
+                        var bundle = new Bundle();
+                        foreach (var (key, value) in message)
+                            bundle.PutString(key, value);
+                        try { ((FirebaseMessagingService)Activator.CreateInstance(service)).OnMessageReceived(new RemoteMessage(bundle)); }
+                        catch (Exception e) { StandInMainThread.Post(() => ExceptionDispatchInfo.Throw(e)); } // the app crashes
+                    }
+                }
+            }) { IsBackground = true, Name = "fcm" };
+            MainLoop.Post(connection.Start); // once the app's callback that asked for the token has returned
+        }
+
         public virtual void OnMessageReceived(RemoteMessage message)
         {
         }

@@ -1,6 +1,7 @@
 // Stand-in only (not an Android API): the settings of the stand-in device that the host runner sets
 // and the stand-ins read: the app-data folder (kept between runs), the device's location, and what
-// the app asked the device to open (links, e-mails), so a run can list it; and what the host reads of it:
+// the app asked the device to open (links, e-mails), so a run can list it, and the push service it is
+// connected to; and what the host reads of it:
 // the running activities, the maps shown, the notification tray and the alarms set.
 using System;
 using System.Collections.Generic;
@@ -22,6 +23,9 @@ namespace Android.StandIn
         public static double Longitude { get; set; } = 151.2093;
 
         public static List<string> Opened { get; } = new List<string>();
+
+        /// <summary>The push service ("host:port") the Firebase stand-in fetches this device's messages from; none: no message arrives.</summary>
+        public static string PushServer { get; set; }
 
         static string _packageName;
 

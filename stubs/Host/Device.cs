@@ -1,5 +1,5 @@
 // The host runner's commands: what a person does with the phone (look, tap, type, pick, switch, pinch,
-// back, open the menu, answer an alert) and what they can see of the device (links and e-mails
+// back, open the menu, answer an alert, tap a notification) and what they can see of the device (links and e-mails
 // opened, notifications, the map's shapes), driven on the stand-in device's main thread.
 using System;
 using System.Collections;
@@ -81,6 +81,7 @@ namespace Host
             var quiet = 0;
             while (DateTime.UtcNow < until && (full || quiet < 5))
             {
+                StandInDevice.Alarms.RunDue(DateTimeOffset.UtcNow);
                 StandInMainThread.Drain(TimeSpan.FromSeconds(1));
                 Thread.Sleep(100);
                 quiet = HeadlessPlatform.Alerts.Count + HeadlessPlatform.ActionSheets.Count > 0 ? 5 : quiet + 1;
@@ -137,6 +138,13 @@ namespace Host
                     flyout.IsPresented = true;
                     return null;
                 case "answer": return HeadlessPlatform.Answer(rest) ? null : "no alert is waiting";
+                case "tapnotification":
+                    // As the tray does: the notification's content intent is sent, and an auto-cancel one goes.
+                    var tapped = StandInDevice.Notifications.GetActiveNotifications().Single(n => n.Id == int.Parse(rest, CultureInfo.InvariantCulture));
+                    tapped.Notification.ContentIntent?.Send();
+                    if (tapped.Notification.Flags.HasFlag(NotificationFlags.AutoCancel))
+                        StandInDevice.Notifications.Cancel(tapped.Id);
+                    return null;
                 case "help": return Help;
                 case "tapmap":
                     var (lat, lng) = Split(rest);
@@ -152,7 +160,7 @@ namespace Host
         }
 
         public const string Help = "commands: screen, tap <index|text>, pinch <index>, type <index|placeholder> <text>, pick <index> <item>, "
-            + "switch <index> on|off, back, menu, alert, answer <button>, opened, clipboard, notifications, map, tapmap <lat> <lng>, movemap <lat> <lng> [zoom], web [link text|url], wait <seconds>, quit";
+            + "switch <index> on|off, back, menu, alert, answer <button>, opened, clipboard, notifications, tapnotification <id>, map, tapmap <lat> <lng>, movemap <lat> <lng> [zoom], web [link text|url], wait <seconds>, quit";
 
         private static (string, string) Split(string rest)
         {

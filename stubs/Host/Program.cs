@@ -31,6 +31,8 @@ namespace Host
                     default: Console.Error.WriteLine(Usage); return 2;
                 }
             }
+            // The stand-in device gets its pushes from the app's server (the stand-in server queues them per token).
+            StandInDevice.PushServer = Environment.GetEnvironmentVariable("GUARDIAN_SERVER");
             var device = new Device(Console.Out);
             device.Start(launcher ?? (app == "guardian" ? typeof(TALRETRA.Guardian.Droid.SplashActivity).Assembly : typeof(Nats.Droid.SplashActivity).Assembly));
             Console.WriteLine(device.Run("screen"));

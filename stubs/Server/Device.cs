@@ -107,14 +107,24 @@ namespace StandIn.Server
                 }
             });
 
-            // The device stand-in's Firebase side fetches what was queued for its token; each message once.
-            app.MapGet("/operator/push/pending", (string token) =>
+            // The device stand-in's Firebase side fetches what was queued for its token; each message once. With
+            // wait=S (up to 30) an empty queue is watched for up to S seconds (while the device is connected) before
+            // the (empty) answer.
+            app.MapGet("/operator/push/pending", async (string token, int? wait, CancellationToken gone) =>
             {
-                lock (Gate)
+                var until = DateTime.UtcNow.AddSeconds(Math.Min(wait ?? 0, 30));
+                while (!gone.IsCancellationRequested)
                 {
-                    var queued = _pendingPushes.Remove(token, out var list) ? list : new List<Dictionary<string, string>>();
-                    return Results.Json(queued);
+                    lock (Gate)
+                    {
+                        if (_pendingPushes.Remove(token, out var list) || DateTime.UtcNow >= until)
+                        {
+                            return Results.Json(list ?? new List<Dictionary<string, string>>());
+                        }
+                    }
+                    await Task.Delay(200);
                 }
+                return Results.Empty;
             });
 
             user.MapPost("/api/v1/enrollment", (HttpContext c) =>

@@ -671,7 +671,7 @@ namespace StandIn.Server
                         Id = NewId(), FlightId = f.Id, Text = body.Str("instruction")!, InstructorId = body.Str("instructorId") ?? "operator", IssuedAt = DateTime.UtcNow
                     };
                     _instructions.Add(instruction);
-                    var pushed = Push(f.UserId, new() { ["message"] = instruction.Text, ["alertId"] = "Instruction", ["instructionId"] = instruction.Id, ["flightId"] = f.Id });
+                    var pushed = Push(f.UserId, new() { ["message"] = instruction.Text, ["alertId"] = "Instruction", ["instructionId"] = instruction.Id, ["flightId"] = f.Id, ["flightPlanId"] = f.PlanId });
                     var answer = InstructionJson(instruction);
                     answer["pushedTo"] = new JsonArray(pushed.Select(t => (JsonNode)t).ToArray());
                     return Results.Json(answer, statusCode: 201);

@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using TALRETRA.Guardian.Common.Extensions;
 using TALRETRA.Guardian.Common.Interfaces;
 using TALRETRA.Guardian.Common.Models;
+using TALRETRA.Guardian.Common.Models.FlightReport;
 using TALRETRA.Guardian.Common.Models.RequestModels;
+using TALRETRA.Guardian.Common.Pages.Xaml;
 using TALRETRA.Guardian.Common.PubSub;
+using TALRETRA.Guardian.Common.Services.ExternalApis;
+using TALRETRA.Guardian.Common.Services.Instructions;
+using TALRETRA.Guardian.Common.ViewModels;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 
@@ -15,8 +21,8 @@ namespace TALRETRA.Guardian.Common.Services
     /// <summary>
     /// Registers this installation's push token with the backend for the signed-in user, so
     /// alerts and instructions reach the device, and hands incoming pushes to the app as
-    /// PushNotificationEvents. Platforms supply the registration URL. A null dependency is taken
-    /// from the app's shared instances.
+    /// PushNotificationEvents; a tapped one opens the page of the plan it is about. Platforms
+    /// supply the registration URL. A null dependency is taken from the app's shared instances.
     /// </summary>
     public abstract class BasePushNotificationService : IPushNotificationService
     {
@@ -77,6 +83,52 @@ namespace TALRETRA.Guardian.Common.Services
         public void ClickedNotification(PushNotificationModel notification)
         {
             new PushNotificationEvent { Status = PushEvent.Clicked, Notification = notification }.Broadcast();
+            OpenPlanPage(notification.AdditionalData).FireAndForgetSafeAsync();
+        }
+
+        /// <summary>
+        /// A tap on a push about a plan opens it: an instruction full screen, the plan's airspace
+        /// alerts, an expired plan or a withdrawn approval full screen, or else the plan's details.
+        /// </summary>
+        private static async Task OpenPlanPage(IDictionary<string, string> data)
+        {
+            if (data == null || !data.TryGetValue("flightPlanId", out var flightPlanId))
+            {
+                return;
+            }
+
+            var reports = new FlightReportApiService(HttpClientFactory.Instance, DependencyService.Get<IDeviceDetailsService>());
+            var summary = new FlightPlanSummaryVm(await reports.GetFlightReportSummaryByFlightPlanId(flightPlanId), null, reports);
+            var state = new Dictionary<string, object> { [nameof(FlightPlanSummaryVm)] = summary };
+            Type page = null;
+            if (data.TryGetValue("instructionId", out var instructionId))
+            {
+                state["FlightInstruction"] = await FlightInstructionService.Instance.GetInstruction(instructionId);
+            }
+            else if (data.TryGetValue("alertId", out var alertId) && alertId == summary.Plan.RtdAlertId)
+            {
+                page = typeof(ActiveAlertPage);
+            }
+            else if (summary.AggregatedState == AggregatedApprovalState.FlightExpired || data.IsFlightRequiresCompletionReminder())
+            {
+                state["AlertType"] = FullScreenAlertType.FlightPlanExpired;
+            }
+            else if (summary.AggregatedState is AggregatedApprovalState.Withdrawn or AggregatedApprovalState.TakeoffApprovalWithdrawn)
+            {
+                state["AlertType"] = FullScreenAlertType.FlightApprovalWithdrawn;
+            }
+            else
+            {
+                page = Settings.Settings.UseV2FlightReportPage ? typeof(FlightReportDetailPageV2) : typeof(FlightReportDetailPage);
+            }
+
+            // A full-screen alert opens over everything else.
+            new NavigationEvent
+            {
+                NavigateToModal = page == null ? typeof(FullScreenAlertPage) : null,
+                NavigateToPage = page,
+                NavigateParams = state
+            }.Broadcast();
         }
 
         /// <summary>

@@ -116,6 +116,11 @@ namespace TALRETRA.Tests.App
             Client(server).PostAsync("/operator/instructions", new StringContent(new JsonObject { ["flightId"] = flightId, ["instruction"] = instruction }.ToJsonString(), Encoding.UTF8, "application/json"))
                 .Result.EnsureSuccessStatusCode();
 
+        /// <summary>Raises an airspace alert (traffic at a point) for a plan whose alerts are on.</summary>
+        public static void Alert(ServerFixture server, string flightPlanId, double lat, double lng) =>
+            Client(server).PostAsync("/operator/alerts", new StringContent(new JsonObject { ["flightPlanId"] = flightPlanId, ["lat"] = lat, ["lng"] = lng }.ToJsonString(), Encoding.UTF8, "application/json"))
+                .Result.EnsureSuccessStatusCode();
+
         /// <summary>A plan of the configured user's (signed in with another client), from now (or minutes later) on for an hour.</summary>
         public static void PlanFlight(ServerFixture server, string name, string area = "[[[151.2,-33.86],[151.21,-33.86],[151.21,-33.87],[151.2,-33.86]]]", int startInMinutes = 0)
         {

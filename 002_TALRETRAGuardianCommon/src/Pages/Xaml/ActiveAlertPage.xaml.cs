@@ -59,6 +59,13 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             ViewModel.SetUp().FireAndForgetSafeAsync();
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Loads the plan's alerts and, while they are live, keeps polling them.
+            ViewModel?.OnAppearing().FireAndForgetSafeAsync();
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
