@@ -90,8 +90,8 @@ namespace StandIn.Server
                 ["units"] = 1,
                 ["pricePerUnit"] = i.Price,
                 ["netTotal"] = i.Price,
-                ["tax"] = Math.Round(i.Price * i.TaxRate, 2),
-                ["taxRate"] = (i.TaxRate * 100).ToString("0.##", CultureInfo.InvariantCulture) + "%",
+                ["tax"] = Math.Round(i.Price * i.TaxRate / 100, 2),
+                ["taxRate"] = i.TaxRate.ToString("0.##", CultureInfo.InvariantCulture) + "%",
                 ["currency"] = i.Currency,
                 ["lineItemType"] = "Charge"
             }).ToArray()),
@@ -170,7 +170,7 @@ namespace StandIn.Server
                     string E(string? s) => WebUtility.HtmlEncode(s ?? "");
                     var save = QueryHelpers.AddQueryString("/payment/method/save", new Dictionary<string, string?> { ["orderId"] = orderId, ["session"] = session, ["returnUrl"] = returnUrl });
                     return Json.Html("Payment method",
-                        $"<p id=\"order\">Order {E(order.Id)}: {string.Join(", ", items.Select(i => E(i.Item)))}; total {items.Sum(i => i.Price + Math.Round(i.Price * i.TaxRate, 2)).ToString("0.00", CultureInfo.InvariantCulture)} {E(items.FirstOrDefault()?.Currency)}</p>" +
+                        $"<p id=\"order\">Order {E(order.Id)}: {string.Join(", ", items.Select(i => E(i.Item)))}; total {items.Sum(i => i.Price + Math.Round(i.Price * i.TaxRate / 100, 2)).ToString("0.00", CultureInfo.InvariantCulture)} {E(items.FirstOrDefault()?.Currency)}</p>" +
                         $"<p id=\"method\">Payment method: {E(order.PaymentMethodId ?? "none")}</p>" +
                         $"<form method=\"post\" action=\"/payment/method/save\"><input type=\"hidden\" name=\"orderId\" value=\"{E(orderId)}\"><input type=\"hidden\" name=\"session\" value=\"{E(session)}\">" +
                         $"<input type=\"hidden\" name=\"returnUrl\" value=\"{E(returnUrl)}\"><button type=\"submit\">Save the test card</button></form>" +

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using TALRETRA.Guardian.Common;
+using TALRETRA.Guardian.Common.Extensions;
 using TALRETRA.Guardian.Common.Models;
 using TALRETRA.Guardian.Common.Settings;
 using TALRETRA.Guardian.Common.ViewModels;
@@ -37,6 +38,7 @@ namespace TALRETRA.Guardian.Common.ExtendedGeoJson
                 // them again; a null is first replaced with an empty string so Markdig gets input.
                 utmStatus.Description = Markdown.ToHtml(utmStatus.Description ??= string.Empty);
                 utmStatus.Title = Markdown.ToHtml(utmStatus.Title ??= string.Empty);
+                utmStatus.RateCardViewModels = utmStatus.RateCards.ToDictionary(c => c.Key, c => c.Value.Select(r => r.ToViewModel()).ToList());
                 UtmStatus = utmStatus;
             }
             if (TryDeserializeProperty("contact", out Contact contact))

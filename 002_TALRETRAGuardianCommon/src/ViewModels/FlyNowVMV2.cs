@@ -558,8 +558,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 {
                     Name = $"{c.FacilityName}: {r.Name}",
                     Rate = r.Rate,
-                    Tax = r.Rate * (r.TaxRate ?? 0),
-                    TaxRate = r.TaxRate?.ToString("P0"),
+                    Tax = r.Rate / 100 * (r.TaxRate ?? 0),
+                    TaxRate = (r.TaxRate / 100)?.ToString("P0"),
                     Currency = r.Currency
                 }))
                 .ToList();

@@ -101,6 +101,20 @@ namespace TALRETRA.Tests.App
             Assert.Matches(@"PATCH /flightapprovals/\w+ -> 200", _server.Log);
         }
 
+        [Fact]
+        public void InGuardianAnAreaOverAZoneWithARateCardGetsTheRateStepAndItsPaymentSummary()
+        {
+            var output = _server.RunGuardian("plan-ratecard", PlaceArea("-33.869", "151.263").Concat(new[]
+            {
+                "answer ButtonText_OK", "tap FlyNow_Recreational", "type FlightDetails_TitlePlaceholder Bay run", "tap FlyNow_Next",
+                "type FlyNow_MobileNumberPlaceholder 0412345678", "tap FlyNow_Next", "type FlyNowPage_DroneMakePlaceholder DJI",
+                "type FlyNowPage_DroneModelPlaceholder Mavic 3", "type FlyNowPage_DroneWeightPlaceholder 0.9", "tap FlyNow_Next", "switch 8 on"
+            }).ToArray());
+
+            Assert.Contains("[4] label Rose Bay water aerodrome\n[5] label FlyNow_ECommerce_SelectServiceLevelText\n[6] label Standard approval\n", After(output, "tap FlyNow_Next"));
+            Assert.Contains("[9] label Rose Bay water aerodrome: Standard approval\n[10] label $27.50\n", After(output, "switch 8 on"));
+        }
+
         private static DateTime Time(JsonNode node) => DateTime.Parse((string)node, null, System.Globalization.DateTimeStyles.AdjustToUniversal);
 
         private IEnumerable<JsonNode> Plans() => Api(HttpMethod.Get, "/flightapprovals", null).AsArray();
