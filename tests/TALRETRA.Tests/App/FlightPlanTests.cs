@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Security.Cryptography.X509Certificates;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace TALRETRA.Tests.App
@@ -119,24 +115,6 @@ namespace TALRETRA.Tests.App
 
         private IEnumerable<JsonNode> Plans() => Api(HttpMethod.Get, "/flightapprovals", null).AsArray();
 
-        /// <summary>The configured user's call to the stand-in server, signed in with the tests' own client.</summary>
-        private JsonNode Api(HttpMethod method, string path, JsonNode body)
-        {
-            var certificate = X509Certificate2.CreateFromPem(File.ReadAllText(_server.CertificateFile));
-            using var client = new HttpClient(new HttpClientHandler
-            {
-                AllowAutoRedirect = false,
-                ServerCertificateCustomValidationCallback = (_, presented, _, _) => presented.RawData.AsSpan().SequenceEqual(certificate.RawData)
-            }) { BaseAddress = new Uri($"https://127.0.0.1:{_server.Port}") };
-            var authorize = client.GetAsync("/oauth/v2/authorize?client_id=tests&redirect_uri=https%3A%2F%2Ftests%2F&response_type=code").Result;
-            var token = JsonNode.Parse(client.PostAsync("/oauth/v2/token", new FormUrlEncodedContent(new Dictionary<string, string>
-            {
-                ["grant_type"] = "authorization_code", ["client_id"] = "tests", ["redirect_uri"] = "https://tests/",
-                ["code"] = HttpUtility.ParseQueryString(authorize.Headers.Location.Query)["code"]
-            })).Result.Content.ReadAsStringAsync().Result)["access_token"].ToString();
-            var request = new HttpRequestMessage(method, path) { Content = body == null ? null : new StringContent(body.ToJsonString(), Encoding.UTF8, "application/json") };
-            request.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
-            return JsonNode.Parse(client.SendAsync(request).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
-        }
+        private JsonNode Api(HttpMethod method, string path, JsonNode body) => Operator.AsUser(_server, method, path, body);
     }
 }

@@ -124,13 +124,6 @@ namespace TALRETRA.Tests.App
         /// <summary>A plan of the configured user's (signed in with another client), from now (or minutes later) on for an hour.</summary>
         public static void PlanFlight(ServerFixture server, string name, string area = "[[[151.2,-33.86],[151.21,-33.86],[151.21,-33.87],[151.2,-33.86]]]", int startInMinutes = 0)
         {
-            var client = Client(server);
-            var authorize = client.GetAsync("/oauth/v2/authorize?client_id=tests&redirect_uri=https%3A%2F%2Ftests%2F&response_type=code").Result;
-            var code = HttpUtility.ParseQueryString(authorize.Headers.Location.Query)["code"];
-            var token = JsonNode.Parse(client.PostAsync("/oauth/v2/token", new FormUrlEncodedContent(new Dictionary<string, string>
-            {
-                ["grant_type"] = "authorization_code", ["client_id"] = "tests", ["code"] = code, ["redirect_uri"] = "https://tests/"
-            })).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result)["access_token"].ToString();
             var plan = new JsonObject
             {
                 ["name"] = name,
@@ -142,8 +135,22 @@ namespace TALRETRA.Tests.App
                 // As the app's own plans carry them (starting a flight reads the phone number).
                 ["contactDetails"] = new JsonObject { ["phoneNumber"] = "+61400000000" }
             };
-            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
-            client.PostAsync("/flightapprovals", new StringContent(plan.ToJsonString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            AsUser(server, HttpMethod.Post, "/flightapprovals", plan);
+        }
+
+        /// <summary>The configured user's call to the server, signed in with the tests' own client.</summary>
+        public static JsonNode AsUser(ServerFixture server, HttpMethod method, string path, JsonNode body = null)
+        {
+            using var client = Client(server);
+            var authorize = client.GetAsync("/oauth/v2/authorize?client_id=tests&redirect_uri=https%3A%2F%2Ftests%2F&response_type=code").Result;
+            var code = HttpUtility.ParseQueryString(authorize.Headers.Location.Query)["code"];
+            var token = JsonNode.Parse(client.PostAsync("/oauth/v2/token", new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                ["grant_type"] = "authorization_code", ["client_id"] = "tests", ["code"] = code, ["redirect_uri"] = "https://tests/"
+            })).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result)["access_token"].ToString();
+            var request = new HttpRequestMessage(method, path) { Content = body == null ? null : new StringContent(body.ToJsonString(), Encoding.UTF8, "application/json") };
+            request.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
+            return JsonNode.Parse(client.SendAsync(request).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
         }
 
         private static HttpClient Client(ServerFixture server)
