@@ -3,26 +3,11 @@ using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Nats.Common;
-using TALRETRA.Guardian.Common.Controls;
-using TALRETRA.Guardian.Common.Pages.Code;
 using TALRETRA.Guardian.Common.Services;
 using TALRETRA.Guardian.Common.Settings;
 using TALRETRA.Guardian.Droid.Shared;
-using TALRETRA.Guardian.Droid.Shared.Renderers;
 using TALRETRA.Guardian.Droid.Shared.Services;
 using Xamarin.Forms;
-
-[assembly: ExportRenderer(typeof(CustomMap), typeof(CustomMapRenderer))]
-[assembly: ExportRenderer(typeof(AuthenticationPage), typeof(AuthenticationPageRenderer))]
-[assembly: ExportRenderer(typeof(CenterTextDatePicker), typeof(CenterTextDatePickerRenderer))]
-[assembly: ExportRenderer(typeof(CenterTextPicker), typeof(CenterTextPickerRenderer))]
-[assembly: ExportRenderer(typeof(CenterTextTimePicker), typeof(CenterTextTimePickerRenderer))]
-[assembly: ExportRenderer(typeof(CustomContentPageNoBackBtn), typeof(CustomContentPageNoBackBtnRenderer))]
-[assembly: ExportRenderer(typeof(BorderedEntry), typeof(CustomEntryRenderer))]
-[assembly: ExportRenderer(typeof(BorderedPicker), typeof(CustomPickerRenderer))]
-[assembly: ExportRenderer(typeof(TintedSwitchCell), typeof(CustomSwitchRenderer))]
-[assembly: ExportRenderer(typeof(CustomWebView), typeof(CustomWebViewRenderer))]
-[assembly: ExportRenderer(typeof(FullWidthWebView), typeof(FullWidthWebViewRender))]
 
 namespace Nats.Droid
 {

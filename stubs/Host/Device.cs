@@ -482,8 +482,9 @@ namespace Host
                     && typeof(TALRETRA.Guardian.Droid.Shared.Renderers.CustomMapRenderer).GetField("_currentMap", Private).GetValue(renderer) == map
                     && typeof(TALRETRA.Guardian.Droid.Shared.Renderers.CustomMapRenderer).GetField("_featureCache", Private).GetValue(renderer)
                         is TALRETRA.Guardian.Droid.Shared.Renderers.CustomMapRendererCache cache
-                    && cache.GetByShapeId(shapeId) is { } feature)
-                    return $" | {TALRETRA.Guardian.Common.Extensions.GeoJsonExtensions.AsAAFeature(feature).Name} ({TALRETRA.Guardian.Common.Extensions.GeoJsonExtensions.AsAAFeature(feature).Category})";
+                    && cache.GetByShapeId(shapeId) is { } feature
+                    && TALRETRA.Guardian.Common.Extensions.GeoJsonExtensions.AsAAFeature(feature) is { } zone)
+                    return $" | {zone.Name} ({zone.Category})";
             }
             return string.Empty;
         }

@@ -42,8 +42,6 @@ namespace TALRETRA.TestApp
     {
         public static int Main(string[] args)
         {
-            // The app's renderers are registered in the Drone Assist app's assembly.
-            System.Runtime.CompilerServices.RuntimeHelpers.RunModuleConstructor(typeof(Nats.Droid.MainActivity).Module.ModuleHandle);
             return Host.Program.Run(args, typeof(Program).Assembly);
         }
     }
