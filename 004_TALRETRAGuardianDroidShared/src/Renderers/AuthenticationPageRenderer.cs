@@ -149,6 +149,10 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
                     Account = e.Account,
                 }.Broadcast();
             }
+            finally
+            {
+                Xamarin.Forms.Application.Current.Properties.Remove(CONTEXT_PROPERTY_KEY);
+            }
         }
 
         /// <summary>

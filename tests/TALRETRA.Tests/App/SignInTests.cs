@@ -23,11 +23,13 @@ namespace TALRETRA.Tests.App
         [Fact]
         public void SignInShowsTheUserKeepsItOverARestartAndSignsOut()
         {
-            var first = _server.RunApp("signin", FirstSignIn.Append("tap Settings_Diagnostics_ButtonText").ToArray());
+            // A layer switched off after signing in is kept too (the sign-in leaves nothing in the app's properties that cannot be saved).
+            var first = _server.RunApp("signin", FirstSignIn.Concat(new[] { "tap Settings_Diagnostics_ButtonText", "menu", "switch Airspace off" }).ToArray());
             Assert.Contains($"> {SignIn}\n== SettingsPage: Settings_Title\n[0] button Settings_Logout_ButtonText", first);
             Assert.Contains("Id  :  pilot-0001 Email Address  :  pilot@example.com First Name  :  Alex Last Name  :  Pilot Mobile Number  :  +61400000000", first);
 
             var restarted = _server.RunApp("signin", "menu", "tap Menu_Settings", "tap Settings_Logout_ButtonText", "wait 1");
+            Assert.Contains("[1] switch Airspace: off", restarted);
             Assert.Contains("> tap Menu_Settings\n== SettingsPage: Settings_Title\n[0] button Settings_Logout_ButtonText", restarted);
             Assert.Contains("> wait 1\n== SettingsPage: Settings_Title\n[0] button Settings_Login_ButtonText", restarted);
             // Signing out removed the device's push registration (its id holds a "/").
