@@ -47,7 +47,7 @@ namespace TALRETRA.Guardian.Droid.Shared
                         var circle = new GeometricShapeFactory(factory)
                         {
                             Centre = point.ToNtsCoord().ToPoint().Transform(transform).Coordinate,
-                            Size = radius.Value,
+                            Size = radius.Value * 2,
                             NumPoints = 100
                         };
                         ntsGeom = circle.CreateCircle();

@@ -457,7 +457,7 @@ namespace Host
             foreach (var map in StandInDevice.Maps)
             {
                 var camera = map.CameraPosition;
-                output.AppendLine($"map at {camera.Target.Latitude:0.####},{camera.Target.Longitude:0.####} zoom {camera.Zoom:0.#}");
+                output.AppendLine($"map at {camera.Target.Latitude:0.####},{camera.Target.Longitude:0.####} zoom {camera.Zoom:0.#} my-location {(map.MyLocationEnabled ? "on" : "off")}");
                 foreach (var p in map.Polygons)
                     output.AppendLine($"polygon {p.Id} {p.Points.Count} points fill #{p.FillColor:X8} stroke #{p.StrokeColor:X8} width {p.StrokeWidth}{Zone(map, p.Id)}");
                 foreach (var c in map.Circles)

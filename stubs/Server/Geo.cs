@@ -1,4 +1,5 @@
 // Stand-in for the backend's map data service: the zones of mapdata.geojson filtered by the requested box, the tower advisories report and rate cards; GeoJSON to geometry.
+using System.Globalization;
 using System.Text.Json.Nodes;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.Utilities;
@@ -22,6 +23,7 @@ namespace StandIn.Server
     {
         static readonly GeometryFactory Factory = new(new PrecisionModel(), 4326);
         readonly List<Zone> _zones = new();
+        List<JsonObject> _places = new(), _weather = new();
 
         void LoadZones()
         {
@@ -47,6 +49,8 @@ namespace StandIn.Server
                 };
                 _zones.Add(zone);
             }
+            _places = (root.Node("places") as JsonArray)?.OfType<JsonObject>().ToList() ?? new();
+            _weather = (root.Node("weather") as JsonArray)?.OfType<JsonObject>().ToList() ?? new();
         }
 
         /// <summary>
@@ -149,7 +153,7 @@ namespace StandIn.Server
             });
 
             // The hazards of the box: each zone with its data file's factor, drone flights (open plans) as 20;
-            // per category and overall the highest. This stand-in has no weather source, so weather is null.
+            // per category and overall the highest. The weather is the data file's for the area holding the box's centre (none outside them).
             anyToken.MapPost("/ops/tower/report", async (HttpRequest request) =>
             {
                 var body = await Json.Read(request);
@@ -183,7 +187,30 @@ namespace StandIn.Server
                         hazardFactorName = HazardName(f.Factor), hazardFactor = f.Factor
                     })
                 };
-                return Results.Json(new { advisories = types.Contains("advisories") ? advisories : null, weather = (object?)null });
+                var weather = _weather.FirstOrDefault(a => Box(a.Num("n") ?? 0, a.Num("e") ?? 0, a.Num("s") ?? 0, a.Num("w") ?? 0).Contains(box.Centroid));
+                return Results.Json(new
+                {
+                    advisories = types.Contains("advisories") ? advisories : null,
+                    weather = types.Contains("weather") && weather != null ? new { forecast = new { current = weather["current"], upcoming = weather["upcoming"] } } : null
+                });
+            });
+
+            // The zones and the data file's places whose names hold the text, the closest match first, as the geocoder answers.
+            anyToken.MapGet("/v1/search/place", (string? q) =>
+            {
+                static string F(double d) => d.ToString(CultureInfo.InvariantCulture);
+                var text = q?.Trim() ?? "";
+                var named = _zones.Select(z => (z.Id, z.Name, Type: z.DetailedCategory, z.Area))
+                    .Concat(_places.Select(p => (Id: "place:" + p.Str("name"), Name: p.Str("name") ?? "", Type: "place",
+                        Area: (Geometry)Factory.CreatePoint(new Coordinate(p.Num("lon") ?? 0, p.Num("lat") ?? 0)))));
+                return Results.Json(named.Where(p => text.Length > 0 && p.Name.Contains(text, StringComparison.OrdinalIgnoreCase))
+                    .Select(p => (p, Importance: (float)text.Length / p.Name.Length, At: p.Area.Centroid, Box: p.Area.EnvelopeInternal))
+                    .OrderByDescending(p => p.Importance)
+                    .Select(p => new
+                    {
+                        place_id = p.p.Id, lat = F(p.At.Y), lon = F(p.At.X), display_name = p.p.Name, type = p.p.Type, importance = p.Importance,
+                        boundingbox = new[] { F(p.Box.MinY), F(p.Box.MaxY), F(p.Box.MinX), F(p.Box.MaxX) }
+                    }));
             });
 
             anyToken.MapGet("/v2/mapdata/rate-cards/{id}", (string id) =>

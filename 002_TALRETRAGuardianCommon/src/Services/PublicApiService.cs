@@ -133,6 +133,24 @@ namespace TALRETRA.Guardian.Common.Services
 			return rateCard;
 		}
 
+		/// <summary>
+		/// The places whose names match the text, best match first.
+		/// </summary>
+		public async Task<List<GeoCodingResponse>> SearchPlaces(string text, CancellationToken token = default)
+		{
+			var client = await _clientFactory.GetUserAuthWithClientFallback();
+			var requestUri = Settings.Settings.Env.GeographicSearchUrl + "?q=" + Uri.EscapeDataString(text);
+			var response = await client.MakeRequestRetryOnAuthFailureAsync(
+					 _clientFactory, async i => await i.GetAsync(requestUri, token));
+
+			var contentString = await response.Content.ReadAsStringAsync();
+			if (!response.IsSuccessStatusCode)
+			{
+				throw new HttpRequestException("Failed response: " + response.StatusCode + " " + contentString);
+			}
+
+			return JsonConvert.DeserializeObject<List<GeoCodingResponse>>(contentString);
+		}
 
 		private string ExtendedDataRequests()
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
@@ -9,6 +10,7 @@ using System.Windows.Input;
 using GeoJSON.Net.Feature;
 using GeoJSON.Net.Geometry;
 using TALRETRA.Guardian.Common.Models.Alert;
+using TALRETRA.Guardian.Common.Controls;
 using NetTopologySuite.Geometries.Utilities;
 using TALRETRA.Guardian.Common.Extensions;
 using TALRETRA.Guardian.Common.ExtendedGeoJson;
@@ -54,6 +56,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
         private bool _tableVisible;
         private bool _detailViewVisible;
         private bool _isSearchVisible;
+        private string _mapScaleText;
         private bool _isDisclaimerVisible;
         private bool _pickingFlightReportLocation;
         private bool _isBusy;
@@ -96,6 +99,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                     _focusSearch?.Invoke();
                 }
             });
+            SearchCmd = new Command<string>(async text => await SearchPlace(text));
             CloseItemsCmd = new Command(() => ShowItems(new List<AAFeature>()));
             OpenLinkCmd = new Command<string>(async uri =>
             {
@@ -120,6 +124,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
         public ICommand ConfirmFlightAreaCmd { get; }
         public ICommand CancelFlightAreaCmd { get; }
         public ICommand ToggleSearchCmd { get; }
+        public ICommand SearchCmd { get; }
         public ICommand CloseItemsCmd { get; }
         public ICommand OpenLinkCmd { get; }
 
@@ -196,6 +201,21 @@ namespace TALRETRA.Guardian.Common.ViewModels
             }
         }
 
+        /// <summary>
+        /// The scale bar's fixed width (dp) and the ground length it covers at the map's zoom.
+        /// </summary>
+        public double MapScaleBarWidth => 100;
+
+        public string MapScaleText
+        {
+            get => _mapScaleText;
+            private set
+            {
+                _mapScaleText = value;
+                OnPropChanged();
+            }
+        }
+
         public bool IsDisclaimerVisible
         {
             get => _isDisclaimerVisible;
@@ -258,6 +278,9 @@ namespace TALRETRA.Guardian.Common.ViewModels
             PubSubEventBase<MapTappedEvent>.SubscribeOnUIThread(OnMapTapped)
                 .AddToCompositeDisposable(Subscriptions);
 
+            PubSubEventBase<MapScaleChangeEvent>.SubscribeOnUIThread(e => SetMapScale(e.CustomMapScale))
+                .AddToCompositeDisposable(Subscriptions);
+
             PubSubEventBase<FlyNowEvent>.SubscribeOnUIThread(_ => StartFlightAreaSelection())
                 .AddToCompositeDisposable(Subscriptions);
 
@@ -282,6 +305,10 @@ namespace TALRETRA.Guardian.Common.ViewModels
         private async Task InitialiseLocation()
         {
             var hasPermission = await new GeoLocationService().HasPermissionToUseLocation();
+            // The map renderer and the page take these only once the map is ready; the page's search
+            // animation reacts from the second value of IsSearchVisible, so it gets its first here.
+            await _mapReady;
+            IsSearchVisible = false;
             new ShowUserLocationChangeEvent { HasPermission = hasPermission }.Broadcast();
 
             if (!_isStartPage)
@@ -308,7 +335,6 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 }
             }
 
-            await _mapReady;
             new MapLocationEvent { Lat = lat, Lon = lon, RadiusMeters = Settings.Settings.FlightReportRadiusMeters * 4, Target = MapId }.Broadcast();
         }
 
@@ -359,6 +385,44 @@ namespace TALRETRA.Guardian.Common.ViewModels
             catch (Exception ex)
             {
                 new TrackErrorEvent("SafetyMap.LoadMapData", ex, nameof(SafetyMapVM)).Broadcast();
+                new UserMessageEvent(_userMessageViewId) { Text = TextResources.NetworkNotAvailable, TimeSpan = TimeSpan.FromSeconds(3) }.Broadcast();
+            }
+        }
+
+        private void SetMapScale(CustomMapScale scale)
+        {
+            var metres = scale.MetersPerDp * MapScaleBarWidth;
+            MapScaleText = metres < 1000 ? $"{metres:0} m" : $"{metres / 1000:0.#} km";
+        }
+
+        /// <summary>
+        /// Pins the first place the search finds and moves the map there; when nothing is found the
+        /// map stays where it is.
+        /// </summary>
+        private async Task SearchPlace(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                return;
+            }
+
+            try
+            {
+                var place = (await _publicApiService.SearchPlaces(text))?.FirstOrDefault();
+                if (place == null)
+                {
+                    new UserMessageEvent(_userMessageViewId) { Text = TextResources.LocationSearch_NotFound, TimeSpan = TimeSpan.FromSeconds(3) }.Broadcast();
+                    return;
+                }
+
+                var lat = double.Parse(place.lat, CultureInfo.InvariantCulture);
+                var lon = double.Parse(place.lon, CultureInfo.InvariantCulture);
+                new MapSearchEvent { ShowSearchPin = true, Lat = lat, Lon = lon, SearchResultName = place.display_name }.Broadcast();
+                new MapLocationEvent { Lat = lat, Lon = lon, Target = MapId }.Broadcast();
+            }
+            catch (Exception ex)
+            {
+                new TrackErrorEvent("SafetyMap.SearchPlace", ex, nameof(SafetyMapVM)).Broadcast();
                 new UserMessageEvent(_userMessageViewId) { Text = TextResources.NetworkNotAvailable, TimeSpan = TimeSpan.FromSeconds(3) }.Broadcast();
             }
         }
@@ -479,6 +543,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
         {
             PickingFlightReportLocation = false;
             IsDisclaimerVisible = false;
+            HideMessage();
             _flightArea = null;
             OnPropChanged(nameof(HasFlightArea));
             RefreshMapItems();

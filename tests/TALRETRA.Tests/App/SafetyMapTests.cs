@@ -88,6 +88,40 @@ namespace TALRETRA.Tests.App
             Assert.Matches(@"label HAZARDCATEGORY_REGULATEDAIRSPACE\n.*label ADVISORIES_HAZARDFACTORNAME_HIGHRISK\n", page);
             Assert.Matches(@"label HAZARDCATEGORY_INCREASEDACTIVITY\n.*label ADVISORIES_HAZARDFACTORNAME_DRONECODE\n", page);
             Assert.Matches(@"label HAZARDCATEGORY_AIRPORTS\n.*label Advisories_HazardFactorName_DroneCode\n.*label Advisories_NoHazards\n", page);
+            Assert.Contains("label HazardCategory_Weather\n", page);
+        }
+
+        [Fact]
+        public void TheScaleFollowsTheZoomAndMyLocationShows()
+        {
+            var output = _server.RunApp("map-scale", SkipWelcome, "wait 3", "map", "movemap -33.9 151.0 12", "wait 1");
+
+            Assert.Contains("label 793 m\n", Between(output, "wait 3", "map"));
+            Assert.Contains("zoom 14 my-location on", output);
+            Assert.Contains("label 3.2 km\n", After(output, "wait 1"));
+        }
+
+        [Fact]
+        public void OneTapShowsTheSearchAFoundPlaceIsPinnedAndShownAndAnUnknownOneMovesNothing()
+        {
+            var output = _server.RunApp("map-search", SkipWelcome, "wait 3", "tap LocationSearch_Finding", "type 4 parramatta", "wait 1", "map",
+                "type 4 Nowhere", "wait 1", "map");
+
+            Assert.Contains("GET /v1/search/place?q=parramatta -> 200", _server.Log);
+            Assert.Matches(@"map at -33\.815,151\.0011 zoom 14.*\nmarker m\d+ Parramatta at -33\.815,151\.0011", Between(output, "map", "type 4 Nowhere"));
+            Assert.Contains("label LocationSearch_NotFound", Between(output, "type 4 Nowhere", "wait 1"));
+            Assert.Contains("map at -33.815,151.0011", After(output, "map"));
+        }
+
+        [Fact]
+        public void ATapInsideARoundZoneListsItAndOneOutsideListsNone()
+        {
+            // 3 km and 4.9 km north of the Bankstown ATZ's centre (radius 3.7 km).
+            var output = _server.RunApp("map-round", SkipWelcome, "wait 3", "movemap -33.9 150.99 13", "wait 2", "tapmap -33.8974 150.9883",
+                "tapmap -33.8801 150.9883", "wait 2");
+
+            Assert.Contains("label Bankstown ATZ", Between(output, "tapmap -33.8974", "tapmap -33.8801"));
+            Assert.DoesNotContain("Bankstown", After(output, "wait 2"));
         }
 
         [Fact]
