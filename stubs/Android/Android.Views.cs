@@ -192,7 +192,7 @@ namespace Android.Webkit
 {
     using Android.Views;
 
-    /// <summary>Stand-in: a web view with no engine; a load records the address and reports the page finished.</summary>
+    /// <summary>Stand-in: a web view with no engine; a load records the address and its headers and reports the page finished.</summary>
     public class WebView : View
     {
         WebViewClient _client = new WebViewClient();
@@ -207,13 +207,16 @@ namespace Android.Webkit
 
         public string Url { get; private set; }
 
+        /// <summary>The headers the last load was given, sent with its request (the host runner fetches the page).</summary>
+        public IDictionary<string, string> AdditionalHttpHeaders { get; private set; }
+
         public void SetWebViewClient(WebViewClient client) => _client = client;
 
         public WebViewClient WebViewClient => _client;
 
         public void LoadUrl(string url) => LoadUrl(url, null);
 
-        public void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders) => Load(url);
+        public void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders) => Load(url, additionalHttpHeaders);
 
         public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) =>
             Load(historyUrl ?? baseUrl ?? "about:blank");
@@ -221,12 +224,13 @@ namespace Android.Webkit
         public void Reload()
         {
             if (Url != null)
-                Load(Url);
+                Load(Url, AdditionalHttpHeaders);
         }
 
-        void Load(string url)
+        void Load(string url, IDictionary<string, string> headers = null)
         {
             Url = url;
+            AdditionalHttpHeaders = headers;
             Progress = 100;
             var client = _client;
             MainLoop.Post(() => client.OnPageFinished(this, url));

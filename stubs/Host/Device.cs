@@ -135,6 +135,9 @@ namespace Host
                 case "menu":
                     var flyout = HeadlessPlatform.VisibleChain().OfType<FlyoutPage>().FirstOrDefault()
                         ?? throw new InvalidOperationException("this screen has no menu");
+                    // As on Android: with its gesture off, the drawer is locked closed (no swipe, no toolbar button).
+                    if (!flyout.IsGestureEnabled)
+                        return "menu is off";
                     flyout.IsPresented = true;
                     return null;
                 case "answer": return HeadlessPlatform.Answer(rest) ? null : "no alert is waiting";
@@ -359,7 +362,10 @@ namespace Host
                 var url = StandInMainThread.Invoke(() => view.Url);
                 if (!url.StartsWith($"https://{Environment.GetEnvironmentVariable("GUARDIAN_SERVER")}/", StringComparison.Ordinal))
                     return $"web at {url}: not the stand-in server's, not loaded";
-                using var response = WebClient.GetAsync(url).Result;
+                using var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, url);
+                foreach (var header in StandInMainThread.Invoke(() => view.AdditionalHttpHeaders) ?? new Dictionary<string, string>())
+                    request.Headers.Add(header.Key, header.Value);
+                using var response = WebClient.SendAsync(request).Result;
                 _webPage = (url, response.Content.ReadAsStringAsync().Result);
                 if (response.Headers.Location == null)
                     return null;

@@ -28,8 +28,15 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 
         protected override async void OnAppearing()
         {
+            new SlideMenuEvent { Enabled = false }.Broadcast();
             base.OnAppearing();
             await CheckProduct();
+        }
+
+        protected override void OnDisappearing()
+        {
+            new SlideMenuEvent { Enabled = true }.Broadcast();
+            base.OnDisappearing();
         }
 
         private async Task CheckProduct()

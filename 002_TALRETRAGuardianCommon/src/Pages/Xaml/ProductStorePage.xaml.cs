@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TALRETRA.Guardian.Common.PubSub;
 using TALRETRA.Guardian.Common.Services;
 using TALRETRA.Guardian.Common.ViewModels;
 using Xamarin.Forms;
@@ -26,12 +27,15 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 
         protected override void OnAppearing()
         {
+            // Reached from the product check and sign-in choice, whose side menu stays off here too.
+            new SlideMenuEvent { Enabled = false }.Broadcast();
             base.OnAppearing();
             _viewModel.Subscribe();
         }
 
         protected override void OnDisappearing()
         {
+            new SlideMenuEvent { Enabled = true }.Broadcast();
             base.OnDisappearing();
             _viewModel.Unsubscribe();
         }
