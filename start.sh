@@ -13,7 +13,7 @@ mkdir -p "$state"
 dotnet stubs/Server/bin/Debug/net10.0/Server.dll --port 0 --cert-out "$run/server.pem" --auth-state "$state/server-auth.json" >"$run/server.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null; rm -rf "$run"' EXIT
-until grep -q listening "$run/server.log"; do kill -0 $server || { cat "$run/server.log"; exit 1; }; sleep 0.2; done
+until grep -qs listening "$run/server.log"; do kill -0 $server || { cat "$run/server.log"; exit 1; }; sleep 0.2; done
 port=$(sed -n 's/^listening https:\/\/127\.0\.0\.1:\([0-9]*\).*/\1/p' "$run/server.log")
 echo "server at https://127.0.0.1:$port (certificate $run/server.pem, log $run/server.log); type help for the commands" >&2
 SSL_CERT_FILE="$run/server.pem" GUARDIAN_SERVER="127.0.0.1:$port" dotnet stubs/Host/bin/Debug/net10.0/Host.dll "$@"

@@ -163,7 +163,7 @@ namespace Host
         }
 
         public const string Help = "commands: screen, tap <index|text>, pinch <index>, type <index|placeholder> <text>, pick <index> <item>, "
-            + "switch <index> on|off, back, menu, alert, answer <button>, opened, clipboard, notifications, tapnotification <id>, map, tapmap <lat> <lng>, movemap <lat> <lng> [zoom], web [link text|url], wait <seconds>, quit";
+            + "switch <index> on|off, back, menu, alert, answer <button>, opened, clipboard, notifications, tapnotification <id>, map, tapmap <lat> <lng>, movemap <lat> <lng> [zoom], web [link text|button text|url], wait <seconds>, quit";
 
         private static (string, string) Split(string rest)
         {
@@ -270,7 +270,7 @@ namespace Host
             if (element is View view && Taps(view) != null && !(element is Layout))
                 Line(output, view, "view", Text(view), Taps(view));
             else if (element is Layout layout && Taps(layout) != null)
-                Line(output, layout, "area", string.Join(" ", layout.Descendants().OfType<Label>().Where(l => l.IsVisible).Select(Text)), Taps(layout));
+                Line(output, layout, "area", string.Join(" ", layout.Descendants().OfType<Label>().Where(l => Shown(l, layout)).Select(Text)), Taps(layout));
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Walk(output, child, depth + 1);
         }
@@ -337,32 +337,40 @@ namespace Host
         {
             var view = StandInMainThread.Invoke(() => (HeadlessPlatform.GetRenderer(HeadlessPlatform.VisibleChain().SelectMany(p => p.Descendants()).OfType<WebView>().LastOrDefault()
                 ?? throw new InvalidOperationException("no web view is shown")) as WebViewRenderer)?.Control);
+            System.Net.Http.HttpContent posted = null;
             if (target.Length > 0)
             {
                 if (_webPage.Url != StandInMainThread.Invoke(() => view.Url))
                     FetchPage(view);
-                var link = WebLinks().FirstOrDefault(l => string.Equals(l.Text, target, StringComparison.OrdinalIgnoreCase)).Url ?? target;
-                var url = new Uri(new Uri(_webPage.Url), link).ToString();
-                StandInMainThread.Invoke(() => Navigate(view, url));
+                var link = WebLinks().FirstOrDefault(l => string.Equals(l.Text, target, StringComparison.OrdinalIgnoreCase)).Url;
+                var form = link == null ? WebForms().FirstOrDefault(f => string.Equals(f.Button, target, StringComparison.OrdinalIgnoreCase)) : default;
+                var url = new Uri(new Uri(_webPage.Url), link ?? form.Action ?? target).ToString();
+                // A form's post goes to its action without asking the web view's client, as on Android.
+                if (form.Fields != null)
+                    posted = new System.Net.Http.FormUrlEncodedContent(form.Fields);
+                StandInMainThread.Invoke(() => { if (posted != null) view.LoadUrl(url); else Navigate(view, url); });
             }
-            if (FetchPage(view) is { } refused)
+            if (FetchPage(view, posted) is { } refused)
                 return refused;
             var text = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(_webPage.Html, "<title>.*?</title>|<[^>]+>", " "), @"\s+", " ");
             return $"web at {_webPage.Url}:{System.Net.WebUtility.HtmlDecode(text).TrimEnd()}"
-                + string.Concat(WebLinks().Select(l => $"{Environment.NewLine}  link {l.Text} -> {l.Url}"));
+                + string.Concat(WebLinks().Select(l => $"{Environment.NewLine}  link {l.Text} -> {l.Url}"))
+                + string.Concat(WebForms().Select(f => $"{Environment.NewLine}  button {f.Button} -> post {f.Action}"));
         }
 
         private static readonly System.Net.Http.HttpClient WebClient = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { AllowAutoRedirect = false });
         private (string Url, string Html) _webPage;
 
-        private string FetchPage(Android.Webkit.WebView view)
+        private string FetchPage(Android.Webkit.WebView view, System.Net.Http.HttpContent posted = null)
         {
             for (var hops = 0; hops < 10; hops++)
             {
                 var url = StandInMainThread.Invoke(() => view.Url);
                 if (!url.StartsWith($"https://{Environment.GetEnvironmentVariable("GUARDIAN_SERVER")}/", StringComparison.Ordinal))
                     return $"web at {url}: not the stand-in server's, not loaded";
-                using var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, url);
+                // A post's redirect is fetched with GET, as browsers do.
+                using var request = new System.Net.Http.HttpRequestMessage(posted == null ? System.Net.Http.HttpMethod.Get : System.Net.Http.HttpMethod.Post, url) { Content = posted };
+                posted = null;
                 foreach (var header in StandInMainThread.Invoke(() => view.AdditionalHttpHeaders) ?? new Dictionary<string, string>())
                     request.Headers.Add(header.Key, header.Value);
                 using var response = WebClient.SendAsync(request).Result;
@@ -384,6 +392,14 @@ namespace Host
         private IEnumerable<(string Text, string Url)> WebLinks() =>
             System.Text.RegularExpressions.Regex.Matches(_webPage.Html ?? string.Empty, "<a [^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>")
                 .Select(m => (System.Net.WebUtility.HtmlDecode(m.Groups[2].Value), System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)));
+
+        /// <summary>The page's post forms: each one's button text, action and fields (its inputs' names and values).</summary>
+        private IEnumerable<(string Button, string Action, Dictionary<string, string> Fields)> WebForms() =>
+            System.Text.RegularExpressions.Regex.Matches(_webPage.Html ?? string.Empty, "<form ([^>]*method=\"post\"[^>]*)>(.*?)</form>", System.Text.RegularExpressions.RegexOptions.Singleline)
+                .Select(m => (System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(m.Groups[2].Value, "<button[^>]*>(.*?)</button>").Groups[1].Value),
+                    System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(m.Groups[1].Value, "action=\"([^\"]*)\"").Groups[1].Value),
+                    System.Text.RegularExpressions.Regex.Matches(m.Groups[2].Value, "<input [^>]*name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\"")
+                        .ToDictionary(i => System.Net.WebUtility.HtmlDecode(i.Groups[1].Value), i => System.Net.WebUtility.HtmlDecode(i.Groups[2].Value))));
 
         private class WebRequest : Java.Lang.Object, Android.Webkit.IWebResourceRequest
         {
@@ -421,6 +437,7 @@ namespace Host
                 case ImageButton imageButton: return imageButton.Source?.ToString();
                 case ToolbarItem item: return item.Text;
                 case Entry entry: return entry.Placeholder;
+                case Editor editor: return editor.Placeholder;
                 case Picker picker: return picker.Title;
                 case TextCell cell: return cell.Text;
                 case SwitchCell cell: return cell.Text;

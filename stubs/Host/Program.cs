@@ -21,7 +21,7 @@ namespace Host
             {
                 switch (args[i])
                 {
-                    case "--app": app = args[i + 1]; break;
+                    case "--app" when args[i + 1] is "nats" or "guardian": app = args[i + 1]; break;
                     case "--state": StandInDevice.DataDir = Path.GetFullPath(args[i + 1]); break;
                     case "--location":
                         var parts = args[i + 1].Split(',');

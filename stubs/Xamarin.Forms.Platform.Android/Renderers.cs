@@ -16,6 +16,9 @@ using AWebView = global::Android.Webkit.WebView;
 using Bitmap = global::Android.Graphics.Bitmap;
 using BitmapFactory = global::Android.Graphics.BitmapFactory;
 
+// As the real platform does: a Forms WebView with no renderer of the app's own gets the platform's.
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(Xamarin.Forms.Platform.Android.WebViewRenderer))]
+
 namespace Xamarin.Forms
 {
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]

@@ -60,6 +60,18 @@ namespace TALRETRA.Tests.App
         }
 
         [Fact]
+        public void DeletingTheAccountOnTheServersPageForgetsItsPlans()
+        {
+            Operator.PlanFlight(_server, "Forgotten flight");
+            var output = _server.RunApp("delete", "tap WelcomePage_Skip_ButtonText", "menu", "tap Menu_Settings", "tap Settings_Login_ButtonText", SignIn, "wait 2",
+                "tap Settings_DeleteAccount_ButtonText", "web", "web Delete my account", "back", "menu", "tap SafetyMap_LogbookButton_Title", "wait 2");
+
+            Assert.Contains($"> web\nweb at https://127.0.0.1:{_server.Port}/account/delete-account: Delete account Deleting the account of pilot@example.com", output);
+            Assert.Contains($"> web Delete my account\nweb at https://127.0.0.1:{_server.Port}/account/account-removed: Account removed", output);
+            Assert.Contains("label FlightReportsPage_Empty_FlightReports", After(output, "wait 2"));
+        }
+
+        [Fact]
         public void DiagnosticsExportLogsSwitchEnvironmentForTheNextStartAndLanguage()
         {
             var output = _server.RunApp("diagnostics", "tap WelcomePage_Skip_ButtonText", "menu", "tap Menu_Settings", "tap Settings_Login_ButtonText", SignIn, "wait 2",
