@@ -45,7 +45,6 @@ namespace TALRETRA.Guardian.Common.ViewModels
         private bool _takeOffLandingSameLocation;
         private bool _localFlightObstacle;
         private string _exploitationPermit;
-        private string _operationalAuthorisationId;
         private string _rocNumber;
         private string _iltNumber;
         private AirframeTypePickerItem _selectedAirframe;
@@ -103,7 +102,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
             PreviousCmd = new Command(() => ChangeStep(_steps.PreviousStep));
             CancelClickedCmd = new Command(ConfirmCancel);
             EditVolumeCmd = new Command(EditVolume);
-            ReturnToMapCmd = new Command(() => NavigationService.NavigateToSafetyMapPage());
+            // Back to the map the form was opened from, which keeps the area it shows and its map data.
+            ReturnToMapCmd = new Command(() => new NavigationEvent { ClearModals = true, ResetNavigationStack = true }.Broadcast());
             ViewMissionDetailsCmd = new Command(async () => await ShowPlanDetails(CreatedFlightPlanId, false));
             OpenTermsCmd = new Command<string>(async url =>
             {
@@ -454,15 +454,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
             }
         }
 
-        public string OperationalAuthorisationId
-        {
-            get => _operationalAuthorisationId;
-            set
-            {
-                _operationalAuthorisationId = value;
-                OnPropChanged();
-            }
-        }
+        public string OperationalAuthorisationId { get => UserService.PfcoNumber; set => SetUserValue(v => UserService.PfcoNumber = v, value); }
 
         public string RocNumber
         {

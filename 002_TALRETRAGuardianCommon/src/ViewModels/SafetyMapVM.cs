@@ -432,6 +432,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
             var items = _mapData.Where(_filteringService.IsVisible).Select(f => f.GeoJsonFeature).ToList();
             if (_flightArea != null)
             {
+                // The area keeps its id when moved, so the map is told to draw it afresh each time.
+                _flightArea.ShouldCache = false;
                 items.Add(_flightArea.GeoJsonFeature);
             }
 
@@ -531,7 +533,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 var moved = AffineTransformation
                     .TranslationInstance(position.Longitude - centroid.X, position.Latitude - centroid.Y)
                     .Transform(geometry);
-                _flightArea = new AAFeature(new Feature(moved.ToGeometryObject(), _flightArea.Properties, FlightAreaId),
+                _flightArea = new AAFeature(new Feature(moved.ToGeoJson().ToObject<IGeometryObject>(), _flightArea.Properties, FlightAreaId),
                     _flightArea.DrawStyle ?? DrawStyleEnum.Area);
             }
 
@@ -582,7 +584,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                     ["FlightFeature"] = _flightArea,
                     ["Plan"] = isEditingPlan ? FlightReportSummary : null,
                     ["ExpectedApprovals"] = approvals,
-                    ["RateCards"] = GetRateCardsForArea(),
+                    ["RateCards"] = await GetRateCardsForArea(),
                     ["isInCreationProcess"] = !isEditingPlan,
                     ["allowFlightReportStartInPast"] = _allowFlightReportStartInPast
                 };
@@ -610,9 +612,10 @@ namespace TALRETRA.Guardian.Common.ViewModels
         }
 
         /// <summary>
-        /// The approval services of the facilities whose airspace the flight area touches.
+        /// The approval services of the facilities whose airspace the flight area touches, from the
+        /// map data of the area itself (the map may still be loading another region).
         /// </summary>
-        private List<FacilityRateCardViewModel> GetRateCardsForArea()
+        private async Task<List<FacilityRateCardViewModel>> GetRateCardsForArea()
         {
             if (!Settings.Settings.EnableECommerce)
             {
@@ -625,7 +628,9 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 area = area.Buffer(_flightArea.Radius.Value / 111320d);
             }
 
-            return _mapData
+            var bounds = area.EnvelopeInternal;
+            var features = await _publicApiService.GetMapData(new MapRegionGeoJson { NorthEast = new Position(bounds.MaxY, bounds.MaxX), SouthWest = new Position(bounds.MinY, bounds.MinX) }, CancellationToken.None);
+            return features.Features.AsAAFeature()
                 .Where(f => f.AreRateCardsPresent && f.GeoJsonFeature.FeatureToGeometry().Intersects(area))
                 .Select(f => new FacilityRateCardViewModel
                 {

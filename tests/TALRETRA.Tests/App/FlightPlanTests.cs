@@ -15,11 +15,11 @@ namespace TALRETRA.Tests.App
         public FlightPlanTests(ServerFixture server) => _server = server;
 
         /// <summary>Signed in, back on the map, the flight area placed at the point and the form's first step open.</summary>
-        private static string[] PlaceArea(string lat, string lng) => SignInTests.FirstSignIn.Concat(new[]
+        private static string[] PlaceArea(string lat, string lng, params string[] beforeDone) => SignInTests.FirstSignIn.Concat(new[]
         {
             "wait 2", "back", "wait 1", "tap SafetyMap_CreateFlightButton_Title", "tap FlyNow_MapPage_IUnderstandButton",
-            $"movemap {lat} {lng}", "wait 1", $"tapmap {lat} {lng}", "tap FlyNow_Done", "wait 2"
-        }).ToArray();
+            $"movemap {lat} {lng}", "wait 1", $"tapmap {lat} {lng}"
+        }).Concat(beforeDone).Concat(new[] { "tap FlyNow_Done", "wait 2" }).ToArray();
 
         private static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command, StringComparison.Ordinal));
 
@@ -109,6 +109,35 @@ namespace TALRETRA.Tests.App
 
             Assert.Contains("[4] label Rose Bay water aerodrome\n[5] label FlyNow_ECommerce_SelectServiceLevelText\n[6] label Standard approval\n", After(output, "tap FlyNow_Next"));
             Assert.Contains("[9] label Rose Bay water aerodrome: Standard approval\n[10] label $27.50\n", After(output, "switch 8 on"));
+        }
+
+        [Fact]
+        public void AMovedAreaIsDrawnAtItsNewPointOnlyAndEditVolumeMovesItAgain()
+        {
+            var output = _server.RunGuardian("plan-move", PlaceArea("-33.870", "151.262", "tapmap -33.8685 151.2635", "map").Concat(new[]
+            {
+                "answer ButtonText_OK", "tap FlyNow_EditVolume", "wait 2", "tapmap -33.872 151.26", "wait 1", "map"
+            }).ToArray());
+
+            // The area after the second tap, then in Edit volume's map after a third: one circle each time, at the last point.
+            var maps = output.Split("> map\n").Skip(1).Select(m => Regex.Matches(m, @"circle \w+ at (\S+) radius 500m .*\| FlyNow_MapPage_TakeoffLocation").Select(c => c.Groups[1].Value));
+            Assert.Equal(new[] { "-33.8685,151.2635", "-33.872,151.26" }, maps.Select(m => string.Join(" ", m)));
+            Assert.DoesNotContain("NetworkNotAvailable", output);
+        }
+
+        [Fact]
+        public void InGuardianTheOperationalAuthorisationIdReachesTheServerAndThePlansPage()
+        {
+            var output = _server.RunGuardian("plan-oa", PlaceArea("-33.88", "151.21").Concat(new[]
+            {
+                "answer ButtonText_OK", "tap FlyNow_Recreational", "type FlightDetails_TitlePlaceholder OA run", "tap FlyNow_Next",
+                "type FlyNow_MobileNumberPlaceholder 0412345678", "type 8 OA-123", "tap FlyNow_Next", "type FlyNowPage_DroneMakePlaceholder DJI",
+                "type FlyNowPage_DroneModelPlaceholder Mavic 3", "type FlyNowPage_DroneWeightPlaceholder 0.9", "tap FlyNow_Next", "tap FlyNow_Submit", "wait 2",
+                "tap FlyNow_ViewMissionDetailsBtn", "wait 2"
+            }).ToArray());
+
+            Assert.Equal("OA-123", (string)Plans().Single(p => (string)p["name"] == "OA run")["contactDetails"]["registrationIds"]["pfcoNumber"]);
+            Assert.Contains("label FlyNowPage_OperationalAuthorisationId_Title\n[11] label OA-123\n", After(output, "wait 2"));
         }
 
         private static DateTime Time(JsonNode node) => DateTime.Parse((string)node, null, System.Globalization.DateTimeStyles.AdjustToUniversal);

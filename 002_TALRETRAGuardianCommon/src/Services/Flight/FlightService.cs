@@ -76,7 +76,7 @@ namespace TALRETRA.Guardian.Common.Services.Flight
                     PhoneNumber = user.MobileNumber,
                     RegistrationIds = Registrations(
                         (FlightConsts.PilotLicenseNumber, user.PilotLicenseNumber),
-                        (FlightConsts.PfcoNumber, user.PfcoNumber),
+                        (FlightConsts.PfcoNumber, createRequest.SfocNumber),
                         (FlightConsts.RocNumber, createRequest.RocNumber),
                         (FlightConsts.Iltnumber, createRequest.IltNumber))
                 },
