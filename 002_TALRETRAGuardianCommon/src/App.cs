@@ -98,6 +98,8 @@ namespace TALRETRA.Guardian.Common
                     IdentityManagerDomain = "https://" + server,
                     EcommercePaymentReturnUrl = $"https://{server}/payment-complete",
                     TsAndCsBaseUrl = "https://" + server,
+                    // A switch, not a domain: the environment's own value stays.
+                    EnableAirborneState = environment.EnableAirborneState,
                 });
             }
         }

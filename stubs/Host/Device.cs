@@ -209,7 +209,7 @@ namespace Host
 
         private static bool TapGestures(View view)
         {
-            var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+            var taps = Gestures(view).OfType<TapGestureRecognizer>().ToList();
             taps.ForEach(t => t.SendTapped(view));
             return taps.Count > 0;
         }
@@ -424,9 +424,13 @@ namespace Host
         }
 
         private static string Taps(View view) =>
-            view.GestureRecognizers.Any(g => g is TapGestureRecognizer || g is PinchGestureRecognizer)
-                ? "(" + string.Join(",", view.GestureRecognizers.Select(g => g is PinchGestureRecognizer ? "pinch" : "tap").Distinct()) + ")"
+            Gestures(view).Any(g => g is TapGestureRecognizer || g is PinchGestureRecognizer)
+                ? "(" + string.Join(",", Gestures(view).Select(g => g is PinchGestureRecognizer ? "pinch" : "tap").Distinct()) + ")"
                 : null;
+
+        /// <summary>A view's gestures, with those of a label's spans (a tap on the label reaches them, as on the text).</summary>
+        private static IEnumerable<IGestureRecognizer> Gestures(View view) =>
+            view.GestureRecognizers.Concat((view as Label)?.FormattedText?.Spans.SelectMany(s => s.GestureRecognizers) ?? Enumerable.Empty<IGestureRecognizer>());
 
         private static string Text(object o)
         {

@@ -217,6 +217,12 @@ namespace StandIn.Server
                 _zones.SelectMany(z => z.RateCards).FirstOrDefault(r => r.Str("id") == id) is { } card
                     ? Results.Json(card.DeepClone())
                     : Json.Error(404, "no such rate card"));
+
+            // A zone's public contact: its data file's "contact" (name, email, phone numbers), empty when it has none.
+            anyToken.MapGet("/v1/zones/{id}/public/contact", (string id) =>
+                _zones.FirstOrDefault(z => z.Id == id) is { } zone
+                    ? Results.Json(zone.Feature.Node("properties").Node("contact")?.DeepClone() ?? new JsonObject())
+                    : Json.Error(404, "no such zone"));
         }
     }
 }

@@ -1,6 +1,6 @@
-// Drone Assist as the tests run it with their own settings object: the product check and the drone
-// registration scheme, off in every variant, are on here. Started like the host runner, with the same
-// options and commands.
+// Drone Assist as the tests run it with their own settings object: the product check, the drone
+// registration scheme and the airborne state, off in every variant, are on here. Started like the host
+// runner, with the same options and commands.
 using Android.App;
 using Android.OS;
 using Nats.Common;
@@ -17,6 +17,9 @@ namespace TALRETRA.TestApp
         public override bool RequireProductCheck => true;
 
         public override bool ShowDroneRegistrationScheme => true;
+
+        /// <summary>Airborne and landed on a started flight's page, which no environment turns on.</summary>
+        public TestSettings() => Env.EnableAirborneState = true;
     }
 
     [Activity(Label = "Drone Assist (tests)", MainLauncher = true, NoHistory = true)]

@@ -99,7 +99,9 @@ namespace TALRETRA.Guardian.Common.Services
 
             var reports = new FlightReportApiService(HttpClientFactory.Instance, DependencyService.Get<IDeviceDetailsService>());
             var summary = new FlightPlanSummaryVm(await reports.GetFlightReportSummaryByFlightPlanId(flightPlanId), null, reports);
-            var state = new Dictionary<string, object> { [nameof(FlightPlanSummaryVm)] = summary };
+            // The push carries no time of its own, so it counts as received when it is opened (the
+            // full-screen pages show that time).
+            var state = new Dictionary<string, object> { [nameof(FlightPlanSummaryVm)] = summary, ["Received"] = DateTime.UtcNow };
             Type page = null;
             if (data.TryGetValue("instructionId", out var instructionId))
             {

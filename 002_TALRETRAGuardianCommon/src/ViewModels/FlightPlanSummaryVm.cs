@@ -452,6 +452,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
             OnPropChanged(nameof(StartUtcFriendly));
             OnPropChanged(nameof(EndUtcFriendly));
             OnPropChanged(nameof(FlightStartable));
+            OnPropChanged(nameof(AirborneStateText));
+            OnPropChanged(nameof(IsLanded));
         }
     }
 }

@@ -584,7 +584,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                     ["FlightFeature"] = _flightArea,
                     ["Plan"] = isEditingPlan ? FlightReportSummary : null,
                     ["ExpectedApprovals"] = approvals,
-                    ["RateCards"] = await GetRateCardsForArea(),
+                    ["RateCards"] = await ZoneService.Instance.AddContacts(await GetRateCardsForArea()),
                     ["isInCreationProcess"] = !isEditingPlan,
                     ["allowFlightReportStartInPast"] = _allowFlightReportStartInPast
                 };

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net.Http;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -44,6 +46,33 @@ namespace TALRETRA.Tests.App
             Assert.Contains("label EmergencyReason_LOW_FUEL\n[3] button EmergencyPage_End_ButtonText", After(output, "tap EmergencyPage_Start_ButtonText"));
             Assert.Matches(@"emergency declared for flight \w+: LOW_FUEL \(EmergencyReason_LOW_FUEL\)", _server.Log);
             Assert.Matches(@"DELETE /flight/v2/flights/\w+/emergency -> 200", _server.Log);
+            // Airborne and landed are off in every variant.
+            Assert.DoesNotContain("AirborneState_", output);
+            Assert.DoesNotContain("! ", output);
+        }
+    }
+
+    /// <summary>Airborne and landed, on in the tests' own settings (tests/TALRETRA.TestApp).</summary>
+    public class AirborneStateTests : IClassFixture<TestPurchasesServer>
+    {
+        private readonly TestPurchasesServer _server;
+
+        public AirborneStateTests(TestPurchasesServer server) => _server = server;
+
+        [Fact]
+        public void AStartedFlightsPageTakesItOffAtTheServer()
+        {
+            Operator.Post(_server, "/operator/purchases?policyType=rec");
+            Operator.PlanFlight(_server, "Started flight", FlyTests.Helipad);
+            var planId = (string)Operator.AsUser(_server, HttpMethod.Get, "/flightapprovals").AsArray().Single(p => (string)p["name"] == "Started flight")["id"];
+            var flightId = (string)Operator.AsUser(_server, HttpMethod.Post, "/flight/v2/flights", new JsonObject { ["flightPlanId"] = planId, ["mobileNumber"] = "+61400000000" })["id"];
+
+            var output = _server.RunWithTestSettings("airborne", "tap WelcomePage_", "tap ProductSignin_Existing", "wait 2",
+                "menu", "tap SafetyMap_LogbookButton_Title", "tap Started flight", "wait 1", "tap AirborneState_TakeOff_ButtonText", "wait 1");
+
+            Assert.Matches(@"label FlightState_InFlight\n\[\d+\] label AirborneState_LabelText\n\[\d+\] button AirborneState_TakeOff_ButtonText\n", FlyTests.After(output, "tap Started flight"));
+            Assert.Matches(@"label AirborneState_LabelText\n\[\d+\] button AirborneState_Land_ButtonText\n", FlyTests.After(output, "wait 1"));
+            Assert.Equal("Airborne", (string)Operator.AsUser(_server, HttpMethod.Get, "/flight/v2/flights/" + flightId)["flightStates"]["airborneState"]["value"]);
             Assert.DoesNotContain("! ", output);
         }
     }

@@ -56,6 +56,26 @@ namespace TALRETRA.Tests.App
         }
 
         [Fact]
+        public void AChargedPlansCardShowsItsZonesContactThatOpensAnEmailAndTheTotalsTheirAmounts()
+        {
+            Operator.PlanFlight(_server, "Contact flight", RoseBay, 90);
+
+            var output = _server.RunGuardian("contact", SignInTests.FirstSignIn.Concat(new[]
+            {
+                "menu", Logbook, "tap Contact flight", "wait 2", "tap approvals@rosebay.example", "opened"
+            }).ToArray());
+
+            // The card (the page's own template): service, cost, payment status, and the contact from the zone's manager.
+            var detail = After(output, "wait 2");
+            Assert.Matches(@"label Rose Bay water aerodrome\n.+\n.+ FlyNow_ECommerce_SelectedServiceLevelText\n.+ label Standard approval: Rose Bay water aerodrome\n.+ label \$27.50\n" +
+                @".+ label FlyNow_Ecommerce_PaymentSummary_StatusAwaiting Approval\n.+ label FlyNow_ECommerce_Contact approvals@rosebay.example \(tap\)\n" +
+                @".+ label FlyNow_Ecommerce_PaymentSummary_TotalWithTaxPercent\n.+ label \$27.50\n.+ label FlyNow_Ecommerce_PaymentSummary_OutstandingTotalWithPercent\n.+ label \$27.50\n", detail);
+            Assert.StartsWith("> opened\nemail to approvals@rosebay.example subject", After(output, "opened"));
+            Assert.Contains("GET /v1/zones/rose-bay-wa/public/contact -> 200", _server.Log);
+            Assert.DoesNotContain("! ", output);
+        }
+
+        [Fact]
         public void PayingForAnApprovalSetsThePaymentMethodOnlyOnceTheCardIsSaved()
         {
             Operator.PlanFlight(_server, "Bay flight", RoseBay, 90);
@@ -66,13 +86,15 @@ namespace TALRETRA.Tests.App
                 "tap FlyNow_Ecommerce_RetryPaymentButtonText", "wait 2", "web Save the test card", "wait 4", "back"
             }).ToArray());
 
-            Assert.Contains("label Awaiting Approval", After(output, "tap Bay flight"));
+            Assert.Contains("label FlyNow_Ecommerce_PaymentSummary_StatusAwaiting Approval", After(output, "tap Bay flight"));
             // Back in the app without a card: the order is still unpaid and the payment can be tried again.
             var unpaid = After(output, "wait 4\n== FlightReportDetailPageV2: FlightReportDetailPage_Title\n[0] toolbar\n[1] label FlightReportDetailPage_EcommercePaymentRequired");
             Assert.Contains("button FlyNow_Ecommerce_RetryPaymentButtonText", unpaid);
             Assert.Contains("web at https://127.0.0.1:" + _server.Port + "/payment-complete: Payment method saved", output);
             var paid = After(output, "wait 4");
-            Assert.Contains("label Paid", paid);
+            Assert.Contains("label FlyNow_Ecommerce_PaymentSummary_StatusPaid", paid);
+            // Paid: the order total stays, nothing is outstanding.
+            Assert.Matches(@"label FlyNow_Ecommerce_PaymentSummary_TotalWithTaxPercent\n\[\d+\] label \$27.50\n\[\d+\] label FlightDetails_EnableAirspaceAlerts", paid);
             Assert.DoesNotContain("FlightReportDetailPage_SetupPaymentMethod", paid);
             Assert.Matches(@"item Bay flight FLIGHTREPORTDETAILPAGE_PLAN ID: \w{6}  FlightStatusDuration_Future FlightReport_PaymentSuccess", After(output, "back"));
             Assert.Single(Regex.Matches(_server.Log, @"GET /payment/method/save\?\S+ -> 302"));

@@ -47,6 +47,11 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             CustomMap.FlightReportCentroid = Summary?.Plan?.Feature?.FeatureToGeometry()?.Centroid as IPoint;
 
             InitializeComponent();
+            // The facility cards, their cost lines and the alert history are built by the page's
+            // own templates.
+            BindableLayout.SetItemTemplate(FacilityCards, new DataTemplate(new FacilitySummaryTemplate().LoadDataTemplate));
+            BindableLayout.SetItemTemplate(HistoricFacilityCards, new DataTemplate(CreateFacilitySummaryView));
+            BindableLayout.SetItemTemplate(AlertHistory, CreateAlertHistoryItemTemplate());
 
             var reportService = new FlightReportApiService(
                 HttpClientFactory.Instance,

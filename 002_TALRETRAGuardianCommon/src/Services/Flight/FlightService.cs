@@ -129,7 +129,8 @@ namespace TALRETRA.Guardian.Common.Services.Flight
 
         /// <summary>
         /// The plan with its full details: the approvers' comments and, from the plan's order, each
-        /// charged approval's line items and payment status, the totals and the payment method.
+        /// charged approval's line items, payment status and zone contact, the totals and the payment
+        /// method.
         /// </summary>
         public async Task<FlightReportSummary> GetFlightPlan(string id)
         {
@@ -150,6 +151,7 @@ namespace TALRETRA.Guardian.Common.Services.Flight
                 Items = lineItems.Where(li => li.RelatedId == a.ZoneId)
                     .Select(li => new Item { Name = li.Item, Rate = li.NetTotal, Tax = li.Tax, TaxRate = li.TaxRate, Currency = li.Currency }).ToList()
             }).ToList();
+            await ZoneService.Instance.AddContacts(plan.FacilityOptions);
             plan.PaymentNotRequired = lineItems.Count == 0;
             plan.PaymentMethodIsSetup = !string.IsNullOrEmpty(plan.Order?.PaymentMethodId);
             plan.AllApprovalsArePaid = plan.FacilityOptions.All(f => f.ApprovalPaymentStatusDisplay == ApprovalPaymentStatusDisplay.PaymentSucceeded);
@@ -495,6 +497,7 @@ namespace TALRETRA.Guardian.Common.Services.Flight
                     : flight.Started.HasValue ? FlightStatus.Started
                     : FlightStatus.None,
                 PermissionState = ToPermissionState(flight),
+                PermissionStatus = flight.PermissionStatus,
                 FlightStates = flight.FlightStates
             };
         }

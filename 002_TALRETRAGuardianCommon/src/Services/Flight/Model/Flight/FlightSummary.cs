@@ -1,4 +1,5 @@
 using TALRETRA.Guardian.Common.Models;
+using TALRETRA.Lib.FlightService.PublicTypes.Approvers;
 using TALRETRA.Lib.FlightService.PublicTypes.Flight;
 
 namespace TALRETRA.Guardian.Common.Services.Flight.Model.Flight
@@ -19,6 +20,12 @@ namespace TALRETRA.Guardian.Common.Services.Flight.Model.Flight
         /// Null until the flight service has answered the take-off request.
         /// </summary>
         public FlightPermissionState? PermissionState { get; set; }
+
+        /// <summary>
+        /// The flight service's own answer to the take-off request (as the flight box shows it);
+        /// null until it has answered.
+        /// </summary>
+        public PermissionState? PermissionStatus { get; set; }
 
         public FlightStates FlightStates { get; set; }
 
