@@ -6,7 +6,7 @@ using TALRETRA.Guardian.Common.Services.ExternalApis;
 namespace TALRETRA.Guardian.Common.Services
 {
     /// <summary>
-    /// Reads e-commerce orders (the payment side of a plan's approvals) as the signed-in user.
+    /// Reads e-commerce orders (the payment side of a plan's approvals), removed line items included, as the signed-in user.
     /// </summary>
     public class OrderService : IOrderService
     {
@@ -15,7 +15,7 @@ namespace TALRETRA.Guardian.Common.Services
         public Task<OrderModel> GetOrder(string orderId)
         {
             var client = RefitClientFactory.ForUser<IOrderClient>(Settings.Settings.Env.EcommerceAPIBaseUrl);
-            return client.GetOrder(orderId);
+            return client.GetOrder(orderId, includeRemovedLineItems: true);
         }
     }
 }

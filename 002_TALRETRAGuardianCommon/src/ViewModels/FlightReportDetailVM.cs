@@ -224,7 +224,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
 
             var loadingTasks = new List<Task>
             {
-                DetermineFlightStatus()
+                DetermineFlightStatus(),
+                LoadHistoricAlerts()
             };
 
             await Task.WhenAll(loadingTasks);

@@ -99,5 +99,37 @@ namespace TALRETRA.Tests.App
             Assert.Matches(@"item Bay flight FLIGHTREPORTDETAILPAGE_PLAN ID: \w{6}  FlightStatusDuration_Future FlightReport_PaymentSuccess", After(output, "back"));
             Assert.Single(Regex.Matches(_server.Log, @"GET /payment/method/save\?\S+ -> 302"));
         }
+
+        [Fact]
+        public void APlansDetailListsTheAlertsReceivedForItOnceItsAlertsAreOn()
+        {
+            Operator.PlanFlight(_server, "Alerted flight");
+            var before = _server.RunApp("history", SignInTests.FirstSignIn.Concat(new[] { "menu", Logbook, "tap Alerted flight", "wait 2", "switch 9 on", "wait 1" }).ToArray());
+            var planId = Regex.Match(_server.Log, @"PUT /flightapprovals/(\w+)/flightAlertDefinition -> 200", RegexOptions.RightToLeft).Groups[1].Value;
+            Operator.Alert(_server, planId, -33.865, 151.21);
+            Operator.Alert(_server, planId, -33.87, 151.22);
+
+            var output = _server.RunApp("history", "menu", Logbook, "tap Alerted flight", "wait 3");
+
+            Assert.DoesNotContain("FlightReportDetail_AlertsReceived_Title", before);
+            Assert.Matches(@"label FlightReportDetail_AlertsReceived_Title\n.+ label Aircraft\n(.+\n){2}.+ label AIRCRAFT ALERT: .+\n(.+\n){2}.+ label Aircraft\n(.+\n){2}.+ label AIRCRAFT ALERT: ", After(output, "wait 3"));
+            Assert.DoesNotContain("! ", before + output);
+        }
+
+        [Fact]
+        public void APlanMovedFromOneChargedZoneToAnotherShowsTheNewCardAndTheEarlierService()
+        {
+            Operator.PlanFlight(_server, "Moved flight", RoseBay, 90);
+
+            var output = _server.RunGuardian("moved", SignInTests.FirstSignIn.Concat(new[]
+            {
+                "menu", Logbook, "tap Moved flight", "wait 2", "tap FlyNow_EditFormHeader", "wait 1", "movemap -33.799 151.285", "wait 1",
+                "tapmap -33.799 151.285", "tap FlyNow_Done", "wait 2", "tap FlyNow_Update", "wait 3"
+            }).ToArray());
+
+            // The live card for the new zone, then the removed Rose Bay item on the historic card.
+            Assert.Matches(@"label Standard approval: Manly water aerodrome\n.+ label \$33.00\n(.+\n){5}.+ label Standard approval: Rose Bay water aerodrome\n.+ label \$27.50\n" +
+                @".+StatusUnknown\n.+ approvals@rosebay.example \(tap\)\n.+TotalWithTaxPercent\n.+ label \$33.00\n", After(output, "wait 3"));
+        }
     }
 }

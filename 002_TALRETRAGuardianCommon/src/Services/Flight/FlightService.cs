@@ -129,7 +129,8 @@ namespace TALRETRA.Guardian.Common.Services.Flight
 
         /// <summary>
         /// The plan with its full details: the approvers' comments and, from the plan's order, each
-        /// charged approval's line items, payment status and zone contact, the totals and the payment
+        /// charged approval's line items, payment status and zone contact, the services charged before an
+        /// edit took the plan off their zones (the order's removed line items), the totals and the payment
         /// method.
         /// </summary>
         public async Task<FlightReportSummary> GetFlightPlan(string id)
@@ -140,7 +141,10 @@ namespace TALRETRA.Guardian.Common.Services.Flight
             plan.IsFullDetails = true;
             plan.ApprovalComments = approvals.Where(a => !string.IsNullOrEmpty(a.Comment)).Select(a => $"{a.ZoneName}: {a.Comment}").ToList();
             plan.Order = string.IsNullOrEmpty(plan.OrderId) ? null : await OrderService.Instance.GetOrder(plan.OrderId);
-            var lineItems = plan.Order?.LineItems.Where(li => !li.IsRemoved).ToList() ?? new List<TALRETRA.ECommerce.Types.Models.LineItemModel>();
+            var allItems = plan.Order?.LineItems ?? new List<TALRETRA.ECommerce.Types.Models.LineItemModel>();
+            var lineItems = allItems.Where(li => !li.IsRemoved).ToList();
+            List<Item> ItemsOf(IEnumerable<TALRETRA.ECommerce.Types.Models.LineItemModel> items, string zoneId) => items.Where(li => li.RelatedId == zoneId)
+                .Select(li => new Item { Name = li.Item, Rate = li.NetTotal, Tax = li.Tax, TaxRate = li.TaxRate, Currency = li.Currency }).ToList();
             plan.FacilityOptions = approvals.Where(a => a.RateCardId != null && lineItems.Any(li => li.RelatedId == a.ZoneId)).Select(a => new FacilityOptionViewModel
             {
                 FacilityId = a.ZoneId,
@@ -148,10 +152,18 @@ namespace TALRETRA.Guardian.Common.Services.Flight
                 RateCardId = a.RateCardId,
                 AssociatedApprovalState = a.State,
                 ApprovalPaymentStatusDisplay = a.PaymentStatus.ToDisplay(),
-                Items = lineItems.Where(li => li.RelatedId == a.ZoneId)
-                    .Select(li => new Item { Name = li.Item, Rate = li.NetTotal, Tax = li.Tax, TaxRate = li.TaxRate, Currency = li.Currency }).ToList()
+                Items = ItemsOf(lineItems, a.ZoneId)
             }).ToList();
             await ZoneService.Instance.AddContacts(plan.FacilityOptions);
+            var removedItems = allItems.Where(li => li.IsRemoved).ToList();
+            plan.HistoricFacilityOptions = removedItems.GroupBy(li => li.RelatedId).Select(g => new FacilityOptionViewModel
+            {
+                FacilityId = g.Key,
+                RateCardId = g.First().ExternalIdentifier,
+                ApprovalPaymentStatusDisplay = ApprovalPaymentStatusDisplay.Unknown,
+                Items = ItemsOf(removedItems, g.Key)
+            }).ToList();
+            await ZoneService.Instance.AddContacts(plan.HistoricFacilityOptions);
             plan.PaymentNotRequired = lineItems.Count == 0;
             plan.PaymentMethodIsSetup = !string.IsNullOrEmpty(plan.Order?.PaymentMethodId);
             plan.AllApprovalsArePaid = plan.FacilityOptions.All(f => f.ApprovalPaymentStatusDisplay == ApprovalPaymentStatusDisplay.PaymentSucceeded);
