@@ -155,13 +155,12 @@ namespace TALRETRA.Guardian.Common.Services.Flight
                 Items = ItemsOf(lineItems, a.ZoneId)
             }).ToList();
             await ZoneService.Instance.AddContacts(plan.FacilityOptions);
-            var removedItems = allItems.Where(li => li.IsRemoved).ToList();
-            plan.HistoricFacilityOptions = removedItems.GroupBy(li => li.RelatedId).Select(g => new FacilityOptionViewModel
+            plan.HistoricFacilityOptions = allItems.Where(li => li.IsRemoved).GroupBy(li => li.RelatedId).Select(g => new FacilityOptionViewModel
             {
                 FacilityId = g.Key,
                 RateCardId = g.First().ExternalIdentifier,
                 ApprovalPaymentStatusDisplay = ApprovalPaymentStatusDisplay.Unknown,
-                Items = ItemsOf(removedItems, g.Key)
+                Items = ItemsOf(g, g.Key)
             }).ToList();
             await ZoneService.Instance.AddContacts(plan.HistoricFacilityOptions);
             plan.PaymentNotRequired = lineItems.Count == 0;
