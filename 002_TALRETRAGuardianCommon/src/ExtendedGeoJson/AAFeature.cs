@@ -43,8 +43,8 @@ namespace TALRETRA.Guardian.Common.ExtendedGeoJson
             }
             if (TryDeserializeProperty("contact", out Contact contact))
             {
-                // PhoneNumbers stays null when the feature has no parsable "contact" property, so
-                // ShouldDisplayPhoneNumbers then throws on Any() once UTM status is visible.
+                // PhoneNumbers stays null when the feature has no parsable "contact" property, and
+                // ShouldDisplayPhoneNumbers then reports false.
                 PhoneNumbers = contact.PhoneNumbers ?? Enumerable.Empty<PhoneNumber>();
                 // Each number is stamped with this feature's name, overwriting any facility value
                 // from the JSON.
@@ -179,7 +179,7 @@ namespace TALRETRA.Guardian.Common.ExtendedGeoJson
         }
 
         public IEnumerable<PhoneNumber> PhoneNumbers { get; }
-        public bool ShouldDisplayPhoneNumbers => IsUtmStatusVisible && PhoneNumbers.Any();
+        public bool ShouldDisplayPhoneNumbers => IsUtmStatusVisible && (PhoneNumbers?.Any() ?? false);
 
         public UtmStatus UtmStatus { get; }
 
