@@ -29,13 +29,13 @@ namespace TALRETRA.Guardian.Common.Models
         }
 
         /// <summary>
-        /// Public, so a caller can force a rebuild. Doing so also updates the cached culture stamp,
-        /// though not the cached list.
+        /// Public, so a caller can force a rebuild. Doing so also updates the cached culture stamp
+        /// and the cached list.
         /// </summary>
         public static List<FlightTypePickerItem> GenerateTypes()
         {
             _listCulture = CultureInfo.CurrentUICulture;
-            return new List<FlightTypePickerItem>()
+            return _types = new List<FlightTypePickerItem>()
             {
                 new FlightTypePickerItem()
                 {
