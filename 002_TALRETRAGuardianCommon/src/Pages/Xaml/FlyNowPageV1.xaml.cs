@@ -40,7 +40,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             }
 
             // The as cast yields null when the stored value is not an AAFeature.
-            FlightFeature = state["FlightFeature"] as AAFeature;
+            FlightFeature = state.TryGetValue("FlightFeature", out var flightFeature) ? flightFeature as AAFeature : null;
             NavigationPage.SetBackButtonTitle(this, TextResources.FlyNow_BackButton_Title);
 
             InitializeComponent();
