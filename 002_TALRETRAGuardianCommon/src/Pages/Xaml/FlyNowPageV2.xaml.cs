@@ -37,10 +37,9 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
                 new TrackErrorEvent("FlightFeature Not Present",
                     new ArgumentNullException(nameof(state), "Key FlightFeature not present"), nameof(FlyNowPageV2))
                     .Broadcast();
-            // The missing-key check above only broadcasts an error and does not return, so this
-            // indexer still throws KeyNotFoundException when the key is absent; a value of another
-            // type yields a null FlightFeature.
-            FlightFeature = state["FlightFeature"] as AAFeature;
+            // The missing-key check above only broadcasts an error and does not return; an absent
+            // key or a value of another type yields a null FlightFeature.
+            FlightFeature = state.TryGetValue("FlightFeature", out var flightFeature) ? flightFeature as AAFeature : null;
             NavigationPage.SetBackButtonTitle(this, TextResources.FlyNow_BackButton_Title);
             InitializeComponent();
         }
