@@ -119,7 +119,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
                 FontAttributes = FontAttributes.Bold,
                 Margin = AAStyles.ElementSpacingSingle_Padding_Top
             };
-            ratesLayout.Children.Add(selectServiceLevelLabel);
+            content.Children.Add(selectServiceLevelLabel);
 
             content.Children.Add(ratesLayout);
 
