@@ -76,12 +76,12 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             // Each entry in the facility's Items is rendered with LoadServiceLevelDataTemplate.
             serviceLevelStack.SetBinding(BindableLayout.ItemsSourceProperty, "Items");
             BindableLayout.SetItemTemplate(serviceLevelStack, new DataTemplate(LoadServiceLevelDataTemplate));
-            serviceLevelStack.Children.Add(new Label
+            var selectedServiceLevelLabel = new Label
             {
                 Text = TextResources.FlyNow_ECommerce_SelectedServiceLevelText,
                 FontAttributes = FontAttributes.Bold,
                 Margin = AAStyles.ElementSpacingSingle_Padding_Top
-            });
+            };
 
             // Page resources win over application resources. If neither defines "AccentColor", the
             // application lookup throws, and a non-Color value fails the cast.
@@ -154,6 +154,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             // The whole card, header and links included, is drawn at half opacity.
             var content = new StackLayout { Opacity = 0.5 };
             content.Children.Add(headerGrid);
+            content.Children.Add(selectedServiceLevelLabel);
             content.Children.Add(serviceLevelStack);
             content.Children.Add(termsLabel);
             content.Children.Add(contactLabel);
