@@ -422,6 +422,7 @@ namespace TALRETRA.Guardian.Common.Services.ExternalApis
 			catch (Exception ex)
 			{
 				new TrackErrorEvent("CompleteFlightAsync", ex, nameof(AlertsApiService)).Broadcast();
+				throw;
 			}
 		}
 
