@@ -79,10 +79,10 @@ namespace TALRETRA.Guardian.Common.Services
             var readFromBufferList = _circularBuffer.ToList();
             int lastWritten = _lastWrittenItem;
 
-            // Items from just after the newest slot to the end come first, then the slots from the
-            // start, each run reversed.
+            // Items from the start up to the newest slot come first, then the slots after it,
+            // each run reversed.
             var sessionLogsList = new List<object>(
-               readFromBufferList.Skip(BufferSize - (lastWritten + 1))
+               readFromBufferList.Take(lastWritten + 1)
                .Reverse());
 
             // Except also drops duplicates and nulls already taken above, so equal events or empty

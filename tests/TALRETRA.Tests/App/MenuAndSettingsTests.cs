@@ -83,7 +83,8 @@ namespace TALRETRA.Tests.App
             Assert.DoesNotContain("label Diagnostics_Advanced_Title", details.Substring(0, details.IndexOf("> pinch", StringComparison.Ordinal)));
             Assert.Matches(@"label Environment\n\[\d+\] label  :\n\[\d+\] label Production", After(output, "pinch 0"));
             Assert.Contains("email to iosapplogs@droneops.example subject Current Session Logs", After(output, "opened"));
-            Assert.StartsWith("> clipboard\nCurrent session: [", After(output, "clipboard"));
+            // Newest first: the session's log opens with the way to the diagnostics page.
+            Assert.StartsWith("> clipboard\nCurrent session: [{\"GoBackOrClearLastModal\":false,\"ResetNavigationStack\":false,\"NavigateToPage\":\"TALRETRA.Guardian.Common.Pages.Xaml.DiagnosticsPage,", After(output, "clipboard"));
             // The switch signs out.
             Assert.Contains("> back\n== SettingsPage: Settings_Title\n[0] button Settings_Login_ButtonText", output);
 
