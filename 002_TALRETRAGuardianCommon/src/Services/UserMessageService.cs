@@ -130,7 +130,11 @@ namespace TALRETRA.Guardian.Common.Services
                 // the message stays until it is hidden or replaced.
                 entry.Disposer.Add(Observable.Timer(message.TimeSpan.Value, _scheduler)
                     .ObserveOn(_scheduler)
-                    .Subscribe(i => RemoveExpiredMessage(entry, true)));
+                    .Subscribe(i =>
+                    {
+                        _currentUserMessageViewId = message.UserMessageViewId;
+                        RemoveExpiredMessage(entry, true);
+                    }));
             }
         }
 
