@@ -438,10 +438,11 @@ namespace TALRETRA.Guardian.Common.Services
                     ["redirect_uri"] = Settings.Env.RedirectUrl
                 });
                 var response = await clientWrapper.HttpClient.PostAsync(Settings.Env.AccessTokenUrl, formPost);
+                response.EnsureSuccessStatusCode();
                 var responseString = await response.Content.ReadAsStringAsync();
                 var properties = JsonConvert.DeserializeObject<Dictionary<string, string>>(responseString);
-                // The account is created with an empty username. If the token request failed, the
-                // error JSON is stored as the account properties.
+                // The account is created with an empty username. A failed token request throws
+                // above and leaves the stored account untouched.
                 UpsertUserAccount(new Account(string.Empty, properties));
 
                 var userProfile = await GetUserProfile();
@@ -533,9 +534,9 @@ namespace TALRETRA.Guardian.Common.Services
                 }
 
                 authAccount.Properties["access_token"] = properties["access_token"];
-                // A response without a new refresh_token throws KeyNotFoundException, which is
-                // reported while the old tokens stay stored.
-                authAccount.Properties["refresh_token"] = properties["refresh_token"];
+                // A response without a new refresh_token keeps the stored refresh token.
+                if (properties.TryGetValue("refresh_token", out var refreshToken))
+                    authAccount.Properties["refresh_token"] = refreshToken;
                 UpsertUserAccount(authAccount);
             }
             catch (Exception ex)
