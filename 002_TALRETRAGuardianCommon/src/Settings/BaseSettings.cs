@@ -375,8 +375,11 @@ namespace TALRETRA.Guardian.Common.Settings
 
                 if (selectedEnv != null)
                 {
-                    Env = EnvironmentSettings.AvailableEnvironments[selectedEnv];
-                    // The key is removed after it is applied, so the choice takes effect only once
+                    if (EnvironmentSettings.AvailableEnvironments.ContainsKey(selectedEnv))
+                    {
+                        Env = EnvironmentSettings.AvailableEnvironments[selectedEnv];
+                    }
+                    // The key is removed after it is read, so the choice takes effect only once
                     // and later calls keep the current Env.
                     SecureStorage.Remove("env");
                 }
