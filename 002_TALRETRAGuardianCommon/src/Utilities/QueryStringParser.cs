@@ -53,11 +53,11 @@ namespace TALRETRA.Guardian.Common.Utilities
                 // value, so "a=b=c" gives key "a" with value "".
                 if (queryPairKeyValue.Length == 2)
                 {
-                    queryKeyValuePairs.Add(queryPairKeyValue[0], queryPairKeyValue[1]);
+                    queryKeyValuePairs[queryPairKeyValue[0]] = queryPairKeyValue[1];
                 }
                 else
                 {
-                    queryKeyValuePairs.Add(queryPairKeyValue[0], string.Empty);
+                    queryKeyValuePairs[queryPairKeyValue[0]] = string.Empty;
                 }
             }
             return queryKeyValuePairs;
