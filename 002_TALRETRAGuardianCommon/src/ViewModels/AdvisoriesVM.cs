@@ -296,6 +296,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 _cancelSource.Cancel();
             }
             _cancelSource = new CancellationTokenSource();
+            var cancelSource = _cancelSource;
 
             IsLoading = true;
             // Looked up once and reused so the loading, failure and hide messages all target the
@@ -358,7 +359,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
             {
                 // Only a cancellation this class did not request is treated as an error; a
                 // cancellation from a newer Load is expected.
-                if (!_cancelSource.IsCancellationRequested)
+                if (!cancelSource.IsCancellationRequested)
                 {
                     new TrackErrorEvent("Task cancelled without requested - getting advisories",
                         ex, module: nameof(AdvisoriesVM)).Broadcast();
