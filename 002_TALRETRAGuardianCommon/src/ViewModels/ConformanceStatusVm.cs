@@ -115,6 +115,10 @@ namespace TALRETRA.Guardian.Common.ViewModels
         public ICommand UpdateFlightPlanCommand =>
             new Command(() =>
                 {
+                    if (CanMakeConformant)
+                    {
+                        MakeConformant(_flightReport);
+                    }
                     var navEvent = new NavigationEvent
                     {
                         NavigateToPage = typeof(Pages.Xaml.SafetyMapPage),
