@@ -104,9 +104,10 @@ namespace TALRETRA.Guardian.Common.ViewModels
             IsLoading = true;
             try
             {
-                // The reply is not stored in Instruction, so the form's state is not updated from
+                // The reply is stored in Instruction, so the form's state is updated from
                 // it.
                 FlightInstructionModel response = await FlightService.Instance.RejectFlightInstruction(Instruction?.Id);
+                Instruction = response;
 
                 ProcessMessage = TextResources.FlightInstruction_ProcessingMessage_Responded;
                 IsLoading = false;
