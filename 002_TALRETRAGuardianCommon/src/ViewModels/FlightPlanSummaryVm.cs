@@ -249,6 +249,11 @@ namespace TALRETRA.Guardian.Common.ViewModels
                     }
                 }.Broadcast();
             }
+            catch (Exception ex)
+            {
+                new TrackErrorEvent("EditFlightPlan", ex, nameof(FlightPlanSummaryVm)).Broadcast();
+                new UserAlertEvent { Title = TextResources.GenericError_Title, Message = TextResources.GenericError_Body }.Broadcast();
+            }
             finally
             {
                 new UserMessageEvent(_userMessageViewId)
