@@ -882,7 +882,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 var userAlertMessage = string.Empty;
 
                 // The cancel warning changes when any facility approval is locked in.
-                if (FacilityOptions.Any(fo => fo.IsApprovalLockedIn))
+                if (FacilityOptions?.Any(fo => fo.IsApprovalLockedIn) == true)
                 {
                     userAlertMessage = TextResources.FlightReportDetail_ConfirmCancelMsgApprovalServices;
                 }
