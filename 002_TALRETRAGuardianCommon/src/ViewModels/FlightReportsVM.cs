@@ -277,6 +277,10 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 ContentViewStatus = ContentViewStatus.NetworkIssue;
                 new TrackErrorEvent("LoadSummaries.HttpRequestException", httpEx, nameof(FlightReportsVM), null).Broadcast();
             }
+            catch (OperationCanceledException)
+            {
+                // a newer load or dispose has replaced this one
+            }
             catch (Exception ex)
             {
                 new UserAlertEvent
