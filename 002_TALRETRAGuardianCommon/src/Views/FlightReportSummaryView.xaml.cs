@@ -53,6 +53,7 @@ public partial class FlightReportSummaryView : ContentView {
         item.EditIconLayout.IsVisible = item.Summary.IsEditable;
 
         if (item.Summary.IsEditable) {
+            item.EditColumnDefinition.Width = 32;
             // Any state colour outside these three exact strings, including a case difference,
             // keeps the previous icon source, initially the info icon.
             switch (item.Summary.FlightState.Color) {
