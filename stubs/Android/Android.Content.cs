@@ -44,11 +44,17 @@ namespace Android.Content
 
         public PackageManager PackageManager => PackageManager.Device;
 
+        public ContentResolver ContentResolver { get; } = new ContentResolver();
+
         public Java.IO.File FilesDir => AppDir("files");
 
         public Java.IO.File CacheDir => AppDir("cache");
 
         static Java.IO.File AppDir(string name) => new Java.IO.File(Directory.CreateDirectory(Path.Combine(StandInDevice.DataDir, name)).FullName);
+    }
+
+    public class ContentResolver : Java.Lang.Object
+    {
     }
 
     public class Intent : Java.Lang.Object, IParcelable

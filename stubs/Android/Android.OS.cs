@@ -1,10 +1,37 @@
-// Stand-in for Mono.Android's Android.OS, Android.Util, Android.Runtime, Android.Net, Android.Media and the Android
+// Stand-in for Mono.Android's Android.OS, Android.Util, Android.Runtime, Android.Net, Android.Media, Android.Provider and the Android
 // root classes (no Android here): only the members this app calls.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Android.StandIn;
+
+namespace Android.Provider
+{
+    public static class Settings
+    {
+        public static class Secure
+        {
+            public const string AndroidId = "android_id";
+
+            /// <summary>The device's secure settings; ANDROID_ID is 64 random bits made on first use and kept in the device's data folder.</summary>
+            public static string GetString(Android.Content.ContentResolver resolver, string name)
+            {
+                if (name != AndroidId)
+                {
+                    return null;
+                }
+                var file = Path.Combine(StandInDevice.DataDir, "android-id");
+                if (!File.Exists(file))
+                {
+                    Directory.CreateDirectory(StandInDevice.DataDir);
+                    File.WriteAllText(file, Convert.ToHexString(Guid.NewGuid().ToByteArray(), 0, 8).ToLowerInvariant());
+                }
+                return File.ReadAllText(file);
+            }
+        }
+    }
+}
 
 namespace Android
 {
@@ -66,8 +93,6 @@ namespace Android.OS
 
     public static class Build
     {
-        public static readonly string Id = "STANDIN.33";
-
         public static class VERSION
         {
             /// <summary>The stand-in device runs Android 13.</summary>

@@ -16,9 +16,9 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
 
         public string InstallId()
         {
-            // Build.Id identifies the OS build, so every device on the same build returns the same
-            // value.
-            return Android.OS.Build.Id;
+            // ANDROID_ID is unique per device, user and app signing key, so devices on the same
+            // OS build return different values.
+            return Android.Provider.Settings.Secure.GetString(Application.Context.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
         }
 
         public string VersionNumber()
