@@ -23,8 +23,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 
             if (e.NewElement != null)
             {
-                 // Plain Entry elements get a black border, but the text color line below still
-                 // assumes a BorderedEntry.
+                 // Plain Entry elements get a black border and keep their own text color.
                  var myentry = e.NewElement as BorderedEntry;
                  var editText = this.Control;
 
@@ -36,7 +35,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 
                 editText.Background = shape;
                 editText.SetPadding(20,5,20,5);
-                editText.SetTextColor(myentry.TextColor.ToAndroid()); 
+                editText.SetTextColor(e.NewElement.TextColor.ToAndroid()); 
             }
         }
     }
