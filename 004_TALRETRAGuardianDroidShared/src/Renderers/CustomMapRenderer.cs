@@ -48,7 +48,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 
 		bool _unableToSendInitialVisibleEvent;
 		bool _atleastOneVisibleEventSent;
-		static System.Collections.Concurrent.ConcurrentDictionary<CustomMapTileSet, TileOverlay> TileOverlays { get; } = new System.Collections.Concurrent.ConcurrentDictionary<CustomMapTileSet, TileOverlay>();
+		System.Collections.Concurrent.ConcurrentDictionary<CustomMapTileSet, TileOverlay> TileOverlays { get; } = new System.Collections.Concurrent.ConcurrentDictionary<CustomMapTileSet, TileOverlay>();
 
 		public CustomMapRenderer(Context context) : base(context)
 		{
@@ -298,6 +298,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 
 		protected override void OnElementPropertyChanged(object? sender, PropertyChangedEventArgs e)
 		{
+			base.OnElementPropertyChanged(sender, e);
 			var customMap = (CustomMap)sender;
 			// VisibleRegion changes are handled before the null checks below, so they fire even
 			// with no GeoJsonItems.
@@ -611,6 +612,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 						{
 							RemoveShape(item);
 						}
+						objToRemove.Clear();
 					}
 
 					RenderCurrentMapItems(geoCollection!.Geometries.Select(x => new Feature(x, feature.Properties, feature.Id)), nativeMap, true);
