@@ -40,6 +40,11 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
             CustomWebView customWebView = Element as CustomWebView;
             UrlWebViewSource source = customWebView?.Source as UrlWebViewSource;
 
+            if (customWebView == null || source == null)
+            {
+                return;
+            }
+
             // The client receives the headers, so navigations it handles can keep sending them.
             Control?.SetWebViewClient(new LoadHandlerWebViewClient(source.Url, customWebView.RequestHeaders, customWebView.NavigateTo, customWebView.ReturnUrl));
 
