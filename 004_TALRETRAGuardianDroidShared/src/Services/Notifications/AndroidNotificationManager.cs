@@ -124,14 +124,20 @@ namespace TALRETRA.Guardian.Droid.Shared.Services.Notifications
             // ClearTop reuses an existing main activity instead of stacking a new one.
             intent.AddFlags(ActivityFlags.ClearTop);
 
-            PendingIntentFlags flags = (int)Build.VERSION.SdkInt >= 31
-                ? PendingIntentFlags.Immutable | PendingIntentFlags.OneShot
-                : PendingIntentFlags.OneShot;
+            // The id is the highest active notification id plus one, so a new notification never
+            // replaces an active one. It is also the pending intent's request code, so each
+            // notification opens with its own extras.
+            int iterator = notificationManager.GetActiveNotifications().Select(n => n.Id).DefaultIfEmpty(0).Max();
+            iterator++;
 
-            var pendingIntent = PendingIntent.GetActivity(Platform.AppContext, 0, intent, flags);
-            // Resolves the small icon by resource name at runtime, using the current activity's
+            PendingIntentFlags flags = (int)Build.VERSION.SdkInt >= 31
+                ? PendingIntentFlags.Immutable | PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent
+                : PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent;
+
+            var pendingIntent = PendingIntent.GetActivity(Platform.AppContext, iterator, intent, flags);
+            // Resolves the small icon by resource name at runtime, using the application's
             // package name.
-            int resourceIdentifier = Platform.AppContext.Resources.GetIdentifier("ic_notification", "drawable", Platform.CurrentActivity.PackageName);
+            int resourceIdentifier = Platform.AppContext.Resources.GetIdentifier("ic_notification", "drawable", Platform.AppContext.PackageName);
 
             var builder = new NotificationCompat.Builder(Platform.AppContext, GeneralNotificationsChannelId)
                          .SetContentIntent(pendingIntent)
@@ -163,11 +169,6 @@ namespace TALRETRA.Guardian.Droid.Shared.Services.Notifications
             }
 
             builder.SetStyle(inboxStyle);
-
-            // The id is the active notification count plus one, so each new notification gets an
-            // id one past the current count.
-            int iterator = notificationManager.GetActiveNotifications().Count();
-            iterator++;
 
             // A flight completion reminder is posted only when the setting to hide expired-flight
             // notifications is off; the push service is notified either way.
