@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading;
 
 namespace TALRETRA.Lib.AccessControlList
@@ -327,11 +328,16 @@ namespace TALRETRA.Lib.AccessControlList
         private readonly List<AccessControlEntry> _accessControlEntries;
 
         /// <summary>
-        /// The lock is not serialized. Because the field is readonly and set only by its
-        /// initializer, a deserialized instance keeps it null and every locked method then throws.
+        /// The lock is not serialized; a deserialized instance gets a new lock after deserialization.
         /// </summary>
         [NonSerialized]
-        private readonly ReaderWriterLockSlim _aclAccessLock = new ReaderWriterLockSlim();
+        private ReaderWriterLockSlim _aclAccessLock = new ReaderWriterLockSlim();
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            _aclAccessLock = new ReaderWriterLockSlim();
+        }
 
         /// <summary>
         /// How long an edit waits for the write lock before it gives up and returns false.
