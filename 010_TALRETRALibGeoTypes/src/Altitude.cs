@@ -128,10 +128,9 @@ namespace TALRETRA.Lib.Geo.Types
 
         public override int GetHashCode()
         {
-            unchecked
-            {
-                return (Distance.GetHashCode() * 397) ^ ((int) Datum);
-            }
+            // Equal values may sit in different datums with different distances, so neither field
+            // can feed the hash without breaking agreement with Equals.
+            return 0;
         }
 
         public static bool operator ==(Altitude left, Altitude right)
