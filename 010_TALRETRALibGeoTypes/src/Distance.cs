@@ -96,7 +96,8 @@ namespace TALRETRA.Lib.Geo.Types
         {
             unchecked
             {
-                return (Length.GetHashCode() * 397) ^ ((int) Units);
+                // Equality allows tolerance and unit conversion, so equal values may differ in every field.
+                return 0;
             }
         }
 
