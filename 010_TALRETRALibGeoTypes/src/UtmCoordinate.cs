@@ -52,10 +52,8 @@ namespace TALRETRA.Lib.Geo.Types
 
         public override int GetHashCode()
         {
-            unchecked
-            {
-                return (X.GetHashCode() * 397) ^ Y.GetHashCode();
-            }
+            // Equality is tolerance based and not transitive, so the hash must not depend on X or Y.
+            return 0;
         }
 
         public static bool operator ==(UtmCoordinate left, UtmCoordinate right)
