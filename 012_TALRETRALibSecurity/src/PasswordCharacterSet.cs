@@ -20,17 +20,16 @@ namespace TALRETRA.Lib.Security
                 random.GetBytes(data_array, 0, 1);
                 data = data_array[0];
             }
-            // The loop only ends on a byte from 0 to 247, so set is 0 to 7 and only the first 16
-            // characters, taken as pairs, can be chosen. For example, 100 gives set 3 and offset
-            // 7.
+            // The loop only ends on a byte below CharacterHighLimit, so every pair in Characters
+            // can be chosen with the same chance. For example, 100 gives set 8 and offset 4.
             int set = data / MagicSetNumber;
             int lower_char_limit = set * MagicSetNumber;
             int character_offset = data - lower_char_limit;
             char character_lower = Characters[0 + (2 * set)];
             char character_upper = Characters[1 + (2 * set)];
-            // Offsets 0 to 15 pick the first character of the pair and 16 to 30 pick the second.
-            // With data 100 this gives Characters[6].
-            if (character_offset <= (MagicSetNumber / 2))
+            // Offsets in the first half pick the first character of the pair and the rest pick
+            // the second. With data 100 this gives Characters[16].
+            if (character_offset < (MagicSetNumber / 2))
                 value = character_lower;
             else
                 value = character_upper;
@@ -48,11 +47,11 @@ namespace TALRETRA.Lib.Security
         private static string _characters = "ðÐæÆåÅhHäÄöÖïÏëËçÇŋĿåÅéÉäÄöÖëËïÏüÜæÆøØüÜÿŸ";
 
         /// <summary>
-        /// This must stay a multiple of MagicSetNumber (8 x 31 = 248) so that every set gets the
+        /// This must stay a multiple of MagicSetNumber (21 x 12 = 252) so that every set gets the
         /// full range of offsets.
         /// </summary>
-        private static int CharacterHighLimit = 248;
-        private static int MagicSetNumber = 31;
+        private static int CharacterHighLimit = 256 - (256 % (_characters.Length / 2));
+        private static int MagicSetNumber = 256 / (_characters.Length / 2);
     }
 
     public partial class AlphaNumericCharacters : IPasswordCharacterSet
