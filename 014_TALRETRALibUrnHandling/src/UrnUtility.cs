@@ -48,10 +48,10 @@ namespace TALRETRA.Lib.UrnHandling
             foreach (var c in input)
             {
                 if (reservedCharacters.Contains(c) ||
-                    (!char.IsLetterOrDigit(c) && !otherCharacters.Contains(c)))
+                    (c <= 0xff && !char.IsLetterOrDigit(c) && !otherCharacters.Contains(c)))
                 {
-                    // Two hex digits only fit characters below 256; higher code points give longer
-                    // sequences that UnEscape cannot read back.
+                    // Two hex digits only fit characters below 256; higher code points are kept
+                    // literally so that UnEscape can read them back.
                     output.AppendFormat("%{0:x2}", (int)c);
                 }
                 else
