@@ -57,10 +57,9 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
                         plainErrorReason: null)
                     .Broadcast();
             
-            // The missing-key check above only broadcasts an error and does not return, so without
-            // "FlightFeature" this indexer throws KeyNotFoundException. "Plan" is read the same
-            // way below with no check at all.
-            FlightFeature = state["FlightFeature"] as AAFeature;
+            // The missing-key check above only broadcasts an error and does not return; an absent
+            // "FlightFeature" yields a null FlightFeature. "Plan" is read below with no check at all.
+            FlightFeature = state.TryGetValue("FlightFeature", out var flightFeature) ? flightFeature as AAFeature : null;
             if (state.ContainsKey("ExpectedApprovals"))
             {
                 // The "as" cast yields null when the value is not a List<FlightPlanApproval>,
