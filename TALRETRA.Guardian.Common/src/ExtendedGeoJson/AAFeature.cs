@@ -22,7 +22,7 @@ namespace TALRETRA.Guardian.Common.ExtendedGeoJson
         /// This Id is what IsGuardianUtm matches; the id matched by IsUtmBasic is a separate
         /// constant, so keep the two apart.
         /// </summary>
-        private const string _utmReadyId = "AA_GUARDIAN_UTM";
+        private const string _guardianUtmId = "AA_GUARDIAN_UTM";
         private const string _utmBasicId = "AA_UTM_READY";
 
         /// <summary>
@@ -256,8 +256,8 @@ namespace TALRETRA.Guardian.Common.ExtendedGeoJson
             && IsUtmReady 
             && UtmStatus?.DisplayRateCard?.Rates.Count > 0;
 
-        public bool IsGuardianUtm => IsUtmReady && UtmStatus?.Utm?.Id == _utmReadyId;
-        public bool IsOtherUtm => IsUtmReady && UtmStatus?.Utm?.Id != _utmReadyId;
+        public bool IsGuardianUtm => IsUtmReady && UtmStatus?.Utm?.Id == _guardianUtmId;
+        public bool IsOtherUtm => IsUtmReady && UtmStatus?.Utm?.Id != _guardianUtmId;
 
         public bool CanRegisterAirspace => HasProperty("airspaceRegistration");
         /// <summary>

@@ -419,9 +419,9 @@ namespace TALRETRA.Guardian.Common.ViewModels
                 // the airport names.
                 if (x.Key == "airport" && ATZs.Any())
                 {
-                    var hiatZs = response.advisories.features.Where(y => y.detailedCategory == "type:atz").Select(y => y.name + " (ATZ)").ToList();
+                    var atzAndAirportNames = response.advisories.features.Where(y => y.detailedCategory == "type:atz").Select(y => y.name + " (ATZ)").ToList();
                     var airports = response.advisories.features.Where(y => y.category == x.Key).Select(y => y.name);
-                    hiatZs.AddRange(airports);
+                    atzAndAirportNames.AddRange(airports);
                     return new HazardCategory
                     {
                         Category = GetHazardName(x.Key).ToUpper(),
@@ -429,7 +429,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
                         HazardFactorName = TextResources.Advisories_HazardFactorName_HighRisk,
                         HazardColor = GetColorFromHazard(60),
                         IconName = GetIconFromHazard(60),
-                        Description = hiatZs.Humanize()
+                        Description = atzAndAirportNames.Humanize()
                     };
                 }
                 else

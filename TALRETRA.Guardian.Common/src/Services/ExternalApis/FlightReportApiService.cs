@@ -240,9 +240,9 @@ namespace TALRETRA.Guardian.Common.Services.ExternalApis
 			// The centroid of the drawn feature becomes the single report location, with Y as
 			// latitude and X as longitude. Any area shape is reduced to that point plus the
 			// configured radius.
-			var centriod = createRequest.Feature.FeatureToGeometry().Centroid;
-			double lat = centriod.Y;
-			double lng = centriod.X;
+			var centroid = createRequest.Feature.FeatureToGeometry().Centroid;
+			double lat = centroid.Y;
+			double lng = centroid.X;
 			var client = await _clientFactory.GetUserAuthenticatedAsync();
 
 			var url = Settings.Settings.Env.FlightReportUrl;
@@ -486,16 +486,16 @@ namespace TALRETRA.Guardian.Common.Services.ExternalApis
 			{
 				var client = await _clientFactory.GetUnauthenticatedClient();
 				// make request to google elevation api
-				var task = await client.HttpClient
+				var httpResponse = await client.HttpClient
 					.GetAsync(FormattableString.Invariant($"https://maps.googleapis.com/maps/api/elevation/json?locations={lat},{lon}&key={Settings.Settings.GoogleMapsApiKey}"), CancellationToken.None);
-				var response = await task.Content.ReadAsStringAsync();
+				var response = await httpResponse.Content.ReadAsStringAsync();
 
 				// deserialize json and return value
 
-				if (!task.IsSuccessStatusCode)
+				if (!httpResponse.IsSuccessStatusCode)
 				{
 					ParseErrorMsgAndAlertUser("GetAltitudeAsync", response);
-					throw new HttpRequestException("Failed response: " + task.StatusCode + response);
+					throw new HttpRequestException("Failed response: " + httpResponse.StatusCode + response);
 				}
 
 				// Only the first result's elevation is read. If results is empty, SelectToken
