@@ -61,11 +61,11 @@ namespace TALRETRA.Guardian.Droid.Shared
 		}
 
 
-		public override void OnNewToken(string p0)
+		public override void OnNewToken(string token)
 		{
 			Android.Util.Log.Debug("FirebasePushNotificationService", "Firebase Instance Token received");
-			this.PersistRegistrationId(p0);
-			base.OnNewToken(p0);
+			this.PersistRegistrationId(token);
+			base.OnNewToken(token);
 		}
 
 

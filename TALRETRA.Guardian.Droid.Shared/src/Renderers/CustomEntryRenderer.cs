@@ -24,11 +24,11 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
             if (e.NewElement != null)
             {
                  // Plain Entry elements get a black border and keep their own text color.
-                 var myentry = e.NewElement as BorderedEntry;
+                 var borderedEntry = e.NewElement as BorderedEntry;
                  var editText = this.Control;
 
                 var shape = new ShapeDrawable(new RectShape());
-                shape.Paint.Color = myentry != null ? myentry.BorderColor.ToAndroid() : Black;
+                shape.Paint.Color = borderedEntry != null ? borderedEntry.BorderColor.ToAndroid() : Black;
                 shape.Paint.SetStyle(Android.Graphics.Paint.Style.Stroke);
                 // Stroke width and padding are raw pixels, not density-scaled.
                 shape.Paint.StrokeWidth = 5;

@@ -534,12 +534,12 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 		/// </summary>
 		public static CustomMapScale CalculateMapScale(VisibleRegion visibleRegion)
 		{
-			var x1 = visibleRegion.FarLeft.Latitude;
-			var y1 = visibleRegion.FarLeft.Longitude;
-			var x2 = visibleRegion.FarRight.Latitude;
-			var y2 = visibleRegion.FarRight.Longitude;
+			var lat1 = visibleRegion.FarLeft.Latitude;
+			var lon1 = visibleRegion.FarLeft.Longitude;
+			var lat2 = visibleRegion.FarRight.Latitude;
+			var lon2 = visibleRegion.FarRight.Longitude;
 			var dp = DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density;
-			var meterDistance = MapScaleHelper.DistanceFromPoints(x1, y1, x2, y2);
+			var meterDistance = MapScaleHelper.DistanceFromPoints(lat1, lon1, lat2, lon2);
 			var metersPerDp = meterDistance / dp;
 
 			return new CustomMapScale(metersPerDp);
