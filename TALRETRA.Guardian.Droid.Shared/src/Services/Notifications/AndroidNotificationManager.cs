@@ -243,7 +243,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Services.Notifications
             // as is.
             DateTime utcTime = TimeZoneInfo.ConvertTimeToUtc(notifyTime);
             double epochDiff = (new DateTime(1970, 1, 1) - DateTime.MinValue).TotalSeconds;
-            long utcAlarmTimeInMillis = (long)(utcTime.AddSeconds(-epochDiff).Ticks / TimeSpan.TicksPerMillisecond);
+            long utcAlarmTimeInMillis = utcTime.AddSeconds(-epochDiff).Ticks / TimeSpan.TicksPerMillisecond;
             return utcAlarmTimeInMillis;
         }
     }
