@@ -33,9 +33,7 @@ namespace TALRETRA.Guardian.Common.Extensions
             }
 
             // Example: items of 10 and 5 plus 3 tax in "EUR" give "€18.00".
-            var result = $"{GetCurrencyFromCode(currency)}{total:F}";
-
-            return result;
+            return $"{GetCurrencyFromCode(currency)}{total:F}";
         }
 
         /// <summary>

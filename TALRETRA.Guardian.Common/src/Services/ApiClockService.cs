@@ -38,8 +38,7 @@ namespace TALRETRA.Guardian.Common.Services
                     throw new HttpRequestException("Failed response: " + response.StatusCode.ToString() + await response.Content.ReadAsStringAsync());
                 }
                 var result = await response.Content.ReadAsStringAsync();
-                var obj = JsonConvert.DeserializeObject<ClockResponse>(result);
-                return obj;
+                return JsonConvert.DeserializeObject<ClockResponse>(result);
             }
             catch (Exception e)
             {

@@ -71,9 +71,7 @@ namespace TALRETRA.Guardian.Common.Services
             }
 
             var userAuthHandler = new UserAuthenticationHandler(_userService);
-            var userAuthClient = CreateModernHttpClientWithAppVersionHeader(userAuthHandler);
-
-            return userAuthClient;
+            return CreateModernHttpClientWithAppVersionHeader(userAuthHandler);
         }
 
         // Http Client for non specific user calls

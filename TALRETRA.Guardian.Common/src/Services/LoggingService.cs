@@ -98,9 +98,7 @@ namespace TALRETRA.Guardian.Common.Services
         {
             var logSnapShot = GetSessionLogs();
 
-            string logsJson = JsonConvert.SerializeObject(logSnapShot);
-
-            return logsJson;
+            return JsonConvert.SerializeObject(logSnapShot);
         }
 
         public string GetLastSessionLogsJson()

@@ -404,8 +404,7 @@ namespace TALRETRA.Guardian.Common.Services
             // Sets BaseAddress on a client from the factory. Whether that client is shared depends
             // on the factory.
             httpClient.BaseAddress = new Uri(Settings.Env.IdentityManagerDomain);
-            var client = RestService.For<IUserProfileService>(httpClient);
-            return client;
+            return RestService.For<IUserProfileService>(httpClient);
         }
 
         private Account GetAccount()

@@ -1389,9 +1389,7 @@ namespace TALRETRA.Guardian.Common.ViewModels
         {
             FlightPlanFlightSummary combinedSummaries  = await _flightReportApiService.GetFlightReportSummaryByFlightPlanId(Summary.Plan.FlightPlanId);
             FlightPlanSummaryVm flightPlanSummaryVm    = new FlightPlanSummaryVm(combinedSummaries);
-            bool flightIsStartableAsOfTimeStartIsExecuted = flightPlanSummaryVm.FlightStartable;
-            
-            return flightIsStartableAsOfTimeStartIsExecuted;
+            return flightPlanSummaryVm.FlightStartable;
         }
         
         private async Task LoadFlightInstructions()

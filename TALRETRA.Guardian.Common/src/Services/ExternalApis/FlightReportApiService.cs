@@ -102,8 +102,7 @@ namespace TALRETRA.Guardian.Common.Services.ExternalApis
 		public async Task<FlightReportSummary> GetFlightPlan(string flightPlanId)
 		{
 			var fs = FlightService.Instance;
-			var flightReportSummary = await fs.GetFlightPlan(flightPlanId);
-			return flightReportSummary;
+			return await fs.GetFlightPlan(flightPlanId);
 		}
 
 		/// <summary>
@@ -132,8 +131,7 @@ namespace TALRETRA.Guardian.Common.Services.ExternalApis
 				}
 
 				var json = await response.Content.ReadAsStringAsync();
-				var flightReport = JsonConvert.DeserializeObject<FlightReportSummary>(json);
-				return flightReport;
+				return JsonConvert.DeserializeObject<FlightReportSummary>(json);
 			}
 			catch (Exception ex)
 			{
