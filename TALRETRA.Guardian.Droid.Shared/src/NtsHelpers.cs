@@ -70,9 +70,7 @@ namespace TALRETRA.Guardian.Droid.Shared
                     var multiPoly = (MultiPolygon)feature.Geometry;
                     // Each polygon is projected and returned as its own geometry, so a hit on any
                     // one part counts as a hit on the feature.
-                    List<IGeometry> polys = multiPoly.Coordinates.Select(p => CreateNtsPolygon(p).Transform(transform)).ToList();
-                    
-                    return polys;
+                    return multiPoly.Coordinates.Select(p => CreateNtsPolygon(p).Transform(transform)).ToList();
                 case GeoJSONObjectType.MultiPoint:
                 case GeoJSONObjectType.MultiLineString:
                 case GeoJSONObjectType.GeometryCollection:
@@ -150,9 +148,7 @@ LatLngBounds bounds)
 
         private static Coordinate[] ToNtsCoordArray(LineString line)
         {
-            var vec = ToNtsCoordArray(line.Coordinates);
-
-            return vec;
+            return ToNtsCoordArray(line.Coordinates);
         }
 
         private static Coordinate[] ToNtsCoordArray(IEnumerable<IPosition> coordinates)

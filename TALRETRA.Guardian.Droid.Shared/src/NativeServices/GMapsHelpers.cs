@@ -79,9 +79,7 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
                 polygonOptions = polygonOptions.AddHole(innerRing);
             }
 
-            var mapPoly = nativeMap.AddPolygon(polygonOptions);
-
-            return mapPoly;
+            return nativeMap.AddPolygon(polygonOptions);
         }
 
 
@@ -201,8 +199,7 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
             .InvokeZIndex(MapFeatureZIndex)
             .Add(drawingResult.Coordinates.Select(i => new LatLng(i.Y, i.X)).ToArray());
 
-            var poly = nativeMap.AddPolygon(polyOptions);
-            return poly;
+            return nativeMap.AddPolygon(polyOptions);
         }
 
 
@@ -234,8 +231,7 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
                 .InvokeStrokeWidth(drawingInfo.BorderWidth)
                 .InvokeZIndex(MapFeatureZIndex);
 
-            var mapItemCircle = nativeMap.AddCircle(circleOptions);
-            return mapItemCircle;
+            return nativeMap.AddCircle(circleOptions);
         }
 
         /// <summary>
@@ -259,8 +255,7 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
         private ArrayList GetAndroidCoords(IEnumerable<Position> exteriorLine)
         {
             LatLng[] boundaryPoints = exteriorLine.Select(x => new LatLng(x.Latitude, x.Longitude)).ToArray();
-            ArrayList arrayList = new ArrayList(boundaryPoints);
-            return arrayList;
+            return new ArrayList(boundaryPoints);
         }
 
         public int MultiplyOpacity(int originalColor, float multiplier)

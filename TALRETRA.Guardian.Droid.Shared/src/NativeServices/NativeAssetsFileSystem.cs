@@ -22,8 +22,7 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
             AssetManager assetManager = Application.Context.Assets;
             using (StreamReader sr = new StreamReader(assetManager.Open(fileName)))
             {
-                string text = sr.ReadToEnd();
-                return text;
+                return sr.ReadToEnd();
             }
         }
     }

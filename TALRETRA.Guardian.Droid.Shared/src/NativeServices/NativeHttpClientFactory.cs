@@ -19,8 +19,7 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
                 innerHandler = delegatingHandler;
             }
 
-            var client = new HttpClient(innerHandler);
-               return client;
+            return new HttpClient(innerHandler);
         }
 
         public static HttpMessageHandler CreateHandler()

@@ -288,9 +288,7 @@ namespace TALRETRA.Guardian.Droid.Shared.Renderers
 
 			// A radius of zero or below makes the log infinite or NaN, and then Convert.ToInt32
 			// throws OverflowException.
-			var res = Convert.ToInt32(16 - Math.Log(kms) / Math.Log(2));
-
-			return res;
+			return Convert.ToInt32(16 - Math.Log(kms) / Math.Log(2));
 
 		}
 		
