@@ -182,7 +182,7 @@ namespace TALRETRA.Guardian.Droid.Shared.NativeServices
             IGeometry centroid = latLongPoint.ToUtm();
 
             var drawingInfo = DrawingHelpers.GetDrawingInfo(feature);
-            var factory = GeographyExtensions.GetDefaultFactory(4326);
+            var factory = GeographyExtensions.GetDefaultFactory(Srids.Wgs84);
             // Size is the full diameter, so a radius of 500 gives a 1000-unit ellipse around the
             // projected centre.
             GeometricShapeFactory gsf = new GeometricShapeFactory(factory) { Centre = centroid.Coordinate, Size = radius.Value * 2, NumPoints = 100 };
