@@ -10,7 +10,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
 	public partial class SafetyMapPage : ContentPage
 	{
-		private sealed partial class rs
+		private sealed partial class TextItemTemplate
 		{
 			internal object[] parentValues;
 			internal SafetyMapPage root;
@@ -81,12 +81,12 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 			}
 		}
 
-		private sealed class rt
+		private sealed class LinkItemTemplate
 		{
 			internal object[] parentValues;
 			internal SafetyMapPage root;
 
-			public rt()
+			public LinkItemTemplate()
 			{
 			}
 
