@@ -10,7 +10,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
     public partial class FlyNowPageV3
     {
-        private sealed partial class qm
+        private sealed partial class SelectedServiceLevelCardTemplate
         {
             internal object LoadDataTemplate()
             {
@@ -83,7 +83,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
                 itemsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "Items");
 
                 var itemTemplate = new DataTemplate();
-                var itemTemplateLoader = new qn();
+                var itemTemplateLoader = new SelectedServiceLevelItemTemplate();
                 // Slots 0-3 hold this template's own objects, innermost first, and the inherited
                 // parents follow from index 4, so resource lookups in the item template search the
                 // nearest element before the outer ones.
