@@ -16,7 +16,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
     [SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")]
     public partial class FlyNowPageV3 : ContentPage
     {
-#if false // ctor() is built once: FlyNowPageV3.11.xaml.cs holds the same code
+#if false // ctor() is built once: FlyNowPageV3.DefaultConstructor.cs holds the same code
         public FlyNowPageV3() : base()
         {
             InitializeComponent();

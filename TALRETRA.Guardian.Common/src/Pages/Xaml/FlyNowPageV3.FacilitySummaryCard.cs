@@ -14,7 +14,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
     public partial class FlyNowPageV3 : ContentPage
     {
-#if false // ctor() is built once: FlyNowPageV3.11.xaml.cs holds the same code
+#if false // ctor() is built once: FlyNowPageV3.DefaultConstructor.cs holds the same code
         public FlyNowPageV3()
         {
             InitializeComponent();

@@ -9,7 +9,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 {
     public partial class FlyNowPageV3 : ContentPage
     {
-#if false // built once: FlyNowPageV3.7.xaml.cs holds the same CreateCostLineTemplate and CreateCostLineGrid
+#if false // built once: FlyNowPageV3.CostLinesAndPaymentSummary.cs holds the same CreateCostLineTemplate and CreateCostLineGrid
         private DataTemplate CreateCostLineTemplate()
         {
             return new DataTemplate(() => CreateCostLineGrid());
@@ -62,7 +62,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
             });
         }
 
-#if false // built once: FlyNowPageV3.7.xaml.cs holds CreatePaymentSummaryTemplate
+#if false // built once: FlyNowPageV3.CostLinesAndPaymentSummary.cs holds CreatePaymentSummaryTemplate
         private DataTemplate CreatePaymentSummaryTemplate()
         {
             return new DataTemplate(() =>

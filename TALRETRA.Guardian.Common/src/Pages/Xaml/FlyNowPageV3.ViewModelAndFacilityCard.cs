@@ -19,7 +19,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
         /// </summary>
         private FlyNowVM? FlyNowVM;
 
-#if false // ctor() is built once: FlyNowPageV3.11.xaml.cs holds the same code
+#if false // ctor() is built once: FlyNowPageV3.DefaultConstructor.cs holds the same code
         /// <summary>
         /// Initializes a new instance of the <see cref="FlyNowPageV3"/> class.
         /// </summary>
