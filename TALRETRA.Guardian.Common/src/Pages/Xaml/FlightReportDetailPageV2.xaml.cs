@@ -81,7 +81,7 @@ namespace TALRETRA.Guardian.Common.Pages.Xaml
 
         #endregion
 
-#if false // InstructionTapped is built once: FlightReportDetailPage.2.xaml.cs holds the copy that forwards to the view model
+#if false // InstructionTapped is built once: FlightReportDetailPageV2.ViewModelAndLifecycle.cs holds the copy that forwards to the view model
         private void InstructionTapped(object? sender, EventArgs e)
         {
             Console.WriteLine(e);
