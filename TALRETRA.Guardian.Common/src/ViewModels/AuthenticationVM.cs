@@ -37,8 +37,8 @@ namespace TALRETRA.Guardian.Common.ViewModels
             LoadingText = TextResources.Authentication_Loading;
             Subscriptions = new CompositeDisposable();
 
-            // The first authentication event of any kind ends this screen's subscription, so only
-            // one event is ever handled.
+            // The first authentication result ends this screen's subscription, so only one result
+            // is ever handled.
             AuthenticationEvent.Subscribe(ev =>
                                {
                                    // A login or verified-account request leaves the screen in
@@ -48,11 +48,11 @@ namespace TALRETRA.Guardian.Common.ViewModels
                                    {
                                        new NavigationEvent { ClearModals = true, GoBackOrClearLastModal = true }
                                           .Broadcast();
-                                   }
 
-                                   // Disposing the composite also releases this subscription, so
-                                   // later events are ignored.
-                                   Subscriptions.Dispose();
+                                       // Disposing the composite also releases this subscription, so
+                                       // later events are ignored.
+                                       Subscriptions.Dispose();
+                                   }
                                })
                                .AddToCompositeDisposable(Subscriptions);
         }
